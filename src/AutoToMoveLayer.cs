@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class AutoToMoveLayer : MonoBehaviour
+{
+    bool flag = false;
+    // Start is called before the first frame update
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (flag)
+        {
+            return;
+        }
+        // Switches layer once, the first frame the box is exactly 1 unit wide.
+        if (GetComponent<BoxCollider2D>().bounds.size.x == 1)
+        {
+            gameObject.layer=LayerMask.NameToLayer("MoveAndRoutateGround");
+            flag=true;
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+
+public class EnemyAttack : MonoBehaviour {
+	public GameObject profebAttack;
+	public float range = 5f;
+	public float bulletSpeed = 1f;
+	public float interval = 5f;
+	GameObject player;
+	bool canAttack = false;
+
+	public GameObject originalFace, attackFace;
+
+	// Start is called before the first frame update
+	void Start () {
+		originalFace.SetActive (true);
+		attackFace.SetActive (false);
+		player = GameObject.Find ("Player");
+	}
+
+	// Update is called once per frame
+	void Update () {
+		// Signed difference: only fires while the player is to the left of this enemy within
+		// range, or anywhere to its right.
+		if (transform.position.x - player.transform.position.x < Mathf.Abs (range)) {
+			if (!canAttack) {
+				canAttack = true;
+				// The random period is drawn once per start, so each attack burst keeps one fixed
+				// interval until it is cancelled.
+				InvokeRepeating ("Attack", 0, Random.Range(interval, interval+ 3f));
+			}
+		} else {
+			if (IsInvoking ("Attack")) {
+				// canAttack is never reset, so once cancelled the attack does not restart when the
+				// player returns.
+				CancelInvoke ("Attack");
+			}
+		}
+	}
+
+	void Attack () {
+		attackFace.SetActive (true);
+		originalFace.SetActive (false);
+		Invoke ("OriginalFace", 0.5f);
+		// Spawns at this enemy's position and aims at where the player is right now, not where the
+		// player will be.
+		GameObject bullet = Instantiate (profebAttack, transform.position, new Quaternion ());
+		Vector3 direction = player.transform.position - bullet.transform.position;
+		direction=direction.normalized;
+		bullet.GetComponent<Rigidbody2D> ().velocity = direction * bulletSpeed;
+	}
+
+	void OriginalFace () {
+		attackFace.SetActive (false);
+		originalFace.SetActive (true);
+	}
+
+	
+}

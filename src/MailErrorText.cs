@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MailErrorText : MonoBehaviour
+{
+    private Text t;
+    // Start is called before the first frame update
+    void Start()
+    {
+        t = this.GetComponent<Text>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // A zero x scale on the parent means the panel is closed, so the old message is cleared
+        // before the panel reopens.
+        if(this.transform.parent.localScale.x == 0)
+        {
+            t.text = "";
+        }
+    }
+}

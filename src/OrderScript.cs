@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class OrderScript : MonoBehaviour
+{
+    //负责lnfo的每五个的确定位置，生成位置的摆放
+    public bool Forward = true;
+
+    private void OnDestroy()
+    {
+        EventCenter.RemoveListener(NotificationEventType.Order, Order);
+    }
+
+    private void Awake()
+    {
+        EventCenter.AddListener(NotificationEventType.Order, Order);
+    }
+
+    private void Start()
+    {
+        Order();
+    }
+
+    /// <summary>
+    /// Places each child 5 units from the previous one in sibling order. Forward starts at x = 1;
+    /// otherwise the row runs backward from x = 71, so child 14 lands at x = 1.
+    /// </summary>
+    private void Order()
+    {
+        //至少也有个70
+        foreach(Transform t in this.transform)
+        {
+            if (Forward)
+            {
+                t.localPosition = new Vector2(1 + t.GetSiblingIndex() * 5, 4.75f);
+            }
+            else
+            {
+                t.localPosition = new Vector2(71 - (t.GetSiblingIndex() * 5), 4.75f);
+            }
+            
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Destroys a melting block on the same cell and float layer unless it is strong; the hot block
+/// remains.
+/// </summary>
+public class PushHot : MonoBehaviour
+{
+
+    GameObject effect;
+    AudioClip clip;
+    // Start is called before the first frame update
+    void Start()
+    {
+        effect = Resources.Load("Prefabs/Effect/EffectMelt") as GameObject;
+        clip = Resources.Load("Audio/melt") as AudioClip;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public void DoAction()
+    {
+        Collider2D[] colliders;
+        colliders = Physics2D.OverlapBoxAll(transform.position, new Vector2(0, 0), 0f);
+        foreach (Collider2D c in colliders)
+        {
+            if (((GetComponent<PushFloat>().enabled == true && c.gameObject.GetComponent<PushFloat>().enabled == true)
+                ||
+                (GetComponent<PushFloat>().enabled == false && c.gameObject.GetComponent<PushFloat>().enabled == false))
+             &&
+            c.gameObject.GetComponent<PushStrong>().enabled == false && c.gameObject.GetComponent<PushMelt>().enabled == true)
+            {
+                GM.Instance.ShowObjectEffect(effect, transform, 0.65f, 0, 0, 0.65f);
+                AudioManager.Instance.Play(clip);
+                Destroy(c.gameObject);
+            }
+        }
+
+    }
+}

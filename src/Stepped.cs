@@ -1,0 +1,131 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class Stepped : MonoBehaviour
+{
+
+    public bool stepped;
+    public bool canDead;
+    public int stepCount;
+    int currentCount = 0;
+
+
+    /// <summary>
+    /// One-slot buffer, so only the first contact point is tested; it is cleared first so an
+    /// earlier hit's normal is never reused.
+    /// </summary>
+    ContactPoint2D[] contracts = new ContactPoint2D[1];
+
+
+    AudioClip clip;
+    // Use this for initialization
+    void Start()
+    {
+        clip = (AudioClip)Resources.Load("Audio/bounce");
+    }
+
+
+    void Update()
+    {
+
+    }
+
+    void OnCollisionEnter2D(Collision2D collision)
+    {
+        // Returns early when the collision has no contacts, so contracts[0] is always filled from
+        // this collision below.
+        if (collision.contacts.Length == 0)    //碰撞的时候获取不到contracts的情况暂时没有查到，所以先做个保护
+        {
+            return;
+        }
+
+        System.Array.Clear(contracts, 0, contracts.Length);
+
+        collision.GetContacts(contracts);
+
+        if (collision.collider.tag == Pub.STRING_TAG_PLAYER)
+        {
+            if (stepped)
+            {
+                // Counts as a stomp only when the contact normal is almost vertical: x within ±0.1
+                // and y between -1.1 and 0.9.
+                if (contracts[0].normal.x >= -0.1 && contracts[0].normal.x <= 0.1 && contracts[0].normal.y >= -1.1 && contracts[0].normal.y <= 0.9)
+                {
+                    Debug.Log(gameObject.name + "被踩死");
+                    DoStepped(collision.collider.gameObject);
+
+                }
+                else
+                {
+                    if (gameObject.tag == Pub.STRING_TAG_ENEMY )
+                    {
+                        Debug.Log("主角挂了");
+                    }
+                }
+            }
+            else
+            {
+                if (gameObject.tag == Pub.STRING_TAG_ENEMY)
+                {
+                    Debug.Log("主角挂了");
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Squash tweens scale Y to 0.23, widen X to 1.5 and move down 0.415 over 0.1 s; while the
+    /// enemy can still take hits, each is undone over the next 0.1 s.
+    /// </summary>
+    void DoStepped(GameObject attaker)
+    {
+        if (canDead)
+        {
+            currentCount++;
+        }
+
+        Sequence sequence = DOTween.Sequence();
+        Tweener t1 = transform.DOScaleY(0.23f, 0.1f);
+        sequence.Append(t1);
+
+        // Enemies that can die stay flat once hit stepCount times; with stepCount 2 the second
+        // stomp leaves it squashed.
+        if (!canDead || (canDead && currentCount < stepCount))
+        {
+            Tweener t2 = transform.DOScaleY(1, 0.1f);
+            sequence.Append(t2);
+        }
+        sequence.SetLoops(1);
+
+        Sequence sequence2 = DOTween.Sequence();
+        Tweener t21 = transform.DOBlendableLocalMoveBy(new Vector3(0, -0.415f, 0), 0.1f);
+        sequence2.Append(t21);
+
+
+        if (!canDead || (canDead && currentCount < stepCount))
+        {
+            Tweener t22 = transform.DOBlendableLocalMoveBy(new Vector3(0, 0.415f, 0), 0.1f);
+            sequence2.Append(t22);
+        }
+        sequence2.SetLoops(1);
+
+        Sequence sequence3 = DOTween.Sequence();
+        Tweener t31 = transform.DOScaleX(1.5f, 0.1f);
+        sequence3.Append(t31);
+        if (!canDead || (canDead && currentCount < stepCount))
+        {
+
+            Tweener t32 = transform.DOScaleX(1, 0.1f);
+            sequence3.Append(t32);
+        }
+
+        // Bounces the stomping player upward with a fixed 500 force.
+        attaker.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, 500));
+        sequence3.SetLoops(1);
+
+
+
+        AudioManager.Instance.Play(clip, 1f);
+    }
+}

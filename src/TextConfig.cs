@@ -1,0 +1,67 @@
+using System.Collections;
+using System.Collections.Generic;
+using SimpleJSON;
+using UnityEngine;
+
+public class TextConfig
+{
+    private Hashtable hash = new Hashtable();
+    /// <summary>
+    /// Entries are indexed by their "key" field. Hashtable.Add throws on a repeated key, so a
+    /// second load needs ClearHash first.
+    /// </summary>
+    public void loadFromJson(JSONNode data)
+    {
+        if (data == null)
+        {
+            Debug.Log("read faild");
+            return;
+        }
+
+        foreach (KeyValuePair<string, JSONNode> keyValue in data)
+        {
+            JSONNode item = (JSONNode)keyValue;
+
+            TextItem textItem = new TextItem();
+            textItem.Key = item["key"];
+            textItem.Text = item["text"];
+            hash.Add(textItem.Key, textItem);
+        }
+    }
+
+    /// <summary>
+    /// Returns null for an unknown key.
+    /// </summary>
+    public TextItem GetItem(string key)
+    {
+        return (TextItem)hash[key];
+    }
+
+    /// <summary>
+    /// Must run before loading another language into this table, or the repeated keys throw.
+    /// </summary>
+    public void ClearHash()
+    {
+        hash.Clear();
+    }
+}
+
+public class TextItem
+{
+    private string key = "";
+    private string text = "";
+
+    public string Key
+    {
+        set { key = value; }
+        get { return key; }
+    }
+
+
+    public string Text
+    {
+        set { text = value; }
+        get { return text; }
+    }
+
+}
