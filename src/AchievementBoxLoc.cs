@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Steamworks;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using cakeslice;
 
 /// <summary>
 /// Packs up to three achievement slots upward so hidden slots leave no gap; listens for the Order

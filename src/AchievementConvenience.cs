@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using Steamworks;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using cakeslice;
 
 //必须放在层级合了的成就下
 public class AchievementConvenience : MonoBehaviour

@@ -1,20 +1,28 @@
 using UnityEngine;
 
-class AchievementData
+public class AchievementData
 {
-    public string steamID;
+    /// <summary>
+    /// "NULL" is used only as the default text; DoStart always overwrites it.
+    /// </summary>
+    public string steamID = "NULL";
     public string name;
     /// <summary>
     /// Fixed three slots, created up front so they are never null after construction.
     /// </summary>
-    public AchievementOne achievement1 = new AchievementOne();
-    public AchievementOne achievement2 = new AchievementOne();
-    public AchievementOne achievement3 = new AchievementOne();
+    public Achievement achievement1 = new Achievement();
+    public Achievement achievement2 = new Achievement();
+    public Achievement achievement3 = new Achievement();
 }
 
-class AchievementOne
+public class AchievementOne
 {
     public string title;
     public string content;
     public Vector4 speLoc;
+}
+
+public class Achievement : AchievementOne
+{
+    public bool canDo = false;
 }

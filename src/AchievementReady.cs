@@ -211,36 +211,3 @@ public class AchievementReady : MonoBehaviour
 
     }
 }
-
-//创建对象(成就信息)
-public class AchievementData
-{
-    /// <summary>
-    /// "NULL" is used only as the default text; DoStart always overwrites it.
-    /// </summary>
-    public string steamID= "NULL";
-    public string name;
-
-    public Achievement achievement1 = new Achievement();
-    public Achievement achievement2 = new Achievement();
-    public Achievement achievement3 = new Achievement();
-}
-
-public class Achievement
-{
-    public bool canDo = false;
-     public string title;
-    public string content;
-}
-
-//临时文本信息
-public class TextData
-{
-    public string steamID;
-    public string name;
-    public string title;
-    public string content;
-    public string index;
-
-    
-}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Ookii.Dialogs;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using DG.Tweening;
-using Ookii.Dialogs;
 using System.Windows.Forms;
 using Steamworks;
 using LitJson;
@@ -256,11 +255,11 @@ public class MainSceneScript : MonoBehaviour
                 //所以这儿判断方向为left时.让玩家的某个移动锁定.锁定后（留有bug可以再瞬间向左移动，不需轻易按Left键）↓
                 if (dir == Vector2.left)
                 {
-                    player.GetComponent<Player>().Move(-0.01f);
+                    player.GetComponent<Player>().Move(-0.01f, false, false);
                 }
                 Debug.Log("一堆bug  locExit.position.x=" + locExit.position.x);
                 player.transform.position = locExit.position;
-                player.GetComponent<Player>().Stop();
+                player.GetComponent<Player>().Stop(true);
                 player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
                 // Kinematic so gravity and collisions do not stop the player sliding out of the
                 // pipe at 1.5 units/s along the exit direction.

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using LitJson;
 using UnityEngine;
-using UnityEngine.Networking;
 
 public abstract class MonoSingleton<T> : MonoBehaviour where T : MonoSingleton<T>
 {

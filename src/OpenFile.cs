@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using Ookii.Dialogs;
 using System.Windows.Forms;
 
 

@@ -31,10 +31,10 @@ public class OpenFileDialog
     /// chosen path.
     /// </summary>
     [DllImport("Comdlg32.dll", SetLastError = true, ThrowOnUnmappableChar = true, CharSet = CharSet.Auto)]
-    public static extern bool GetOpenFileName([In, Out] OpenFileDlg ofd);
+    public static extern bool GetOpenFileName([In, Out] OpenFileWindows ofd);
 }
 public class SaveFileDialog
 {
     [DllImport("Comdlg32.dll", SetLastError = true, ThrowOnUnmappableChar = true, CharSet = CharSet.Auto)]
-    public static extern bool GetSaveFileName([In, Out] SaveFileDlg ofd);
+    public static extern bool GetSaveFileName([In, Out] OpenFileWindows ofd);
 }

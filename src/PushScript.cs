@@ -1,7 +1,6 @@
 using System.Runtime;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Serialization;
 
 /// <summary>
 /// A word tile. Only tiles of type A start sentences; type B tiles (Is, And) join words, and type C

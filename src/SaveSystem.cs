@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.Networking;
 
 /// <summary>
 /// Written as JSON by JsonUtility. Each field mirrors one PlayerPrefs key.

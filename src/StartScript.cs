@@ -74,7 +74,7 @@ public class StartScript : MonoBehaviour
         if (left)
         {
             // A tiny move makes the player start facing left.
-            player.GetComponent<Player>().Move(-0.1f);
+            player.GetComponent<Player>().Move(-0.1f, false, false);
         }
 
 

@@ -1,7 +1,7 @@
 using LitJson;
 using UnityEngine;
 
-class TextData
+public class TextData
 {
     /// <summary>
     /// Plain fields kept as public so they can be filled from JSON by name.

@@ -1,0 +1,7 @@
+public enum ActionType
+{
+    Move,
+    Delay,
+    Rotate,
+    Scale,
+}

@@ -1,0 +1,9 @@
+public enum BubbleKey
+{
+    BubbleCanNotBack,
+    BubbleOver,
+    BubbleOverYes,
+    BubbleScareMe,
+    BubbleSeemsFly,
+    BubbleStart,
+}

@@ -1,0 +1,7 @@
+public enum BulletPower
+{
+    None,
+    Light,
+    Normal,
+    Heavy,
+}

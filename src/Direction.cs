@@ -1,0 +1,7 @@
+public enum Direction
+{
+    Left,
+    Right,
+    Up,
+    Down,
+}

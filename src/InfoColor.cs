@@ -1,0 +1,6 @@
+public enum InfoColor
+{
+    Black,
+    Green,
+    Red,
+}

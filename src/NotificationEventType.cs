@@ -1,0 +1,8 @@
+public enum NotificationEventType
+{
+    Text,
+    Image,
+    Sprite,
+    Order,
+    StatRecieve,
+}

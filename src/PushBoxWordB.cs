@@ -1,0 +1,6 @@
+public enum PushBoxWordB
+{
+    None,
+    Is,
+    And,
+}

@@ -1,0 +1,20 @@
+public enum PushBoxWordC
+{
+    None,
+    You,
+    Win,
+    Stop,
+    Push,
+    Defeat,
+    Float,
+    Sink,
+    Melt,
+    Hot,
+    Blast,
+    Open,
+    Shut,
+    Strong,
+    Weak,
+    Swim,
+    Collect,
+}

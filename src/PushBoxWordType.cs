@@ -1,0 +1,6 @@
+public enum PushBoxWordType
+{
+    A,
+    B,
+    C,
+}

@@ -1,0 +1,14 @@
+public enum TextKey
+{
+    Loading,
+    Responsing,
+    ConfirmOnSteam,
+    AchievementUsed,
+    NotOwn,
+    NoTitleOrContent,
+    EmailFormat,
+    DefaultPic,
+    Emailing,
+    EmailSuccess,
+    EmailFaild,
+}
