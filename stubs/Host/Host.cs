@@ -42,6 +42,12 @@ namespace StandIn
 
         public static float Time { get { return Engine.time; } }
 
+        /// <summary>The scene's objects of that name, active or not.</summary>
+        public static GameObject[] Objects(string name)
+        {
+            return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Where(Engine.SceneObjects(), g => g.name == name));
+        }
+
         public static void Frame(float dt = Step) { Engine.Frame(dt); }
 
         public static void RunFrames(int frames, float dt = Step)

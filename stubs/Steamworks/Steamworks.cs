@@ -10,38 +10,13 @@ namespace Steamworks
         k_EResultFail = 2,
     }
 
-    public struct AccountID_t : IEquatable<AccountID_t>
+    public struct AccountID_t
     {
         internal uint m_AccountID;
 
         internal AccountID_t(uint value)
         {
             m_AccountID = value;
-        }
-
-        public static bool operator ==(AccountID_t a, AccountID_t b)
-        {
-            return a.m_AccountID == b.m_AccountID;
-        }
-
-        public static bool operator !=(AccountID_t a, AccountID_t b)
-        {
-            return a.m_AccountID != b.m_AccountID;
-        }
-
-        public bool Equals(AccountID_t other)
-        {
-            return m_AccountID == other.m_AccountID;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is AccountID_t && Equals((AccountID_t)obj);
-        }
-
-        public override int GetHashCode()
-        {
-            return m_AccountID.GetHashCode();
         }
 
         public override string ToString()
@@ -78,7 +53,7 @@ namespace Steamworks
 
     public struct UserAchievementStored_t
     {
-        public string m_rgchAchievementName { get; set; }
+        public string m_rgchAchievementName { get; internal set; }
         public uint m_nMaxProgress;
     }
 

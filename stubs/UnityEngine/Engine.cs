@@ -168,8 +168,11 @@ namespace UnityEngine
         {
             MethodInfo[] methods = Methods(c.GetType(), name);
             if (methods.Length == 0) return false;
-            MethodInfo m = methods.FirstOrDefault(x => x.GetParameters().Length == 1 && (arg == null || x.GetParameters()[0].ParameterType.IsInstanceOfType(arg)))
-                ?? methods.FirstOrDefault(x => x.GetParameters().Length == 0);
+            // A message with an argument goes to the form that takes it; Invoke and the others to the one without.
+            MethodInfo m = arg == null
+                ? methods.FirstOrDefault(x => x.GetParameters().Length == 0)
+                : methods.FirstOrDefault(x => x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType.IsInstanceOfType(arg))
+                    ?? methods.FirstOrDefault(x => x.GetParameters().Length == 0);
             if (m == null) return false;
             object[] args = m.GetParameters().Length == 1 ? new[] { arg } : new object[0];
             Guard<object>(c, () => m.Invoke(c, args), null);
