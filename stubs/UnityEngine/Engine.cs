@@ -113,13 +113,14 @@ namespace UnityEngine
             if (loadingDepth > 0 || go.isAsset) return;
             bool now = go.activeInHierarchy;
             if (was == now) return;
-            Walk(go.transform, now);
+            Walk(go.transform, now, true);
         }
 
-        static void Walk(Transform t, bool now)
+        // The root's own flag has just changed; below it, an inactive object keeps its subtree as it was.
+        static void Walk(Transform t, bool now, bool root)
         {
             GameObject go = t.gameObject;
-            if (!go.activeSelf || go.destroyed) return;
+            if (!root && !go.activeSelf || go.destroyed) return;
             foreach (Component c in go.components.ToArray())
             {
                 if (now) Activate(c);
@@ -129,7 +130,7 @@ namespace UnityEngine
                     foreach (Coroutine r in coroutines) if (r.owner == c) r.done = true;
                 }
             }
-            foreach (Transform child in t.children.ToArray()) Walk(child, now);
+            foreach (Transform child in t.children.ToArray()) Walk(child, now, false);
         }
 
         internal static void EnabledChanged(Behaviour b)
