@@ -17,7 +17,6 @@ namespace UnityEngine
             internal get { return Engine.timeScale; }
             set { Engine.timeScale = value; }
         }
-        internal static float time { get { return Engine.time; } }
     }
 
     public static class Input

@@ -160,11 +160,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool HasMessage(Component c, string name)
-        {
-            return Methods(c.GetType(), name).Length > 0;
-        }
-
         internal static bool Send(Component c, string name, object arg = null)
         {
             MethodInfo[] methods = Methods(c.GetType(), name);
@@ -406,6 +401,7 @@ namespace UnityEngine
             Physics2D.gravity = new Vector2(0f, -9.81f);
             Physics.gravity = new Vector3(0f, -9.81f, 0f);
             AudioListener.volume = 1f;
+            AudioSource.Reset();
             Application.Reset();
             DG.Tweening.TweenManager.Reset();
             Steamworks.SteamStandIn.Reset();

@@ -89,7 +89,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        internal bool isTrigger;
         internal bool effector;
         internal Vector2 offset;
 
