@@ -76,7 +76,7 @@ namespace UnityEngine
         {
             if (componentType == typeof(RectTransform))
             {
-                if (!(m_transform is RectTransform)) m_transform.BecomeRect();
+                m_transform.BecomeRect();
                 return m_transform;
             }
             Component c = (Component)Activator.CreateInstance(componentType, true);

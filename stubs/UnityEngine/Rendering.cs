@@ -153,7 +153,7 @@ namespace UnityEngine
 
         internal override void Attached()
         {
-            if (!(gameObject.transform is RectTransform)) gameObject.transform.BecomeRect();
+            gameObject.transform.BecomeRect();
         }
     }
 

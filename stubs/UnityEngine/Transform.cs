@@ -141,6 +141,7 @@ namespace UnityEngine
         // Turns this plain transform into a RectTransform (what a UI component asks for), in place of the old one.
         internal void BecomeRect()
         {
+            if (this is RectTransform) return;
             RectTransform r = new RectTransform();
             r.m_gameObject = m_gameObject;
             r.m_LocalPosition = m_LocalPosition;

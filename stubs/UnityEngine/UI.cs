@@ -51,7 +51,7 @@ namespace UnityEngine.UI
 
         internal override void Attached()
         {
-            if (!(gameObject.transform is RectTransform)) gameObject.transform.BecomeRect();
+            gameObject.transform.BecomeRect();
         }
     }
 
