@@ -27,9 +27,8 @@ public class LevelConfig
             levelItem.Scene = item["scene"];
             levelItem.NextLevel = item["nextLevel"];
 
-            // Hashtable.Add throws on a repeated key, so keys in the file must be unique and
-            // loading into the same table twice throws.
-            hash.Add(levelItem.Key, levelItem);
+            // A repeated key replaces the entry before it, so loading the table again refreshes it.
+            hash[levelItem.Key] = levelItem;
         }
     }
 

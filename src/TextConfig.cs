@@ -7,8 +7,7 @@ public class TextConfig
 {
     private Hashtable hash = new Hashtable();
     /// <summary>
-    /// Entries are indexed by their "key" field. Hashtable.Add throws on a repeated key, so a
-    /// second load needs ClearHash first.
+    /// Entries are indexed by their "key" field; a repeated key replaces the entry before it.
     /// </summary>
     public void loadFromJson(JSONNode data)
     {
@@ -25,7 +24,7 @@ public class TextConfig
             TextItem textItem = new TextItem();
             textItem.Key = item["key"];
             textItem.Text = item["text"];
-            hash.Add(textItem.Key, textItem);
+            hash[textItem.Key] = textItem;
         }
     }
 
@@ -38,7 +37,7 @@ public class TextConfig
     }
 
     /// <summary>
-    /// Must run before loading another language into this table, or the repeated keys throw.
+    /// Empties the table, so that keys missing from the next language are not left behind.
     /// </summary>
     public void ClearHash()
     {
