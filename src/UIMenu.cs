@@ -39,6 +39,7 @@ public class UIMenu : MonoBehaviour
     /// </summary>
     public void OnClickContinueGame()
     {
+        GM.Instance.ReplaceSceneWithEffect("Main");
     }
 
     /// <summary>
