@@ -697,6 +697,7 @@ public class GM : MonoBehaviour {
 
     public void NextDialog()
     {
+        Instantiate((GameObject)Resources.Load("Prefabs/UI/NextDialog"), GameObject.Find("Canvas/UI").transform);
     }
     //输的时候出现输的对话框适用于19关玩法
     public void DefeatDialog()
