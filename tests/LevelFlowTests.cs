@@ -126,8 +126,9 @@ namespace Tests
             Assert.True(Pub.g_finish);
             Assert.True(player.GetComponent<Player>().GetIsStop());
             Assert.Null(player.GetComponent<Rigidbody2D>());
+            Host.Run(0.4f);
             Assert.Null(DialogUnderUI("WinDialog"));
-            Host.Run(0.5f);
+            Host.Run(0.15f);
             Assert.NotNull(DialogUnderUI("WinDialog"));
             Assert.Empty(Host.Exceptions);
         }
