@@ -86,6 +86,13 @@ public class PushGlobal : MonoBehaviour {
 
     private void FlagReset()
     {
+        // A player destroyed by this step's rules is gone only now, after the frame of the check.
+        if (!Pub.g_finish && GM.Instance.IsDefeat())
+        {
+            Pub.g_finish = true;
+            Invoke("Restart", 2);
+            return;
+        }
         flag = true;
     }
 

@@ -247,7 +247,7 @@ public class PushPlayer : MonoBehaviour
                             // A weak block that is blocked breaks instead of moving, and rules are
                             // re-evaluated after 0.1 s.
                             Destroy(obj.gameObject);
-                            GM.Instance.ShowObjectEffect(weakEffect, transform, 0.55f, 0, 0, 0.55f);
+                            GM.Instance.ShowObjectEffect(weakEffect, obj.transform, 0.55f, 0, 0, 0.55f);
                             AudioManager.Instance.Play(weakClip);
                             GameObject.Find("Global").GetComponent<PushGlobal>().ConditionDelay(0.1f);
                             return false;
@@ -286,7 +286,7 @@ public class PushPlayer : MonoBehaviour
                     {
                         UnityEngine.Debug.Log("shizai这里吗" + obj.gameObject.name);
                         Destroy(obj.gameObject);
-                        GM.Instance.ShowObjectEffect(weakEffect, transform, 0.55f, 0, 0, 0.55f);
+                        GM.Instance.ShowObjectEffect(weakEffect, obj.transform, 0.55f, 0, 0, 0.55f);
 
                         AudioManager.Instance.Play(weakClip);
                         GameObject.Find("Global").GetComponent<PushGlobal>().ConditionDelay(0.1f);
