@@ -94,6 +94,8 @@ public class AchievementBox : MonoBehaviour
             desc = data.content;
             string imageName = data.steamID + "_" + data.index + "_img";
             image = Resources.Load<Sprite>("Images/Achievement/" + textPath + "/" + imageName);
+            text.GetComponent<AchievmentShowTextScript>().SetText(name, desc);
+            objActived.GetComponent<SpriteRenderer>().sprite = image;
 
             GameObject playerName = transform.parent.parent.Find("Flag").Find("Name").gameObject;
             playerName.GetComponent<TextMesh>().text = data.name;

@@ -57,9 +57,9 @@ public class AchievementBoxLoc : MonoBehaviour
             //第一个存在，则确认第二个
             if (!a2.activeInHierarchy)
             {
-                // Slots one and three are shown but two is hidden, so three drops to the first
-                // position.
-                a3.transform.localPosition = p1;
+                // Slots one and three are shown but two is hidden, so three moves to the second
+                // position, right after slot one.
+                a3.transform.localPosition = p2;
             }
         }
         

@@ -5,7 +5,6 @@
 public enum GameAchievement
 {
     CUSTOM_111_1,
-    CUSTOM_111_2,
     CUSTOM_111_3,
     CUSTOM_222_3,
 }
