@@ -14,11 +14,11 @@ public class FileTools : MonoBehaviour
 {
 
     //默认路径
-    string defaultPath = @"E:\Mess Adventures开发相关\自定义成就\";
+    public string defaultPath = @"E:\Mess Adventures开发相关\自定义成就\";
     //下载路径
-    string downloadPath = @"C:\Users\Alex\Downloads\Mess\";
+    public string downloadPath = @"C:\Users\Alex\Downloads\Mess\";
     //游戏中读取图片的路径
-    string gamePath = @"D:\project\unity\Mess\Assets\Resources\Images\Achievement\";
+    public string gamePath = @"D:\project\unity\Mess\Assets\Resources\Images\Achievement\";
     string data;
 
     //日期输入
@@ -155,7 +155,7 @@ public class FileTools : MonoBehaviour
             foreach (string f in files)
             {
                 //获取文件名
-                string nfilename = f.Substring(f.LastIndexOf("\\") + 1, f.Length - f.LastIndexOf("\\") - 1);
+                string nfilename = Path.GetFileName(f);
                 //这个文件名后面有steam id
                 string[] name = nfilename.Split('_');
                 //接着读里面所有的目录
@@ -163,7 +163,7 @@ public class FileTools : MonoBehaviour
                 foreach (string d in dirs)
                 {
                     //获取目录名字
-                    string directoryName = d.Substring(d.LastIndexOf("\\") + 1, d.Length - d.LastIndexOf("\\") - 1);
+                    string directoryName = Path.GetFileName(d);
                     //目录的id
                     string[] id = directoryName.Split('_');
                     // The part of the file name before its first '_' must equal the part of the
@@ -181,7 +181,7 @@ public class FileTools : MonoBehaviour
             //删掉下载目录jpg
             foreach (string f in files)
             {
-                string nfilename = f.Substring(f.LastIndexOf("\\") + 1, f.Length - f.LastIndexOf("\\") - 1);
+                string nfilename = Path.GetFileName(f);
                 // Deletion runs only after all copies, and only for names containing .jpg; other
                 // files stay in downloadPath.
                 if (nfilename.Contains(".jpg"))
@@ -225,7 +225,7 @@ public class FileTools : MonoBehaviour
                 foreach (var img in f)
                 {
                     //获取文件名
-                    string nfilename = img.Substring(img.LastIndexOf("\\") + 1, img.Length - img.LastIndexOf("\\") - 1);
+                    string nfilename = Path.GetFileName(img);
                     File.Copy(img, gameDatePath +nfilename, true);
                 }
             }

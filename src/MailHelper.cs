@@ -54,7 +54,8 @@ public class MailHelper
         mailMessage.Attachments.Add(att);
 
         //SMTP服务器发送
-        SmtpClient client = new SmtpClient("smtp.qq.com")
+        // GAME_SMTP_HOST and GAME_SMTP_PORT point the mail at another server, such as a receiver on this machine.
+        SmtpClient client = new SmtpClient(Environment.GetEnvironmentVariable("GAME_SMTP_HOST") ?? "smtp.qq.com", int.Parse(Environment.GetEnvironmentVariable("GAME_SMTP_PORT") ?? "25"))
         {
             Credentials = new NetworkCredential(mEmailAcount, mEmailPassword)//邮箱账号密码
         };

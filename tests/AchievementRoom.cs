@@ -10,7 +10,7 @@ namespace Tests
     /// </summary>
     class AchievementRoom
     {
-        public GameObject player, plant, arrow, boundry, messagebox, confirmbox;
+        public GameObject player, plant, arrow, boundry, messagebox, confirmbox, stand;
         public UIAchievement ui;
         public UIAchievementSlot[] slots = new UIAchievementSlot[3];
         public InputField email;
@@ -19,19 +19,12 @@ namespace Tests
         {
             PlayerPrefs.SetString("data_save_" + Pub.g_dataIndex, record);
             GameObject entry = Host.Prefab("Prefabs/Achievement/PlayerSteamInfo", Entry);
-            Sprite defaultPic = Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f));
-            defaultPic.name = "pic_default";
+            Sprite defaultPic = DefaultPic();
             Host.Build(() =>
             {
                 new GameObject("Global").AddComponent<GM>();
                 new GameObject("AudioManager").AddComponent<AudioManager>();
-                player = new GameObject("Player") { tag = "Player" };
-                player.AddComponent<Rigidbody2D>();
-                player.AddComponent<BoxCollider2D>();
-                Child(player, "GroundCheck");
-                Child(player, "CeilingCheck");
-                Child(player, "Sprite").AddComponent<Animator>();
-                player.AddComponent<Player>();
+                player = Player();
 
                 plant = new GameObject("Plant");
                 Child(Child(plant, "0"), "Achievements").AddComponent<OrderScript>();
@@ -55,23 +48,61 @@ namespace Tests
                 Child(messagebox, "Content").AddComponent<Text>();
                 confirmbox = Child(ui.gameObject, "ConfirmBox");
                 Child(confirmbox, "Index").AddComponent<Text>();
+                messagebox.transform.localScale = confirmbox.transform.localScale = Vector3.zero;
                 ui.messagebox = messagebox;
                 ui.confirmbox = confirmbox;
+                ui.transform.localScale = Vector3.zero;
+                MoveObject open = ui.gameObject.AddComponent<MoveObject>();
+                open.auto = open.loop = false;
+                open.arrayMove = new[] { new MoveAction { type = ActionType.Scale, time = 0.3f, x = 1f, y = 1f, z = 1f } };
+                ui.mask.AddComponent<MoveObject>().auto = false;
+                stand = new GameObject("ShowAchievement");
+                stand.AddComponent<BoxCollider2D>();
+                ShowAchievementUI show = stand.AddComponent<ShowAchievementUI>();
+                show.achievement = ui.gameObject;
+                show.mask = ui.mask;
+                show.player = player;
                 ui.slots = new GameObject[3];
                 for (int i = 0; i < 3; i++)
                 {
-                    GameObject slot = Child(ui.content, "Slot" + i);
-                    Child(Child(slot, "TextInfo"), "Text").AddComponent<Text>().gameObject.AddComponent<Localization>();
-                    Child(slot, "InputTitle").AddComponent<InputField>();
-                    Child(slot, "InputContent").AddComponent<InputField>();
-                    Child(Child(slot, "Pic"), "Image").AddComponent<Image>().sprite = defaultPic;
-                    Child(slot, "Lock");
-                    slots[i] = slot.AddComponent<UIAchievementSlot>();
-                    ui.slots[i] = slot;
+                    slots[i] = Slot(ui.content, i, defaultPic);
+                    ui.slots[i] = slots[i].gameObject;
                 }
             });
             Pub.g_curLanguage = "english";
             GM.Instance.loadConfig();
+        }
+
+        public static GameObject Player()
+        {
+            GameObject player = new GameObject("Player") { tag = "Player" };
+            player.AddComponent<Rigidbody2D>();
+            player.AddComponent<BoxCollider2D>();
+            Child(player, "GroundCheck");
+            Child(player, "CeilingCheck");
+            Child(player, "Sprite").AddComponent<Animator>();
+            player.AddComponent<Player>();
+            return player;
+        }
+
+        /// <summary>The scene's own picture in a slot until the player picks one.</summary>
+        public static Sprite DefaultPic()
+        {
+            Sprite pic = Sprite.Create(new Texture2D(64, 64), new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f));
+            pic.name = "pic_default";
+            return pic;
+        }
+
+        /// <summary>A submission slot: its notice, title and content fields, picture and lock.</summary>
+        public static UIAchievementSlot Slot(GameObject parent, int index, Sprite pic)
+        {
+            GameObject slot = Child(parent, "Slot" + index);
+            Child(Child(slot, "TextInfo"), "Text").AddComponent<Text>().gameObject.AddComponent<Localization>();
+            Child(slot, "InputTitle").AddComponent<InputField>();
+            Child(slot, "InputContent").AddComponent<InputField>();
+            Child(Child(slot, "Pic"), "Image").AddComponent<Image>().sprite = pic;
+            Child(slot, "Lock");
+            return slot.AddComponent<UIAchievementSlot>();
         }
 
         /// <summary>The wall entry prefab: a name flag and three slots, each with its box.</summary>

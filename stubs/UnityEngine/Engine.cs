@@ -311,6 +311,7 @@ namespace UnityEngine
             RunStarts();
             foreach (MonoBehaviour mb in Running()) if (mb.live && !mb.destroyed) Send(mb, "FixedUpdate");
             foreach (MonoBehaviour mb in Running()) if (mb.live && !mb.destroyed) Send(mb, "Update");
+            UnitySynchronizationContext.main.Run();
             RunInvokes();
             RunCoroutines();
             DG.Tweening.TweenManager.Update(deltaTime);
@@ -405,6 +406,7 @@ namespace UnityEngine
             Application.Reset();
             DG.Tweening.TweenManager.Reset();
             Steamworks.SteamStandIn.Reset();
+            UnitySynchronizationContext.main.Reset();
         }
     }
 }
