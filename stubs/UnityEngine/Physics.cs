@@ -265,7 +265,7 @@ namespace UnityEngine
         internal float mass = 1f;
         bool m_Kinematic;
 
-        public bool isKinematic { set { m_Kinematic = value; } }
+        public bool isKinematic { internal get { return m_Kinematic; } set { m_Kinematic = value; } }
 
         public void AddForce(Vector3 force)
         {
