@@ -53,7 +53,7 @@ namespace Tests
             Host.Frame();
 
             Host.Trigger(player, item);
-            Assert.NotNull(player.GetComponent<DragObj>());
+            Assert.Equal("cursorTake", player.GetComponent<DragObj>().cursorTexture.name);
             Host.Run(1f);
             Assert.True(item == null);
             Assert.Equal(0f, hand.transform.position.y, 1);
