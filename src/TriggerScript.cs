@@ -36,7 +36,7 @@ public class TriggerScript : MonoBehaviour
             }
             catch
             {
-                Debug.LogError("出问题了" + go.name);
+                Debug.LogError("出问题了" + go);
             }
             
         }
