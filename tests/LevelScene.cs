@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Tests
 {
     /// <summary>
-    /// What a level scene holds around the player: GM on "Global", the AudioManager, "Camera" and "Canvas/UI", the
+    /// What a level scene holds around the player: GM on "Global", the AudioManager, the main camera "Camera" (following the player) and "Canvas/UI", the
     /// defeat and win dialog prefabs, and the player with its check points, sprite, body and both colliders.
     /// Call inside Host.Build.
     /// </summary>
@@ -17,7 +17,10 @@ namespace Tests
             Host.Prefab("Prefabs/UI/WinDialog", () => new GameObject("WinDialog"));
             new GameObject("Global").AddComponent<GM>();
             new GameObject("AudioManager").AddComponent<AudioManager>();
-            new GameObject("Camera").AddComponent<CameraScript>();
+            GameObject camera = new GameObject("Camera") { tag = "MainCamera" };
+            camera.transform.position = new Vector3(playerAt.x, playerAt.y, -10f);
+            camera.AddComponent<Camera>();
+            camera.AddComponent<CameraScript>();
             new GameObject("UI").transform.parent = new GameObject("Canvas").transform;
 
             GameObject go = new GameObject("Player") { tag = "Player" };
