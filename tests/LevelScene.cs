@@ -21,7 +21,9 @@ namespace Tests
             camera.transform.position = new Vector3(playerAt.x, playerAt.y, -10f);
             camera.AddComponent<Camera>();
             camera.AddComponent<CameraScript>();
-            new GameObject("UI").transform.parent = new GameObject("Canvas").transform;
+            GameObject canvas = new GameObject("Canvas");
+            canvas.AddComponent<Canvas>();
+            new GameObject("UI").transform.parent = canvas.transform;
 
             GameObject go = new GameObject("Player") { tag = "Player" };
             go.transform.position = playerAt;
