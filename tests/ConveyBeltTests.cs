@@ -14,7 +14,7 @@ namespace Tests
             GameObject player = null, zone = null, bar = null, flow = null;
             Host.Build(() =>
             {
-                player = LevelScene.Build(new Vector3(1f, 1f, 0f));
+                player = LevelScene.Build(new Vector3(1f, 1f, 0f)).gameObject;
                 GameObject belt = new GameObject("ConveyBelt");
                 belt.AddComponent<ConveyBeltProp>().speed = 2f;
                 GameObject parts = new GameObject("Parts");

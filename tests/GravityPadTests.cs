@@ -16,7 +16,7 @@ namespace Tests
             Material up = new Material(), down = new Material();
             Host.Build(() =>
             {
-                player = LevelScene.Build(new Vector3(0f, 1f, 0f));
+                player = LevelScene.Build(new Vector3(0f, 1f, 0f)).gameObject;
                 shake = new GameObject("Ground").AddComponent<ShakeCamera>();
                 shake.enabled = false;
                 pad = new GameObject("Shift");
@@ -58,7 +58,7 @@ namespace Tests
             GameObject player = null, pad = null;
             Host.Build(() =>
             {
-                player = LevelScene.Build(Vector3.zero);
+                player = LevelScene.Build(Vector3.zero).gameObject;
                 pad = new GameObject("Shift");
                 pad.AddComponent<BoxCollider2D>();
                 new GameObject("Look").transform.parent = pad.transform;

@@ -12,7 +12,7 @@ namespace Tests
         // The player standing on a ground box (layer Default, which it counts as ground).
         void BuildLevel(Vector3 playerAt)
         {
-            player = LevelScene.Build(playerAt);
+            player = LevelScene.Build(playerAt).gameObject;
             typeof(Player).GetField("m_WhatIsGround", BindingFlags.NonPublic | BindingFlags.Instance)
                 .SetValue(player.GetComponent<Player>(), (LayerMask)1);
             GameObject ground = new GameObject("Ground");

@@ -14,7 +14,7 @@ namespace Tests
             GameObject player = null, platform = null, grower = null;
             Host.Build(() =>
             {
-                player = LevelScene.Build(new Vector3(0f, 1f, 0f));
+                player = LevelScene.Build(new Vector3(0f, 1f, 0f)).gameObject;
                 platform = new GameObject("Platform");
                 platform.AddComponent<BoxCollider2D>();
                 platform.AddComponent<PlantformOnWay>().y = 2f;
@@ -67,7 +67,7 @@ namespace Tests
             Timer clock = null;
             Host.Build(() =>
             {
-                player = LevelScene.Build(Vector3.zero);
+                player = LevelScene.Build(Vector3.zero).gameObject;
                 new GameObject("Bgm").AddComponent<AudioSource>();
                 CameraScript1_16 director = Host.Objects("Camera")[0].AddComponent<CameraScript1_16>();
                 clock = new GameObject("Timer").AddComponent<Text>().gameObject.AddComponent<Timer>();
@@ -104,7 +104,7 @@ namespace Tests
             Rigidbody2D body = null;
             Host.Build(() =>
             {
-                player = LevelScene.Build(new Vector3(20f, 0f, 0f));
+                player = LevelScene.Build(new Vector3(20f, 0f, 0f)).gameObject;
                 body = new GameObject("Same").AddComponent<Rigidbody2D>();
                 body.gameObject.AddComponent<JumpSameScript1_2>().player = player;
             });

@@ -1,33 +1,62 @@
+using System.Reflection;
 using StandIn;
 using UnityEngine;
 
 namespace Tests
 {
-    /// <summary>What every level scene holds for the player's jobs: GM on "Global", the sounds, the camera and the
-    /// player with its check points, sprite, body and colliders. Call inside Host.Build.</summary>
-    static class LevelScene
+    /// <summary>
+    /// What a level scene holds around the player: GM on "Global", the AudioManager, the main camera "Camera" (following the player) and "Canvas/UI", the
+    /// defeat and win dialog prefabs, and the player with its check points, sprite, body and both colliders.
+    /// Call inside Host.Build.
+    /// </summary>
+    internal static class LevelScene
     {
-        internal static GameObject Build(Vector3 playerAt)
+        public static Player Build(Vector3 playerAt, int groundMask = 1)
         {
+            Host.Prefab("Prefabs/UI/DefeatDialog", () => new GameObject("DefeatDialog"));
+            Host.Prefab("Prefabs/UI/WinDialog", () => new GameObject("WinDialog"));
             new GameObject("Global").AddComponent<GM>();
             new GameObject("AudioManager").AddComponent<AudioManager>();
-            new GameObject("Camera");
-            new GameObject("UI").transform.parent = new GameObject("Canvas").transform;
-            Host.Prefab("Prefabs/UI/DefeatDialog", () => new GameObject("DefeatDialog"));
-            GameObject player = new GameObject("Player") { tag = "Player" };
-            foreach (string part in new[] { "GroundCheck", "CeilingCheck", "Sprite" })
-                new GameObject(part).transform.parent = player.transform;
-            player.transform.position = playerAt;
-            player.transform.Find("Sprite").gameObject.AddComponent<Animator>();
-            player.transform.Find("Sprite").gameObject.AddComponent<SpriteRenderer>();
-            player.AddComponent<Rigidbody2D>();
-            player.AddComponent<BoxCollider2D>();
-            player.AddComponent<PolygonCollider2D>();
-            player.AddComponent<Player>();
+            GameObject camera = new GameObject("Camera") { tag = "MainCamera" };
+            camera.transform.position = new Vector3(playerAt.x, playerAt.y, -10f);
+            camera.AddComponent<Camera>();
+            camera.AddComponent<CameraScript>();
+            GameObject canvas = new GameObject("Canvas");
+            canvas.AddComponent<Canvas>();
+            new GameObject("UI").transform.parent = canvas.transform;
+
+            GameObject go = new GameObject("Player") { tag = "Player" };
+            go.transform.position = playerAt;
+            Child(go, "GroundCheck", new Vector3(0f, -0.5f, 0f));
+            Child(go, "CeilingCheck", new Vector3(0f, 0.5f, 0f));
+            GameObject sprite = Child(go, "Sprite", Vector3.zero);
+            sprite.AddComponent<Animator>();
+            sprite.AddComponent<SpriteRenderer>();
+            go.AddComponent<Rigidbody2D>();
+            go.AddComponent<BoxCollider2D>();
+            go.AddComponent<PolygonCollider2D>();
+            Player player = go.AddComponent<Player>();
+            typeof(Player).GetField("m_WhatIsGround", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(player, (LayerMask)groundMask);
             return player;
         }
 
-        internal static MoveObject Mover(string name, bool auto, params MoveAction[] steps)
+        static GameObject Child(GameObject parent, string name, Vector3 local)
+        {
+            GameObject child = new GameObject(name);
+            child.transform.parent = parent.transform;
+            child.transform.localPosition = local;
+            return child;
+        }
+
+        public static GameObject Box(string name, Vector3 at, string tag = "Untagged", int layer = 0)
+        {
+            GameObject go = new GameObject(name) { tag = tag, layer = layer };
+            go.transform.position = at;
+            go.AddComponent<BoxCollider2D>();
+            return go;
+        }
+
+        public static MoveObject Mover(string name, bool auto, params MoveAction[] steps)
         {
             MoveObject mover = new GameObject(name).AddComponent<MoveObject>();
             mover.auto = auto;
@@ -36,7 +65,7 @@ namespace Tests
             return mover;
         }
 
-        internal static MoveAction Step(ActionType type, float time, float x = 0f, float y = 0f, float speed = 0f)
+        public static MoveAction Step(ActionType type, float time, float x = 0f, float y = 0f, float speed = 0f)
         {
             return new MoveAction { type = type, time = time, x = x, y = y, speed = speed };
         }

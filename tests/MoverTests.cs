@@ -54,7 +54,7 @@ namespace Tests
             MoveObject door = null, auto = null;
             Host.Build(() =>
             {
-                player = LevelScene.Build(Vector3.zero);
+                player = LevelScene.Build(Vector3.zero).gameObject;
                 door = LevelScene.Mover("Door", false, LevelScene.Step(ActionType.Move, 1f, y: 2f));
                 auto = LevelScene.Mover("Auto", true, LevelScene.Step(ActionType.Move, 1f, y: 2f));
                 zone = new GameObject("Zone");
@@ -80,7 +80,7 @@ namespace Tests
             MoveObject door = null;
             Host.Build(() =>
             {
-                player = LevelScene.Build(Vector3.zero);
+                player = LevelScene.Build(Vector3.zero).gameObject;
                 door = LevelScene.Mover("Door", false, LevelScene.Step(ActionType.Move, 0f, x: 1f));
                 zone = new GameObject("Zone");
                 zone.AddComponent<BoxCollider2D>();
@@ -120,7 +120,7 @@ namespace Tests
             MoveObject running = null, waiting = null;
             Host.Build(() =>
             {
-                player = LevelScene.Build(Vector3.zero);
+                player = LevelScene.Build(Vector3.zero).gameObject;
                 running = LevelScene.Mover("Block", true, LevelScene.Step(ActionType.Move, 2f, x: 4f));
                 running.gameObject.AddComponent<EnemyFollow>();
                 waiting = LevelScene.Mover("Waiting", false, LevelScene.Step(ActionType.Move, 1f, x: 4f));
@@ -151,7 +151,7 @@ namespace Tests
             MoveObject[] movers = new MoveObject[4];
             Host.Build(() =>
             {
-                player = LevelScene.Build(Vector3.zero);
+                player = LevelScene.Build(Vector3.zero).gameObject;
                 for (int i = 0; i < 3; i++) blocks[i] = new GameObject("Block" + i).AddComponent<SpriteRenderer>();
                 for (int i = 0; i < 4; i++) movers[i] = LevelScene.Mover("Smash" + i, false, LevelScene.Step(ActionType.Move, 0f, y: -3f));
                 wall = new GameObject("Wall");

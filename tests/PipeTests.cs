@@ -12,7 +12,7 @@ namespace Tests
         {
             Host.Build(() =>
             {
-                player = LevelScene.Build(Vector3.zero);
+                player = LevelScene.Build(Vector3.zero).gameObject;
                 player.AddComponent<IntoPipe>();
                 mouth = new GameObject("Pipe") { tag = "LocTrigger" };
                 mouth.AddComponent<BoxCollider2D>();

@@ -15,7 +15,7 @@ namespace Tests
             Portal door = null;
             Host.Build(() =>
             {
-                player = LevelScene.Build(new Vector3(-0.5f, 1f, 0f));
+                player = LevelScene.Build(new Vector3(-0.5f, 1f, 0f)).gameObject;
                 portal = new GameObject("Portal");
                 portal.AddComponent<BoxCollider2D>();
                 door = portal.AddComponent<Portal>();
@@ -67,7 +67,7 @@ namespace Tests
             GameObject player = null, core = null, teleport = null;
             Host.Build(() =>
             {
-                player = LevelScene.Build(Vector3.zero);
+                player = LevelScene.Build(Vector3.zero).gameObject;
                 core = new GameObject("Core");
                 core.AddComponent<BoxCollider2D>();
                 core.AddComponent<BlackHolePlayer>();
