@@ -1,0 +1,143 @@
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class BossTests : GameTest
+    {
+        static readonly LayerMask Everything = -1;
+
+        Player player;
+        OppsiteBoss boss;
+        CameraScript follow;
+        CameraScript1_14 director;
+        GameObject bar;
+
+        // Level 1_14 as its scene holds it: the duel's camera and countdown, the player and the boss with their HP.
+        void BuildDuel()
+        {
+            EnemyStage.Dialogs();
+            GameObject bullet = Host.Prefab("Prefabs/BossBullet", () =>
+            {
+                GameObject b = new GameObject("BossBullet");
+                b.AddComponent<BoxCollider2D>();
+                b.AddComponent<Rigidbody2D>();
+                b.AddComponent<NormalBullet>();
+                return b;
+            });
+            GameObject bubble = Host.Prefab("Prefabs/BossBubble", () =>
+            {
+                GameObject b = new GameObject("BossBubble");
+                new GameObject("Text").AddComponent<TextMesh>().transform.parent = b.transform;
+                return b;
+            });
+            Host.Build(() =>
+            {
+                EnemyStage.Build();
+                EnemyStage.Ground(20f, 60f);
+                player = EnemyStage.Player(new Vector3(10f, 0f, 0f));
+                player.gameObject.AddComponent<CharactorHp>();
+                GameObject b = EnemyStage.Character("Boss", new Vector3(25f, 0f, 0f));
+                EnemyStage.Serialized(b.AddComponent<EnemyMoveScript>(), "m_WhatIsGround", Everything);
+                b.AddComponent<CharactorHp>();
+                boss = b.AddComponent<OppsiteBoss>();
+                boss.arrayProfebBullet = new[] { bullet };
+                boss.profebBubble = bubble;
+                boss.arraySpeakText = new[] { BubbleKey.BubbleStart };
+                bar = new GameObject("BossHp");
+                new GameObject("Bar").transform.parent = bar.transform;
+                HpScript hp = bar.AddComponent<HpScript>();
+                hp.Hp = b.GetComponent<CharactorHp>();
+                hp.cross = new GameObject("Cross");
+                hp.cross.SetActive(false);
+
+                GameObject camera = new GameObject("Camera");
+                camera.transform.position = new Vector3(0f, 3f, -10f);
+                follow = camera.AddComponent<CameraScript>();
+                director = camera.AddComponent<CameraScript1_14>();
+                director.number1 = EnemyStage.UiImage("1");
+                director.number2 = EnemyStage.UiImage("2");
+                director.number3 = EnemyStage.UiImage("3");
+                director.fight = EnemyStage.UiImage("Fight");
+                director.k = EnemyStage.UiImage("K");
+                director.o = EnemyStage.UiImage("O");
+                director.player = player.gameObject;
+                director.boss = b;
+            });
+            Pub.g_curLanguage = "english";
+            GM.Instance.loadConfig();
+        }
+
+        // E4: the 3-2-1-FIGHT countdown freezes everyone, then hands control to the player and the boss, who walks
+        // toward the player, fires and taunts; the boss's HP at 0 crosses its bar and opens the win dialog.
+        [Fact]
+        public void CountdownHandsTheDuelToPlayerAndBossAndTheBossCanBeBeaten()
+        {
+            BuildDuel();
+            Host.Run(0.25f);
+            Assert.False(player.enabled);
+            Assert.False(boss.enabled);
+            Assert.False(follow.enabled);
+            Assert.Equal(18f, follow.transform.position.x);
+
+            Host.Run(4.95f);
+            Assert.True(director.number1 == null && director.number2 == null && director.number3 == null && director.fight == null);
+            Assert.True(player.enabled && boss.enabled && follow.enabled);
+            Assert.False(player.GetIsStop());
+            Assert.Equal(-10f, boss.GetComponent<Rigidbody2D>().velocity.x);
+
+            Host.Run(4f);
+            GameObject shot = GameObject.Find("BossBullet(Clone)");
+            Assert.NotNull(shot);
+            Assert.Equal(Pub.STRING_TAG_ENEMY, shot.tag);
+            float speed = Mathf.Abs(shot.GetComponent<Rigidbody2D>().velocity.x);
+            Assert.InRange(speed, 5f, 9f);
+
+            GameObject taunt = new GameObject("Taunt") { tag = Pub.STRING_TAG_LOC_TRIGGER };
+            taunt.AddComponent<BoxCollider2D>();
+            Host.Trigger(boss.gameObject, taunt);
+            GameObject bubble = boss.transform.Find("BossBubble(Clone)").gameObject;
+            Assert.Equal("Let's go!", bubble.transform.GetChild(0).GetComponent<TextMesh>().text);
+            Host.Run(4.05f);
+            Assert.True(bubble == null);
+
+            boss.Hurt(60);
+            Assert.False(bar.GetComponent<HpScript>().cross.activeSelf);
+            boss.Hurt(60);
+            Host.Run(0.45f);
+            Assert.True(bar.GetComponent<HpScript>().cross.activeSelf);
+            Assert.Null(EnemyStage.Dialog("WinDialog"));
+            Host.Run(0.1f);
+            Assert.NotNull(EnemyStage.Dialog("WinDialog"));
+            Assert.Empty(Host.Exceptions);
+        }
+
+        // E4: a boss bullet that reaches the player zeroes the player's HP: one second later K and O drop in with
+        // the KO sound, and the defeat dialog follows the duel's longer delay.
+        [Fact]
+        public void PlayerHitInTheDuelShowsKnockOut()
+        {
+            BuildDuel();
+            Host.Run(5.2f);
+            GameObject shot = Object.Instantiate(boss.arrayProfebBullet[0], new Vector3(11f, 0f, 0f), Quaternion.identity);
+            Host.Frame();
+
+            Host.Trigger(player.gameObject, shot);
+            Assert.Equal(0, player.GetComponent<CharactorHp>().HpValue);
+            Vector3 k = director.k.transform.localPosition;
+            Host.Run(0.95f);
+            Assert.Equal(k, director.k.transform.localPosition);
+            Assert.Empty(Host.Objects("Audio: ko"));
+            Host.Run(0.1f);
+            Assert.NotEmpty(Host.Objects("Audio: ko"));
+            Host.Run(1.1f);
+            Assert.Equal(k + new Vector3(0f, 0f, 1000f), director.k.transform.localPosition);
+            Assert.Equal(1000f, director.o.transform.localPosition.z, 3);
+            Assert.Null(EnemyStage.Dialog("DefeatDialog"));
+            Host.Run(1f);
+            Assert.NotNull(EnemyStage.Dialog("DefeatDialog"));
+            Assert.Empty(Host.Exceptions);
+        }
+    }
+}
