@@ -5,7 +5,8 @@ namespace Tests
     /// <summary>What the levels with bosses and enemies hold around them, built as their scenes hold it.</summary>
     static class EnemyStage
     {
-        /// <summary>Global (GM, the bubble prefab), AudioManager, Bgm, "Canvas" with UI and Bubbles, CanvasEffect.</summary>
+        /// <summary>Global (GM, the bubble prefab), AudioManager, Bgm, the main camera, "Canvas" with UI and Bubbles,
+        /// CanvasEffect.</summary>
         public static void Build()
         {
             GameObject global = new GameObject("Global");
@@ -13,6 +14,7 @@ namespace Tests
             global.AddComponent<GlobalProfeb>();
             new GameObject("AudioManager").AddComponent<AudioManager>();
             new GameObject("Bgm").AddComponent<AudioSource>();
+            new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
             GameObject canvas = new GameObject("Canvas");
             canvas.AddComponent<Canvas>();
             new GameObject("UI").transform.parent = canvas.transform;
