@@ -139,5 +139,64 @@ namespace Tests
             Assert.NotNull(EnemyStage.Dialog("DefeatDialog"));
             Assert.Empty(Host.Exceptions);
         }
+
+        // E6: in level 1_23, past x 63 the music turns to bgm4 and past x 67.9 the boss walks left; touching the
+        // player it re-bounds the camera, blocks the way, makes the player cry, taunts after 1.5 s and opens the
+        // defeat dialog after 4 s.
+        [Fact]
+        public void LeftBossWalksLeftAndItsTouchIsADefeat()
+        {
+            LeftBoss left = null;
+            CameraScript camera = null;
+            GameObject speaker = null;
+            EnemyStage.Dialogs();
+            Host.Build(() =>
+            {
+                EnemyStage.Build();
+                EnemyStage.Ground(70f, 40f);
+                player = EnemyStage.Player(new Vector3(60f, 0f, 0f));
+                camera = new GameObject("Camera").AddComponent<CameraScript>();
+                camera.gameObject.AddComponent<CameraFollow1_23>().finish = new GameObject("Finish");
+                camera.GetComponent<CameraFollow1_23>().finish.transform.position = new Vector3(50f, 0f, 0f);
+                GameObject b = EnemyStage.Character("LeftBoss", new Vector3(80f, 0f, 0f));
+                EnemyStage.Serialized(b.AddComponent<EnemyMoveScript>(), "m_WhatIsGround", Everything);
+                left = b.AddComponent<LeftBoss>();
+                left.camera = camera.gameObject;
+                left.speakEnemy = speaker = new GameObject("Enemy");
+                left.block = new GameObject("Block");
+                left.block.SetActive(false);
+            });
+            Pub.g_curLanguage = "english";
+            GM.Instance.loadConfig();
+            AudioSource bgm = GameObject.Find("Bgm").GetComponent<AudioSource>();
+
+            Host.Frame();
+            Assert.Equal("bgm1", bgm.clip.name);
+            player.transform.position = new Vector3(64f, 0f, 0f);
+            Host.Frame();
+            Assert.Equal("bgm4", bgm.clip.name);
+            Assert.True(bgm.isPlaying);
+            Assert.Equal(0f, left.GetComponent<Rigidbody2D>().velocity.x);
+            player.transform.position = new Vector3(68f, 0f, 0f);
+            Host.Frame();
+            Assert.Equal(-10f, left.GetComponent<Rigidbody2D>().velocity.x);
+
+            Host.Trigger(left.gameObject, player.gameObject);
+            Host.Frame();
+            Assert.False(camera.GetComponent<CameraFollow1_23>().enabled);
+            Assert.Equal(11.05f, camera.m_MinWidth);
+            Assert.True(left.block.activeSelf);
+            Transform look = player.transform.Find("Sprite");
+            Assert.Null(look.GetComponent<Animator>());
+            Assert.Equal("mess_cry", look.GetComponent<SpriteRenderer>().sprite.name);
+            Host.Run(1.5f);
+            Bubble bubble = GameObject.Find("Canvas/Bubbles/Bubble(Clone)").GetComponent<Bubble>();
+            Assert.Equal("It seems I can fly!", bubble.text.text);
+            Assert.Equal(speaker, bubble.target);
+            Assert.Null(EnemyStage.Dialog("DefeatDialog"));
+            Host.Run(2.5f);
+            Assert.NotNull(EnemyStage.Dialog("DefeatDialog"));
+            Assert.Empty(Host.Exceptions);
+        }
     }
 }

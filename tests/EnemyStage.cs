@@ -5,13 +5,21 @@ namespace Tests
     /// <summary>What the levels with bosses and enemies hold around them, built as their scenes hold it.</summary>
     static class EnemyStage
     {
-        /// <summary>Global (GM, the bubble prefab), AudioManager, Bgm, the main camera, "Canvas" with UI and Bubbles,
-        /// CanvasEffect.</summary>
+        /// <summary>Global (GM, the speech bubble prefab), AudioManager, Bgm, the main camera, "Canvas" with UI and
+        /// Bubbles, CanvasEffect.</summary>
         public static void Build()
         {
             GameObject global = new GameObject("Global");
             global.AddComponent<GM>();
-            global.AddComponent<GlobalProfeb>();
+            global.AddComponent<GlobalProfeb>().profebBubble = StandIn.Host.Prefab("Prefabs/UI/Bubble", () =>
+            {
+                Bubble bubble = new GameObject("Bubble").AddComponent<Bubble>();
+                bubble.text = new GameObject("Text").AddComponent<UnityEngine.UI.Text>();
+                bubble.bordor = new GameObject("Bordor").AddComponent<UnityEngine.UI.Image>();
+                bubble.text.transform.parent = bubble.transform;
+                bubble.bordor.transform.parent = bubble.transform;
+                return bubble.gameObject;
+            });
             new GameObject("AudioManager").AddComponent<AudioManager>();
             new GameObject("Bgm").AddComponent<AudioSource>();
             new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
