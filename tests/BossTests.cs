@@ -198,5 +198,91 @@ namespace Tests
             Assert.NotNull(EnemyStage.Dialog("DefeatDialog"));
             Assert.Empty(Host.Exceptions);
         }
+
+        PlayerBoss steered;
+        EnemyPlayer hero;
+        ShakeCamera shake;
+
+        // Level 1_5 as its scene holds it: the boss the player steers, the ground it shakes, and the AI hero.
+        void BuildLevel1_5()
+        {
+            EnemyStage.Dialogs();
+            Host.Build(() =>
+            {
+                EnemyStage.Build();
+                shake = EnemyStage.Ground(20f, 60f).AddComponent<ShakeCamera>();
+                shake.enabled = false;
+                GameObject b = EnemyStage.Character("PlayerBoss", new Vector3(5f, 0f, 0f));
+                b.tag = Pub.STRING_TAG_ENEMY;
+                steered = b.AddComponent<PlayerBoss>();
+                EnemyStage.Serialized(steered, "m_WhatIsGround", Everything);
+                steered.m_TopPlant = new GameObject("TopPlant");
+                steered.ground = shake.gameObject;
+                GameObject h = EnemyStage.Character("EnemyPlayer", new Vector3(30f, 0f, 0f));
+                h.tag = Pub.STRING_TAG_PLAYER;
+                h.AddComponent<PolygonCollider2D>();
+                hero = h.AddComponent<EnemyPlayer>();
+                EnemyStage.Serialized(hero, "m_WhatIsGround", Everything);
+            });
+        }
+
+        // E7: the player steers the boss with the axis and shakes the ground; after 10 s the hero runs left, jumps
+        // at a jump trigger and, reaching the finish, wins the level.
+        [Fact]
+        public void HeroRunsAfterTenSecondsJumpsAndReachesTheFinish()
+        {
+            BuildLevel1_5();
+            Host.Axis("Horizontal", 1f);
+            Host.Frame();
+            Host.Frame();
+            Assert.Equal(10f, steered.GetComponent<Rigidbody2D>().velocity.x);
+            GameObject quake = new GameObject("Quake") { tag = Pub.STRING_TAG_LOC_SHAKE };
+            quake.AddComponent<BoxCollider2D>();
+            Host.Trigger(steered.gameObject, quake);
+            Assert.True(shake.enabled);
+            Host.Axis("Horizontal", 0f);
+
+            Host.Run(9.9f);
+            Assert.Equal(0f, hero.GetComponent<Rigidbody2D>().velocity.x);
+            Host.Run(0.1f);
+            Assert.Equal(-10f, hero.GetComponent<Rigidbody2D>().velocity.x);
+
+            GameObject jump = new GameObject("Jump");
+            jump.AddComponent<BoxCollider2D>();
+            jump.AddComponent<LocEnemyPlayerJump>();
+            Host.Trigger(jump, hero.gameObject);
+            Host.Run(0.08f);
+            Assert.Equal(0f, hero.GetComponent<Rigidbody2D>().velocity.y);
+            Host.Run(0.05f);
+            Assert.True(hero.GetComponent<Rigidbody2D>().velocity.y > 0f);
+
+            GameObject finish = new GameObject("Finish") { tag = Pub.STRING_TAG_LOC_FINISH };
+            finish.AddComponent<BoxCollider2D>();
+            Host.Trigger(finish, hero.gameObject);
+            Assert.Equal(Vector2.zero, hero.GetComponent<Rigidbody2D>().velocity);
+            Host.Run(0.45f);
+            Assert.Null(EnemyStage.Dialog("WinDialog"));
+            Host.Run(0.1f);
+            Assert.NotNull(EnemyStage.Dialog("WinDialog"));
+            Assert.Empty(Host.Exceptions);
+        }
+
+        // E7: the boss running into the hero kills it: the hero stops, and 3 s later the boss is frozen and the
+        // defeat dialog opens.
+        [Fact]
+        public void BossKillingTheHeroIsADefeat()
+        {
+            BuildLevel1_5();
+            Host.Frame();
+            Host.Collide(hero.gameObject, steered.gameObject, Vector2.left);
+            Assert.True(hero.IsDead);
+            Host.Run(2.9f);
+            Assert.Null(EnemyStage.Dialog("DefeatDialog"));
+            Host.Run(0.15f);
+            Assert.NotNull(EnemyStage.Dialog("DefeatDialog"));
+            Assert.Equal(0f, steered.m_MaxSpeed);
+            Assert.False(steered.CanJump);
+            Assert.Empty(Host.Exceptions);
+        }
     }
 }
