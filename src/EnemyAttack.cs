@@ -19,9 +19,8 @@ public class EnemyAttack : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// Signed difference: only fires while the player is to the left of this enemy within
-		// range, or anywhere to its right.
-		if (transform.position.x - player.transform.position.x < Mathf.Abs (range)) {
+		// Fires only while the player is within range on either side of this enemy.
+		if (Mathf.Abs (transform.position.x - player.transform.position.x) < range) {
 			if (!canAttack) {
 				canAttack = true;
 				// The random period is drawn once per start, so each attack burst keeps one fixed
