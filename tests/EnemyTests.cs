@@ -154,5 +154,63 @@ namespace Tests
             Assert.Null(sun.GetComponent<PunchFly>());
             Assert.Empty(Host.Exceptions);
         }
+
+        // E12: entering the crusher's area starts its machinery; the stone tracks the player, its collider on once
+        // it comes out of the depth; touching it pins the player to it and carries them off; past z 275 the player
+        // disappears behind the scene and dies, the effect plays, and the defeat dialog opens 2 s later.
+        [Fact]
+        public void StoneCrusherCarriesThePlayerIntoTheDepth()
+        {
+            BuildLevel(10f);
+            EnemeyStoneStart area = null;
+            EnemyStoneScript crusher = null;
+            Host.Build(() =>
+            {
+                MoveObject rig = new GameObject("StoneRig").AddComponent<MoveObject>();
+                rig.auto = rig.loop = false;
+                rig.arrayMove = new[] { new MoveAction { time = 1f, z = 6f } };
+                crusher = new GameObject("EnemyStone").AddComponent<EnemyStoneScript>();
+                crusher.transform.parent = rig.transform;
+                crusher.transform.localPosition = new Vector3(0f, 0f, -5f);
+                crusher.gameObject.AddComponent<BoxCollider2D>().enabled = false;
+                MoveObject sink = crusher.gameObject.AddComponent<MoveObject>();
+                sink.auto = sink.loop = false;
+                sink.arrayMove = new[] { new MoveAction { time = 3f, z = 300f } };
+                crusher.stone = crusher.gameObject;
+                crusher.effect = new GameObject("Effect");
+                crusher.effect.AddComponent<Animator>();
+                crusher.effect.SetActive(false);
+                area = new GameObject("Area").AddComponent<EnemeyStoneStart>();
+                area.gameObject.AddComponent<BoxCollider2D>();
+                area.actionObjs = new[] { rig.gameObject };
+            });
+            Host.Frame();
+            Assert.Equal(new Vector3(10f, 0f, -5f), crusher.transform.position);
+
+            Host.Trigger(area.gameObject, player.gameObject);
+            player.transform.position = new Vector3(12f, 1f, 0f);
+            Host.Run(0.5f);
+            Assert.Equal(new Vector3(12f, 1f, -2f), crusher.transform.position);
+            Assert.False(crusher.GetComponent<BoxCollider2D>().enabled);
+            Host.Run(0.6f);
+            Assert.True(crusher.GetComponent<BoxCollider2D>().enabled);
+
+            Host.Trigger(crusher.gameObject, player.gameObject);
+            player.transform.position = new Vector3(15f, 2f, 0f);
+            Host.Run(1f);
+            Assert.Equal(new Vector2(12f, 1f), (Vector2)player.transform.position);
+            Assert.InRange(player.transform.position.z, crusher.transform.position.z - 2f, crusher.transform.position.z);
+            Assert.True(player.transform.position.z > 50f);
+            Assert.False(player.IsDead);
+            Host.Run(2.1f);
+            Assert.True(player.IsDead);
+            Assert.Equal(-100, player.transform.Find("Sprite").GetComponent<SpriteRenderer>().sortingOrder);
+            Assert.True(crusher.effect.activeSelf);
+            Host.Run(1.5f);
+            Assert.Null(EnemyStage.Dialog("DefeatDialog"));
+            Host.Run(0.6f);
+            Assert.NotNull(EnemyStage.Dialog("DefeatDialog"));
+            Assert.Empty(Host.Exceptions);
+        }
     }
 }
