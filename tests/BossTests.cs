@@ -284,5 +284,44 @@ namespace Tests
             Assert.False(steered.CanJump);
             Assert.Empty(Host.Exceptions);
         }
+
+        // P13: stomping the boss's icon takes 500 from the boss's HP and bounces the player up; stomping the
+        // player's own icon kills the player.
+        [Fact]
+        public void StompingTheIconsHurtsTheBossOrThePlayer()
+        {
+            IconStep bossIcon = null, playerIcon = null;
+            Host.Build(() =>
+            {
+                EnemyStage.Build();
+                new GameObject("Camera").AddComponent<CameraScript>();
+                player = EnemyStage.Player(new Vector3(0f, 2f, 0f));
+                player.gameObject.AddComponent<CharactorHp>();
+                GameObject b = EnemyStage.Character("Boss", new Vector3(20f, 0f, 0f));
+                b.AddComponent<EnemyMoveScript>();
+                b.AddComponent<CharactorHp>().HpValue = 600;
+                boss = b.AddComponent<OppsiteBoss>();
+                foreach (bool own in new[] { false, true })
+                {
+                    IconStep icon = new GameObject(own ? "PlayerIcon" : "BossIcon").AddComponent<IconStep>();
+                    icon.gameObject.AddComponent<BoxCollider2D>();
+                    icon.isPlayers = own;
+                    icon.Player = player.gameObject;
+                    icon.Boss = b;
+                    if (own) playerIcon = icon; else bossIcon = icon;
+                }
+            });
+            Host.Frame();
+
+            Host.Collide(bossIcon.gameObject, player.gameObject, Vector2.down);
+            Assert.Equal(100, boss.GetComponent<CharactorHp>().HpValue);
+            Assert.Equal(new Vector2(0f, 400f * Time.fixedDeltaTime), player.GetComponent<Rigidbody2D>().velocity);
+            Assert.False(player.IsDead);
+
+            Host.Collide(playerIcon.gameObject, player.gameObject, Vector2.down);
+            Assert.Equal(0, player.GetComponent<CharactorHp>().HpValue);
+            Assert.True(player.IsDead);
+            Assert.Empty(Host.Exceptions);
+        }
     }
 }
