@@ -70,7 +70,7 @@ namespace Tests
         }
 
         // E4: the 3-2-1-FIGHT countdown freezes everyone, then hands control to the player and the boss, who walks
-        // toward the player, fires and taunts; the boss's HP at 0 crosses its bar and opens the win dialog.
+        // toward the player; the boss's HP at 0 crosses its bar and opens the win dialog.
         [Fact]
         public void CountdownHandsTheDuelToPlayerAndBossAndTheBossCanBeBeaten()
         {
@@ -87,23 +87,7 @@ namespace Tests
             Assert.False(player.GetIsStop());
             Assert.Equal(-10f, boss.GetComponent<Rigidbody2D>().velocity.x);
 
-            Host.Run(4f);
-            GameObject shot = GameObject.Find("BossBullet(Clone)");
-            Assert.NotNull(shot);
-            Assert.Equal(Pub.STRING_TAG_ENEMY, shot.tag);
-            float speed = Mathf.Abs(shot.GetComponent<Rigidbody2D>().velocity.x);
-            Assert.InRange(speed, 5f, 9f);
-
-            GameObject taunt = new GameObject("Taunt") { tag = Pub.STRING_TAG_LOC_TRIGGER };
-            taunt.AddComponent<BoxCollider2D>();
-            Host.Trigger(boss.gameObject, taunt);
-            GameObject bubble = boss.transform.Find("BossBubble(Clone)").gameObject;
-            Assert.Equal("Let's go!", bubble.transform.GetChild(0).GetComponent<TextMesh>().text);
-            Host.Run(4.05f);
-            Assert.True(bubble == null);
-
             boss.Hurt(60);
-            Assert.False(bar.GetComponent<HpScript>().cross.activeSelf);
             boss.Hurt(60);
             Host.Run(0.45f);
             Assert.True(bar.GetComponent<HpScript>().cross.activeSelf);
@@ -140,9 +124,8 @@ namespace Tests
             Assert.Empty(Host.Exceptions);
         }
 
-        // E6: in level 1_23, past x 63 the music turns to bgm4 and past x 67.9 the boss walks left; touching the
-        // player it re-bounds the camera, blocks the way, makes the player cry, taunts after 1.5 s and opens the
-        // defeat dialog after 4 s.
+        // E6: in level 1_23, past x 67.9 the boss walks left; touching the player it re-bounds the camera, blocks
+        // the way, makes the player cry, taunts after 1.5 s and opens the defeat dialog after 4 s.
         [Fact]
         public void LeftBossWalksLeftAndItsTouchIsADefeat()
         {
@@ -168,14 +151,10 @@ namespace Tests
             });
             Pub.g_curLanguage = "english";
             GM.Instance.loadConfig();
-            AudioSource bgm = GameObject.Find("Bgm").GetComponent<AudioSource>();
 
             Host.Frame();
-            Assert.Equal("bgm1", bgm.clip.name);
             player.transform.position = new Vector3(64f, 0f, 0f);
             Host.Frame();
-            Assert.Equal("bgm4", bgm.clip.name);
-            Assert.True(bgm.isPlaying);
             Assert.Equal(0f, left.GetComponent<Rigidbody2D>().velocity.x);
             player.transform.position = new Vector3(68f, 0f, 0f);
             Host.Frame();

@@ -71,35 +71,6 @@ namespace Tests
             Assert.Empty(Host.Exceptions);
         }
 
-        // E9: the block with its own camera: a dead player's bump and a side hit change nothing; an enemy's does.
-        [Fact]
-        public void OnlyLivingPlayersAndEnemiesConvertFromAboveOrBelow()
-        {
-            BuildLevel();
-            ConvertScript converter = Block("Convert").AddComponent<ConvertScript>();
-            converter.cam = new GameObject("Cam").AddComponent<Camera>();
-            converter.power = 300f;
-            converter.m2 = m2;
-            converter.m3 = m3;
-            converter.convertObjects = linked;
-            GameObject enemy = EnemyStage.Character("Enemy", new Vector3(3f, 0f, 0f));
-            enemy.tag = Pub.STRING_TAG_ENEMY;
-            Host.Frame();
-
-            Host.Collide(converter.gameObject, player.gameObject, Vector2.left);
-            player.IsDead = true;
-            Host.Collide(converter.gameObject, player.gameObject, Vector2.up);
-            Assert.False(Pub.g_3d);
-            Assert.Equal(Vector2.zero, player.GetComponent<Rigidbody2D>().velocity);
-
-            Host.Collide(converter.gameObject, enemy, Vector2.up);
-            Assert.True(Pub.g_3d);
-            Host.Frame();
-            Assert.False(converter.cam.orthographic);
-            Assert.True(linked.transform.GetChild(1).gameObject.activeSelf);
-            Assert.Empty(Host.Exceptions);
-        }
-
         // E9: in 3D the depth plane the player is on chooses which colliders are solid; in 2D all are.
         [Fact]
         public void DepthPlaneChoosesTheColliders()

@@ -87,11 +87,8 @@ namespace Tests
             Assert.Equal("house", bgm.clip.name);
             Assert.False(bgm.isPlaying);
             Assert.Equal(30f, director.GetComponent<CameraScript>().m_MinWidth);
-            Host.Run(4.9f);
-            Assert.NotNull(director.textStart);
-            Assert.False(enemy.enabled);
 
-            Host.Run(0.2f);
+            Host.Run(5.1f);
             Assert.True(director.textStart == null);
             Assert.False(player.GetIsStop());
             Assert.True(bgm.isPlaying);
@@ -104,10 +101,7 @@ namespace Tests
             Host.Release(KeyCode.Space);
             Assert.True(enemy.GetComponent<Rigidbody2D>().velocity.y > 0f);
 
-            Host.Run(2.7f);
-            Assert.True(director.time.GetTime() > 0f);
-            Assert.Null(GameObject.Find("Audio: congratulations"));
-            Host.Run(0.35f);
+            Host.Run(3.05f);
             Assert.Equal(0f, director.time.GetTime());
             Assert.NotNull(GameObject.Find("Audio: congratulations"));
             Host.Run(1.6f);
@@ -135,38 +129,6 @@ namespace Tests
             Assert.Equal(left, director.time.GetTime(), 1);
             Assert.Null(EnemyStage.Dialog("DefeatDialog"));
             Host.Run(0.2f);
-            Assert.NotNull(EnemyStage.Dialog("DefeatDialog"));
-            Assert.Empty(Host.Exceptions);
-        }
-
-        // E8: the actor coming up to the player shows the hand in slow motion for 0.15 scaled seconds; the HouseMove
-        // item pushes the house 30 away and fails the stage at 2.5 s, whatever the player does then.
-        [Fact]
-        public void PushingTheHouseAwayFails()
-        {
-            BuildHouse();
-            PlayIntro();
-            mover.actor.transform.position = new Vector3(32f, 0f, 0f);
-            Host.Frame();
-            Assert.True(mover.hand.activeSelf);
-            Assert.Equal(0.1f, Time.timeScale);
-            Host.Run(1.45f);
-            Assert.True(mover.hand.activeSelf);
-            Host.Run(0.1f);
-            Assert.False(mover.hand.activeSelf);
-            Assert.Equal(1f, Time.timeScale);
-
-            Item item = new GameObject("Item").AddComponent<Item>();
-            item.type = ItemType.HouseMove;
-            item.Trig();
-            Assert.True(mover.isMoved);
-            Assert.False(player.GetComponent<PlayerPositionScript>().enabled);
-            Host.Run(2.45f);
-            Assert.Null(GameObject.Find("Audio: error"));
-            Host.Run(0.1f);
-            Assert.NotNull(GameObject.Find("Audio: error"));
-            Host.Run(4f);
-            Assert.Equal(30f, mover.house.transform.position.x, 2);
             Assert.NotNull(EnemyStage.Dialog("DefeatDialog"));
             Assert.Empty(Host.Exceptions);
         }

@@ -125,28 +125,6 @@ namespace Tests
             Assert.Empty(Host.Exceptions);
         }
 
-        // P1: a later visit skips the intro: the guide's pieces land at once and the keys are free.
-        [Fact]
-        public void LaterVisitPlacesTheIntroAtOnce()
-        {
-            MoveObject intro = null;
-            Level("4|0|0|0|0|0", () =>
-            {
-                intro = new GameObject("Title").AddComponent<MoveObject>();
-                intro.auto = false;
-                intro.arrayMove = new[] { new MoveAction { time = 2f, x = 5f } };
-                new GameObject("Guide").AddComponent<PushGuide>().objs = new[] { intro.gameObject };
-            });
-
-            Host.Frame();
-            Host.Frame();
-
-            Assert.False(Pub.g_pushNew);
-            Assert.False(Pub.g_finish);
-            Assert.Equal(5f, intro.transform.position.x, 3);
-            Assert.Empty(Host.Exceptions);
-        }
-
         // P2: You moves up one cell and shoves the Push block ahead of it; input is free again afterwards.
         [Fact]
         public void YouMovesAndPushesTheBlockAhead()

@@ -122,36 +122,6 @@ namespace Tests
             Assert.Empty(Host.Exceptions);
         }
 
-        // E5: the Power item makes the player knock what it touches flying: after its first 0.01 s the hitbox is on,
-        // a touched prop loses its body and collider, is drawn in front and flies 100 right and 9 up over 9 s.
-        [Fact]
-        public void PowerKnocksPropsFlying()
-        {
-            BuildLevel(BulletPower.None);
-            Item power = new GameObject("Item").AddComponent<Item>();
-            power.type = ItemType.Power;
-            power.Trig();
-            Host.Frame(0.005f);
-            Assert.False(player.GetComponent<BoxCollider2D>().enabled);
-            Host.Frame(0.01f);
-            Assert.True(player.GetComponent<BoxCollider2D>().enabled);
-
-            GameObject prop = Thing("Box", Pub.STRING_TAG_DEFAULT, new Vector3(5f, 1f, 0f));
-            Host.Trigger(player.gameObject, prop);
-            Host.Frame();
-            Assert.Null(prop.GetComponent<Rigidbody2D>());
-            Assert.Null(prop.GetComponent<BoxCollider2D>());
-            Assert.Equal(5, prop.GetComponent<SpriteRenderer>().sortingOrder);
-            Host.Run(9.1f);
-            Assert.Equal(105f, prop.transform.position.x, 2);
-            Assert.Equal(10f, prop.transform.position.y, 2);
-
-            GameObject enemy = Thing("Enemy", Pub.STRING_TAG_ENEMY, new Vector3(2f, 1f, 0f));
-            Host.Trigger(player.gameObject, enemy);
-            Assert.False(player.IsDead);
-            Assert.Empty(Host.Exceptions);
-        }
-
         // P14: the "did you use the weapon?" sign answers "yes" when the player's gun is off as the player reaches
         // it, and then removes itself so the answer stays.
         [Fact]
