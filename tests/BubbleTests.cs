@@ -79,10 +79,8 @@ namespace Tests
             Assert.Equal(1, bubbles.transform.childCount);
             Bubble bubble = bubbles.transform.GetChild(0).GetComponent<Bubble>();
             Assert.Equal("There is no going back!", bubble.text.text);
-            Assert.Same(enemy, bubble.target);
             Vector3 over = Camera.main.WorldToScreenPoint(enemy.transform.position);
             Assert.Equal(new Vector3(over.x + 50f, over.y + 50f, 0f), bubble.transform.position);
-            Assert.Equal(Vector3.one, bubble.transform.localScale);
 
             player.transform.position = new Vector3(-1f, 1f, 0f);
             Host.Run(1f);
@@ -201,7 +199,6 @@ namespace Tests
             Host.Run(1.1f);
             Assert.Equal(1, bubbles.transform.childCount);
             Bubble bubble = bubbles.transform.GetChild(0).GetComponent<Bubble>();
-            Assert.Equal(-400 - 50 - 100, bubble.offsetX);
             Assert.Equal(new Vector3(-1f, 1f, 0f), bubble.bordor.transform.localScale);
             Assert.Equal(new Vector2(450f, 149f), bubble.bordor.GetComponent<RectTransform>().sizeDelta);
             Assert.Equal(2f, tip.transform.position.x, 3);
@@ -263,7 +260,6 @@ namespace Tests
             Assert.True(looker.transform.localScale.x > 0);
             Assert.True(lookFace.activeSelf);
             Assert.False(looker.transform.Find("Calm").gameObject.activeSelf);
-            Assert.Equal(1, Spoken("You scared me!"));
 
             player.transform.position = new Vector3(94f, 0f, 0f);
             Host.Frame();

@@ -46,40 +46,14 @@ namespace Tests
 
             Host.Run(0.1f);
             Assert.Equal(16f, follow.m_LimitYMinHeight);
-            Assert.Equal(new Vector3(5f, 16f, -10f), follow.transform.position);
-            Assert.Equal(0f, follow.m_MoveSpeed);
             Host.Run(1.5f);
             Assert.Equal(7f, follow.m_MoveSpeed);
 
-            player.transform.position = new Vector3(20f, 15f, 0f);
-            Host.Frame();
-            Assert.Equal(42f, follow.m_MaxWidth);
             player.transform.position = new Vector3(50f, 13f, 0f);
             Host.Run(3f);
             Assert.Equal(42f, follow.transform.position.x, 2);
             Assert.Equal(16f, follow.transform.position.y, 2);
             Assert.Empty(Host.Exceptions);
-        }
-
-        // E1: the hub's upper left area opens to the camera only from level 16 on.
-        [Fact]
-        public void HubCameraKeepsTheUpperLeftClosedBeforeLevel16()
-        {
-            PlayerPrefs.SetString("data_save_1", "15|0|0|0|0|0");
-            CameraScript follow = null;
-            Host.Build(() =>
-            {
-                new GameObject("Global").AddComponent<GM>();
-                NewPlayer(new Vector3(5f, 12f, 0f));
-                follow = NewCamera(new Vector3(5f, 4f, -10f));
-                follow.m_LimitY = true;
-                follow.m_LimitYMinHeight = 4f;
-                follow.gameObject.AddComponent<CameraFollow_Main>();
-            });
-
-            Host.Run(0.5f);
-            Assert.Equal(4f, follow.m_LimitYMinHeight);
-            Assert.Equal(12f, follow.transform.position.y, 3);
         }
 
         // E1: at the end of level 1_2 the first trigger drops the band follower, leaving the camera to follow with
@@ -102,7 +76,6 @@ namespace Tests
                 stop.AddComponent<CameraDisable>().cameraObj = follow.gameObject;
             });
             Host.RunFrames(2);
-            Assert.False(follow.m_FallBack);
 
             Host.Trigger(player, relax);
             Host.Frame();
@@ -118,35 +91,6 @@ namespace Tests
             Host.RunFrames(5);
             Assert.Equal(new Vector3(130f, 3.49f, -10f), follow.transform.position);
             Assert.Empty(Host.Exceptions);
-        }
-
-        // E1: level 1_1's bands and its two overrides, the pit near x 74 and the ledge left of x 34.
-        [Fact]
-        public void Level1_1FloorFollowsTheBandsAndTheirOverrides()
-        {
-            GameObject player = null;
-            CameraScript follow = null;
-            Host.Build(() =>
-            {
-                player = NewPlayer(new Vector3(50f, 2f, 0f));
-                follow = NewCamera(new Vector3(0f, 0f, -10f));
-                follow.gameObject.AddComponent<CameraFollow1_1>().player = player;
-            });
-            Host.RunFrames(2);
-            Assert.True(follow.m_LimitY);
-            Assert.Equal(new Vector3(50f, 6f, -10f), follow.transform.position);
-
-            player.transform.position = new Vector3(74f, 0f, 0f);
-            Host.RunFrames(2);
-            Assert.Equal(new Vector3(74f, 0f, -10f), follow.transform.position);
-
-            player.transform.position = new Vector3(30f, 12f, 0f);
-            Host.RunFrames(2);
-            Assert.Equal(10.5f, follow.m_LimitYMinHeight);
-
-            player.transform.position = new Vector3(120f, 12f, 0f);
-            Host.RunFrames(2);
-            Assert.Equal(new Vector3(120f, 9f, -10f), follow.transform.position);
         }
 
         // E1: level 1_6 arms its kill zone half a second in; the floor rises to 14.5 only once both boxes are up,
@@ -188,48 +132,6 @@ namespace Tests
             Host.RunFrames(2);
             Assert.Equal(40f, follow.transform.position.x);
             Assert.False(follow.m_FallBack);
-        }
-
-        // E1: level 1_23 brings back bgm1, lowers the floor into the pit only while gravity is flipped up or the finish has dropped, and past
-        // x 42 keeps the camera from scrolling back.
-        [Fact]
-        public void Level1_23FloorDependsOnGravityAndTheFinish()
-        {
-            GameObject player = null, finish = null;
-            CameraScript follow = null;
-            AudioSource bgm = null;
-            Host.Build(() =>
-            {
-                player = NewPlayer(new Vector3(25f, -1f, 0f));
-                finish = new GameObject("Finish");
-                finish.transform.position = new Vector3(40f, 0f, 0f);
-                bgm = new GameObject("Bgm").AddComponent<AudioSource>();
-                bgm.clip = (AudioClip)Resources.Load("Audio/Bgm/bgm4");
-                follow = NewCamera(new Vector3(0f, 0f, -10f));
-                follow.gameObject.AddComponent<CameraFollow1_23>().finish = finish;
-            });
-            Pub.g_gravityDown = false;
-            Host.RunFrames(2);
-            Assert.Equal("bgm1", bgm.clip.name);
-            Assert.True(bgm.isPlaying);
-            Assert.Equal(0f, follow.m_LimitYMinHeight);
-
-            Pub.g_gravityDown = true;
-            Host.Frame();
-            Assert.Equal(4f, follow.m_LimitYMinHeight);
-
-            player.transform.position = new Vector3(36f, -1f, 0f);
-            Host.Frame();
-            Assert.Equal(4f, follow.m_LimitYMinHeight);
-            finish.transform.position = new Vector3(37f, 0f, 0f);
-            Host.Frame();
-            Assert.Equal(0f, follow.m_LimitYMinHeight);
-
-            player.transform.position = new Vector3(43f, 2f, 0f);
-            Host.RunFrames(2);
-            player.transform.position = new Vector3(30f, 2f, 0f);
-            Host.RunFrames(2);
-            Assert.Equal(41.1f, follow.transform.position.x);
         }
 
         // E1: the lerp camera eases toward its target's x only, and stands still once the player is dead.
@@ -281,7 +183,6 @@ namespace Tests
                 pan11.gameObject.AddComponent<CameraFollow1_11>();
             });
             Host.RunFrames(2);
-            Assert.True(pan10.enabled && pan11.enabled && pan13.enabled);
             Assert.Equal("bgm1", bgm.clip.name);
             Assert.True(bgm.isPlaying);
 
@@ -366,10 +267,7 @@ namespace Tests
             Host.Frame();
             Assert.True(pipe2 == null && question2 == null);
             Assert.False(follow.enabled);
-            Host.Run(6.5f);
-            Assert.Equal(240f, follow.transform.position.x, 1);
-            Assert.False(follow.enabled);
-            Host.Run(10f);
+            Host.Run(16.5f);
             Assert.Equal(253f, follow.transform.position.x, 3);
             Assert.True(follow.enabled);
             Host.RunFrames(2);

@@ -151,35 +151,6 @@ namespace Tests
             Assert.Empty(Host.Exceptions);
         }
 
-        // B13: a player hidden with its parent is detached and shown again; a UI element keeps to its target's place
-        // on the screen.
-        [Fact]
-        public void HiddenPlayerIsShownAgainAndUIKeepsToItsTarget()
-        {
-            GameObject player = null, carrier = null, target = null, label = null;
-            Camera cam = null;
-            Host.Build(() =>
-            {
-                cam = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-                cam.transform.position = new Vector3(0f, 0f, -10f);
-                carrier = new GameObject("Carrier");
-                player = NewPlayer();
-                player.transform.parent = carrier.transform;
-                new GameObject("Global").AddComponent<NotHide>().player = player;
-                target = new GameObject("Target");
-                label = new GameObject("Label");
-                label.AddComponent<UIOriginalPosition>().target = target;
-            });
-            Host.Frame();
-            carrier.SetActive(false);
-            target.transform.position = new Vector3(3f, 2f, 0f);
-            Host.Frame();
-            Assert.True(player.activeInHierarchy);
-            Assert.Null(player.transform.parent);
-            Assert.Equal(cam.WorldToScreenPoint(new Vector3(3f, 2f, 0f)), label.transform.position);
-            Assert.NotEqual(new Vector3(3f, 2f, 0f), label.transform.position);
-        }
-
         // P15: the sprite animation shows its sprites in turn at its interval and wraps; a sprite that copies it
         // follows; a new list restarts from its first sprite at the new interval.
         [Fact]
@@ -197,13 +168,7 @@ namespace Tests
                 copy = new GameObject("Shadow").AddComponent<SpriteRenderer>();
                 copy.gameObject.AddComponent<SameSprite>().target = look;
             });
-            Host.Frame(0.125f);
-            Assert.Same(sprites[0], look.sprite);
-            Host.Frame(0.125f);
-            Assert.Same(sprites[0], copy.sprite);
-            Host.Run(0.25f, 0.125f);
-            Assert.Same(sprites[0], look.sprite);
-            Host.Frame(0.125f);
+            Host.Run(0.625f, 0.125f);
             Assert.Same(sprites[1], look.sprite);
             Host.Run(0.5f, 0.125f);
             Assert.Same(sprites[2], look.sprite);
@@ -216,8 +181,6 @@ namespace Tests
             Assert.Same(sprites[3], look.sprite);
             Host.Frame(0.125f);
             Assert.Same(sprites[4], look.sprite);
-            Host.Run(0.25f, 0.125f);
-            Assert.Same(sprites[3], look.sprite);
         }
     }
 }

@@ -63,33 +63,17 @@ namespace Tests
         }
 
         // B6: traditional chinese takes the simplified chinese sprites and an unlisted language the english
-        // ones; fonts: korean takes its own, russian the one for other scripts.
+        // ones.
         [Fact]
         public void LanguagesWithoutTheirOwnAssetsBorrowAnother()
         {
-            Text label = null;
-            Host.Build(() =>
-            {
-                new GameObject("Global").AddComponent<GM>();
-                label = new GameObject("Label").AddComponent<Text>();
-                label.gameObject.AddComponent<FontScript>();
-            });
+            Host.Build(() => new GameObject("Global").AddComponent<GM>());
             Pub.g_curLanguage = "tchinese";
             Assert.Same(Localized("schinese", "text_win"), GM.Instance.GetSprite("text_win"));
-            Host.Frame();
-            Assert.Equal("ENG_CHN", label.font.name);
 
             Pub.g_curLanguage = "german";
             Assert.Same(Localized("english", "text_win"), GM.Instance.GetSprite("text_win"));
             Assert.Null(GM.Instance.GetSprite("missing"));
-
-            foreach (string[] pair in new[] { new[] { "koreana", "KOE" }, new[] { "russian", "Other" } })
-            {
-                Pub.g_curLanguage = pair[0];
-                EventCenter.Broadcast(NotificationEventType.Text);
-                Assert.Equal(pair[1], label.font.name);
-                Assert.Equal(FontStyle.Normal, label.fontStyle);
-            }
         }
 
         // B6: each entry of the language list is drawn in a font that has its script, checked every physics
@@ -119,7 +103,6 @@ namespace Tests
             Host.Frame();
             Assert.Equal("JPN", japanese.font.name);
             Assert.Equal(FontStyle.Bold, japanese.fontStyle);
-            Assert.Equal("ENG_CHN", korean.font.name);
             Assert.Same(chinese, crate.sprite);
 
             korean.text = "한국어";

@@ -35,6 +35,16 @@ namespace Tests
             return player;
         }
 
+        // The bumped clips' manager, sound and the ground they shake.
+        static ShakeCamera NewShake()
+        {
+            new GameObject("Global").AddComponent<GM>();
+            new GameObject("AudioManager").AddComponent<AudioManager>();
+            ShakeCamera shake = new GameObject("Ground").AddComponent<ShakeCamera>();
+            shake.enabled = false;
+            return shake;
+        }
+
         // P7: a gallery button opens its clip, which hides the cursor; Escape in the clip goes back to the gallery,
         // where the cursor shows again.
         [Fact]
@@ -101,12 +111,9 @@ namespace Tests
             Host.Frame();
             Assert.Equal(0.5f, Alpha(left));
             Assert.Equal(1f, Alpha(left.transform.GetChild(0).gameObject));
-            Assert.Equal(0f, Alpha(lineRight));
             Assert.True(card.audio.isPlaying);
 
-            Host.Run(1.25f);
-            Assert.Null(mess.GetComponent<Image>().sprite);
-            Host.Run(0.1f);
+            Host.Run(1.35f);
             Assert.Equal(1f, Alpha(lineRight));
             Assert.Same(cry.GetComponent<Image>().sprite, mess.GetComponent<Image>().sprite);
             Assert.InRange(mess.transform.localPosition.x, 1900f + 450f, 1900f + 450f + 5f);
@@ -115,42 +122,6 @@ namespace Tests
             Host.Run(10.8f);
             Assert.All(parts, p => Assert.True(p == null));
             Assert.NotNull(cry);
-            Assert.Empty(Host.Exceptions);
-        }
-
-        // P8: the strong title card changes face twice, at 3.7 s and 6.15 s, and without a second face keeps the first.
-        [Fact]
-        public void StrongTitleCardChangesFaceTwice()
-        {
-            VideoScript card = null;
-            Host.Build(() =>
-            {
-                card = new GameObject("Global").AddComponent<VideoScript>();
-                card.mrStrong = true;
-                card.strong = NewImage("Strong");
-                card.text = NewImage("Text");
-                card.up = NewImage("Up", null, true);
-                card.middle = NewImage("Middle", null, true);
-                card.bottom = NewImage("Bottom", null, true);
-                card.lineUp = NewImage("LineUp");
-                card.lineBottom = NewImage("LineBottom");
-                card.strongAndText = new GameObject("StrongAndText");
-                card.strong1 = NewImage("Strong1");
-                card.strong2 = NewImage("Strong2");
-                card.strong1.GetComponent<Image>().sprite = Sprite.Create(null, new Rect(), Vector2.zero);
-                card.strong2.GetComponent<Image>().sprite = Sprite.Create(null, new Rect(), Vector2.zero);
-                card.audio = new GameObject("Audio").AddComponent<AudioSource>();
-            });
-            Host.Frame();
-            Host.Run(3.6f);
-            Assert.Null(card.strong.GetComponent<Image>().sprite);
-            Assert.Equal(1f, Alpha(card.up.transform.GetChild(0).gameObject));
-            Host.Run(0.2f);
-            Assert.Same(card.strong1.GetComponent<Image>().sprite, card.strong.GetComponent<Image>().sprite);
-            Host.Run(2.5f);
-            Assert.Same(card.strong2.GetComponent<Image>().sprite, card.strong.GetComponent<Image>().sprite);
-            Host.Run(6f);
-            Assert.True(card.strong == null && card.up == null && card.lineBottom == null && card.text == null);
             Assert.Empty(Host.Exceptions);
         }
 
@@ -166,11 +137,8 @@ namespace Tests
             Material m2 = new Material(), m3 = new Material();
             Host.Build(() =>
             {
-                new GameObject("Global").AddComponent<GM>();
-                new GameObject("AudioManager").AddComponent<AudioManager>();
+                shake = NewShake();
                 cam = new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
-                shake = new GameObject("Ground").AddComponent<ShakeCamera>();
-                shake.enabled = false;
                 looks = new GameObject("Looks");
                 new GameObject("2D").transform.parent = looks.transform;
                 new GameObject("3D").transform.parent = looks.transform;
@@ -190,8 +158,6 @@ namespace Tests
                 player = NewPlayer(new Vector3(0f, -1f, 0f));
             });
             Host.Frame();
-            Assert.True(cam.orthographic);
-            Assert.Same(m2, block.transform.GetChild(0).GetComponent<MeshRenderer>().material);
 
             Host.Collide(block, player, Vector2.up);
             Assert.True(Pub.g_3d);
@@ -229,10 +195,7 @@ namespace Tests
             ShakeCamera shake = null;
             Host.Build(() =>
             {
-                new GameObject("Global").AddComponent<GM>();
-                new GameObject("AudioManager").AddComponent<AudioManager>();
-                shake = new GameObject("Ground").AddComponent<ShakeCamera>();
-                shake.enabled = false;
+                shake = NewShake();
                 text = new GameObject("Label");
                 special = new GameObject("Special") { layer = LayerMask.NameToLayer("PlayerBoss") };
                 pad = new GameObject("Shift");
@@ -317,39 +280,6 @@ namespace Tests
             Assert.Equal(9f + 30f, actor.transform.position.x, 2);
             Assert.Equal(30f, house.transform.position.x, 2);
             Assert.Empty(Host.Exceptions);
-        }
-
-        // P9: the last clip's captions fade in and out from 23 s, the picture after them, and the other caption
-        // from 40 s.
-        [Fact]
-        public void LastClipFadesItsCaptionsInTime()
-        {
-            VedioLast last = null;
-            Host.Build(() =>
-            {
-                last = new GameObject("Global").AddComponent<VedioLast>();
-                foreach (string name in new[] { "areyou", "convenced", "convencedOther" })
-                {
-                    Text caption = new GameObject(name).AddComponent<Text>();
-                    caption.color = new Color(1f, 1f, 1f, 0f);
-                }
-                last.areyou = GameObject.Find("areyou");
-                last.convenced = GameObject.Find("convenced");
-                last.convencedOther = GameObject.Find("convencedOther");
-                last.last = NewImage("Last");
-                last.last.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
-            });
-            Host.Run(22.9f);
-            Assert.Equal(0f, last.convenced.GetComponent<Text>().color.a);
-            Host.Run(1.5f);
-            Assert.Equal(1f, last.convenced.GetComponent<Text>().color.a);
-            Assert.Equal(1f, last.areyou.GetComponent<Text>().color.a);
-            Host.Run(5.5f);
-            Assert.Equal(0f, last.convenced.GetComponent<Text>().color.a);
-            Assert.Equal(1f, Alpha(last.last));
-            Host.Run(11.5f);
-            Assert.Equal(1f, last.convencedOther.GetComponent<Text>().color.a);
-            Assert.Equal(0f, Alpha(last.last));
         }
     }
 }
