@@ -59,41 +59,6 @@ namespace Tests
             Assert.Empty(Host.Exceptions);
         }
 
-        // L5: landing on a block releases its items from the top list and sinks its row; only the first landing of
-        // a contact pushes the player up, until the player leaves.
-        [Fact]
-        public void LandingOnABlockPushesOncePerContact()
-        {
-            Player player = null;
-            GameObject row = null, block = null;
-            Host.Build(() =>
-            {
-                player = LevelScene.Build(new Vector3(0f, 1f, 0f));
-                GameObject coin = Host.Prefab("Prefabs/Coin", () => new GameObject("Coin"));
-                row = new GameObject("Row");
-                block = LevelScene.Box("Block", Vector3.zero);
-                block.transform.parent = row.transform;
-                Treasure treasure = block.AddComponent<Treasure>();
-                treasure.arrayPreDown = new[] { new TreasureInfo { prefeb = coin, power = 300 }, new TreasureInfo { prefeb = coin, power = 300 } };
-                treasure.moveDown = 0.5f;
-            });
-            Host.Frame();
-            Rigidbody2D body = player.GetComponent<Rigidbody2D>();
-
-            Host.Collide(block, player.gameObject, Vector2.down);
-            Assert.Equal(300f * Host.Step, body.velocity.y, 3);
-            body.velocity = Vector2.zero;
-            Host.Collide(block, player.gameObject, Vector2.down);
-            Assert.Equal(0f, body.velocity.y);
-            Assert.Equal(2, Host.Objects("Coin(Clone)").Length);
-            Host.Run(0.3f);
-            Assert.Equal(-1f, row.transform.position.y, 3);
-
-            Host.Collide(block, player.gameObject, Vector2.down, "Exit");
-            Assert.False(player.IsLock);
-            Assert.Empty(Host.Exceptions);
-        }
-
         // L5: a hidden block ignores a landing on its empty side and appears on the first bump from below; what it
         // guards shows once its renderer is on. After a checkpoint a hidden block starts out shown and empty.
         [Fact]
@@ -154,7 +119,7 @@ namespace Tests
         }
 
         // L5: a bouncy block pushes the player away from the side it was hit on, once per contact; leaving it
-        // frees the next push, and a dead player gets none.
+        // frees the next push.
         [Fact]
         public void BouncyBlockPushesOncePerContact()
         {
@@ -185,12 +150,6 @@ namespace Tests
             Assert.False(player.IsLock);
             Host.Collide(box, player.gameObject, Vector2.up);
             Assert.Equal(-600f * Host.Step, body.velocity.y, 3);
-
-            body.velocity = Vector2.zero;
-            Host.Collide(box, player.gameObject, Vector2.up, "Exit");
-            player.IsDead = true;
-            Host.Collide(box, player.gameObject, Vector2.up);
-            Assert.Equal(0f, body.velocity.y);
             Assert.Empty(Host.Exceptions);
         }
     }

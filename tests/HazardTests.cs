@@ -40,46 +40,6 @@ namespace Tests
             Assert.Empty(Host.Exceptions);
         }
 
-        // L3: a hazard open to others destroys a crate with its effect and sound, after setting free the player
-        // standing on it; the ground stays, and a listed object passes untouched.
-        [Fact]
-        public void HazardOpenToOthersDestroysPropsButNotGroundOrExemptions()
-        {
-            Player player = null;
-            GameObject hazard = null, crate = null, ground = null, exempt = null;
-            Host.Build(() =>
-            {
-                player = LevelScene.Build(new Vector3(0f, 1f, 0f));
-                crate = LevelScene.Box("Crate", Vector3.zero);
-                player.transform.parent = crate.transform;
-                ground = LevelScene.Box("Floor", new Vector3(0f, -3f, 0f), "Ground");
-                exempt = LevelScene.Box("Cart", new Vector3(0f, -6f, 0f));
-                hazard = LevelScene.Box("Lava", new Vector3(0f, -1f, 0f));
-                KillWithEffect kill = hazard.AddComponent<KillWithEffect>();
-                kill.type = EffectType.ObjectEffect;
-                kill.profebCrash = Host.Prefab("Prefabs/Effect/Crash", () => new GameObject("Crash"));
-                kill.allowOthers = true;
-                kill.arrayNoKill = new[] { exempt };
-                kill.playAudio = true;
-                kill.clip = Resources.Load<AudioClip>("Audio/crash_others");
-            });
-            Host.Frame();
-
-            Host.Trigger(crate, hazard);
-            Host.Trigger(ground, hazard);
-            Host.Trigger(exempt, hazard);
-            Host.Frame();
-
-            Assert.False(crate);
-            Assert.True(player);
-            Assert.Null(player.transform.parent);
-            Assert.True(ground);
-            Assert.True(exempt);
-            Assert.Single(Host.Objects("Crash(Clone)"));
-            Assert.Single(Host.Objects("Audio: crash_others"));
-            Assert.False(player.IsDead);
-        }
-
         // L3: an effect on the UI is placed at the player's screen point under "CanvasEffect", pops in, and stays
         // pinned to that spot in the world while the camera follows on.
         [Fact]

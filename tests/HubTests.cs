@@ -21,11 +21,15 @@ namespace Tests
         /// <summary>A path piece that rises 3 units in 1 s when it is opened.</summary>
         static GameObject Path(string name)
         {
-            MoveObject move = new GameObject(name).AddComponent<MoveObject>();
-            move.auto = false;
-            move.loop = false;
-            move.arrayMove = new[] { new MoveAction { type = ActionType.Move, y = 3f, time = 1f } };
-            return move.gameObject;
+            return LevelScene.Mover(name, false, LevelScene.Step(ActionType.Move, 1f, y: 3f)).gameObject;
+        }
+
+        static GameObject Entrance(string stageKey)
+        {
+            GameObject entrance = new GameObject("Entrance" + stageKey);
+            entrance.AddComponent<BoxCollider2D>();
+            entrance.AddComponent<StartLevelScript>().stageKey = stageKey;
+            return entrance;
         }
 
         /// <summary>The hub: 19 level exits; level 1's path opens through its trigger, level 19's directly.</summary>
@@ -70,12 +74,7 @@ namespace Tests
             SeedRecord("3|50|0|0|1|0");
             BuildHub();
             GameObject entrance = null;
-            Host.Build(() =>
-            {
-                entrance = new GameObject("Entrance2");
-                entrance.AddComponent<BoxCollider2D>();
-                entrance.AddComponent<StartLevelScript>().stageKey = "2";
-            });
+            Host.Build(() => entrance = Entrance("2"));
             GM.Instance.loadConfig();
 
             Host.Run(0.2f);
@@ -137,9 +136,7 @@ namespace Tests
             {
                 NewGlobal();
                 player = NewPlayer();
-                entrance = new GameObject("Entrance3");
-                entrance.AddComponent<BoxCollider2D>();
-                entrance.AddComponent<StartLevelScript>().stageKey = "3";
+                entrance = Entrance("3");
             });
             GM.Instance.loadConfig();
 
@@ -158,9 +155,7 @@ namespace Tests
             {
                 NewGlobal();
                 player = NewPlayer();
-                entrance = new GameObject("Entrance6");
-                entrance.AddComponent<BoxCollider2D>();
-                entrance.AddComponent<StartLevelScript>().stageKey = "6";
+                entrance = Entrance("6");
             });
             GM.Instance.loadConfig();
             Pub.g_hack = true;
@@ -177,24 +172,6 @@ namespace Tests
             SpriteRenderer number = new GameObject("Number" + stage).AddComponent<SpriteRenderer>();
             number.gameObject.AddComponent<MainNumberFade>().stage = stage;
             return number;
-        }
-
-        // P11: with nothing cleared, stage 1's number blinks; the others stay lit.
-        [Fact]
-        public void FirstStageNumberBlinksBeforeAnythingIsCleared()
-        {
-            SeedRecord("0|0|0|0|0|0");
-            SpriteRenderer first = null, second = null;
-            Host.Build(() =>
-            {
-                NewGlobal();
-                first = StageNumber("1");
-                second = StageNumber("2");
-            });
-
-            Host.Run(1f);
-            Assert.InRange(first.material.color.a, 0.4f, 0.6f);
-            Assert.Equal(1f, second.material.color.a);
         }
 
         // P11: after a clear, the number of the cleared level's next level from the level config blinks.

@@ -1,4 +1,3 @@
-using System.Reflection;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -13,8 +12,6 @@ namespace Tests
         void BuildLevel(Vector3 playerAt)
         {
             player = LevelScene.Build(playerAt).gameObject;
-            typeof(Player).GetField("m_WhatIsGround", BindingFlags.NonPublic | BindingFlags.Instance)
-                .SetValue(player.GetComponent<Player>(), (LayerMask)1);
             GameObject ground = new GameObject("Ground");
             ground.transform.position = playerAt + new Vector3(0f, -0.5f, 0f);
             ground.AddComponent<BoxCollider2D>();

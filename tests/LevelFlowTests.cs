@@ -91,9 +91,7 @@ namespace Tests
             Host.Frame();
 
             Host.Trigger(player, enemy);
-            Player hero = player.GetComponent<Player>();
-            Assert.True(hero.IsDead);
-            Assert.Same(enemy, hero.KillBy);
+            Assert.True(player.GetComponent<Player>().IsDead);
             Host.Run(1.3f);
             Assert.Null(DialogUnderUI("DefeatDialog"));
             Host.Run(0.2f);

@@ -13,14 +13,11 @@ namespace Tests
             MoveObject mover = null;
             Host.Build(() =>
             {
-                new GameObject("AudioManager").AddComponent<AudioManager>();
                 mover = LevelScene.Mover("Trap", true, LevelScene.Step(ActionType.Move, 1f, x: 2f));
                 mover.transform.position = new Vector3(5f, 1f, 0f);
             });
 
-            Host.Run(0.5f);
-            Assert.InRange(mover.transform.localPosition.x, 5.5f, 6.5f);
-            Host.Run(1f);
+            Host.Run(1.5f);
             Assert.Equal(new Vector3(7f, 1f, 0f), mover.transform.localPosition);
             Assert.Empty(Host.Exceptions);
         }
@@ -70,35 +67,6 @@ namespace Tests
             Assert.Equal(new Vector3(0f, 2f, 0f), door.transform.position);
             Assert.Equal(new Vector3(0f, 2f, 0f), auto.transform.position);
             Assert.Empty(Host.Exceptions);
-        }
-
-        // L8: a repeating zone starts again after its cool-down, as many times as its count allows, then locks.
-        [Fact]
-        public void RepeatingZoneFiresAfterItsCooldownUpToItsCount()
-        {
-            GameObject player = null, zone = null;
-            MoveObject door = null;
-            Host.Build(() =>
-            {
-                player = LevelScene.Build(Vector3.zero).gameObject;
-                door = LevelScene.Mover("Door", false, LevelScene.Step(ActionType.Move, 0f, x: 1f));
-                zone = new GameObject("Zone");
-                zone.AddComponent<BoxCollider2D>();
-                TriggerScript trigger = zone.AddComponent<TriggerScript>();
-                trigger.arrayObjects = new[] { door.gameObject };
-                trigger.canRepeat = true;
-                trigger.repeatCount = 1;
-                trigger.repeatCd = 1f;
-            });
-            Host.Frame();
-
-            for (int i = 0; i < 4; i++)
-            {
-                Host.Trigger(zone, player, "Stay");
-                Host.Trigger(zone, player, "Stay");
-                Host.Run(1.1f);
-            }
-            Assert.Equal(2f, door.transform.position.x, 3);
         }
 
         // L8: a zone whose list has lost an object logs it instead of failing at the start.

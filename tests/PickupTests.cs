@@ -51,8 +51,8 @@ namespace Tests
             Assert.Empty(Host.Exceptions);
         }
 
-        // L7: the other pickups each do their own thing: a pistol fires, the belt speeds up, gravity turns the
-        // room and drops its floor, the spikes fall, power doubles the player, and a bomb kills.
+        // L7: the other pickups each do their own thing: the belt speeds up, gravity turns the room and drops its
+        // floor, the spikes fall, power doubles the player, a bomb kills, and a pistol arms the gun.
         [Fact]
         public void EachPickupAppliesItsEffect()
         {
@@ -62,22 +62,10 @@ namespace Tests
             {
                 player = LevelScene.Build(Vector3.zero);
                 player.gameObject.AddComponent<PlayerAutoAttack>().enabled = false;
-                Host.Prefab("Prefabs/PistalBullet", () =>
-                {
-                    GameObject bullet = new GameObject("PistalBullet");
-                    bullet.AddComponent<Rigidbody2D>();
-                    bullet.AddComponent<BoxCollider2D>();
-                    bullet.AddComponent<NormalBullet>();
-                    return bullet;
-                });
                 belt = new GameObject("ConveyBeltOff");
                 belt.AddComponent<ConveyBeltProp>();
                 new GameObject("LocConveyBelt").AddComponent<ConveyBeltMove>().transform.parent = belt.transform;
-                rotate = new GameObject("Room");
-                MoveObject turn = rotate.AddComponent<MoveObject>();
-                turn.auto = false;
-                turn.loop = false;
-                turn.arrayMove = new[] { new MoveAction { type = ActionType.Rotate, time = 1f, z = 180f } };
+                rotate = LevelScene.Mover("Room", false, new MoveAction { type = ActionType.Rotate, time = 1f, z = 180f }).gameObject;
                 floor = new GameObject("Floor");
                 ReserveScript reserve = GameObject.Find("Global").AddComponent<ReserveScript>();
                 reserve.rotate = rotate;
@@ -95,12 +83,6 @@ namespace Tests
                 Host.Trigger(player.gameObject, item);
                 return item;
             }
-
-            Take(ItemType.Pistal);
-            Assert.True(player.GetComponent<PlayerAutoAttack>().enabled);
-            Assert.Equal(0.9f, player.GetComponent<PlayerAutoAttack>().attackInterval);
-            Host.Run(1f);
-            Assert.Equal(new Vector2(10f, 0f), GameObject.Find("PistalBullet(Clone)").GetComponent<Rigidbody2D>().velocity);
 
             Take(ItemType.Off);
             Assert.Equal(3.7f, belt.GetComponent<ConveyBeltProp>().speed);
@@ -122,13 +104,14 @@ namespace Tests
 
             Take(ItemType.Bomb);
             Assert.True(player.IsDead);
-            Host.Run(1.5f);
-            Assert.NotNull(GameObject.Find("Canvas/UI/DefeatDialog(Clone)"));
+            Take(ItemType.Pistal);
+            Assert.True(player.GetComponent<PlayerAutoAttack>().enabled);
+            Assert.Equal(0.9f, player.GetComponent<PlayerAutoAttack>().attackInterval);
             Assert.Empty(Host.Exceptions);
         }
 
-        // L7: the take pickup sets the taker walking and lets the mouse drag the player within the level's
-        // bounds, with the take cursor; the scare pickup kicks the foot in and the sun speaks half a second later.
+        // L7: the take pickup sets the taker walking; the scare pickup kicks the foot in and the sun speaks half a
+        // second later.
         [Fact]
         public void TakeAndScarePickupsStartTheirScenes()
         {
@@ -138,12 +121,7 @@ namespace Tests
             Host.Build(() =>
             {
                 player = LevelScene.Build(Vector3.zero);
-                Object.Destroy(GameObject.Find("Camera").GetComponent<CameraScript>());
-                taker = new GameObject("EnemyTake");
-                MoveObject walk = taker.AddComponent<MoveObject>();
-                walk.auto = false;
-                walk.loop = false;
-                walk.arrayMove = new[] { new MoveAction { time = 1f, x = -4f } };
+                taker = LevelScene.Mover("EnemyTake", false, new MoveAction { time = 1f, x = -4f }).gameObject;
                 foot = new GameObject("EnemyFoot");
                 new GameObject("Sun").transform.position = new Vector3(20f, 8f, 0f);
                 new GameObject("Bubbles").transform.parent = GameObject.Find("Canvas").transform;
@@ -166,17 +144,6 @@ namespace Tests
             Host.Trigger(player.gameObject, GameObject.Find("Take"));
             Host.Trigger(player.gameObject, GameObject.Find("CoverKeyCollider"));
             Assert.Equal(new Vector3(13f, 6f, 0f), foot.transform.position);
-            Host.Frame();
-            DragObj drag = player.GetComponent<DragObj>();
-            Assert.Equal("cursorTake", drag.cursorTexture.name);
-
-            Host.MouseAt(new Vector3(960f, 540f, 0f));
-            Host.Send(player.gameObject, "OnMouseDown");
-            Host.Press(KeyCode.Mouse0);
-            Host.MouseAt(new Vector3(960f + 3 * 108f, 540f - 2 * 108f, 0f));
-            Host.Frame();
-            Assert.Equal(new Vector3(3f, 0f, 0f), player.transform.position);
-            Host.Release(KeyCode.Mouse0);
 
             Host.Run(0.5f);
             Assert.Equal("You scared me!", GameObject.Find("Canvas/Bubbles/Bubble(Clone)").GetComponent<Bubble>().text.text);

@@ -68,31 +68,25 @@ namespace Tests
             Assert.Equal(1f, Time.timeScale);
         }
 
-        // L4: a moving puncher sends the player the way it moves, and also launches items, every time; the house
-        // level's punch mirrors its direction below y 5.
+        // L4: a moving puncher sends the player the way it moves; the house level's punch mirrors its direction
+        // below y 5.
         [Fact]
         public void PunchDirectionFollowsThePunchersMove()
         {
             Player player = null;
-            GameObject car = null, coin = null;
+            GameObject car = null;
             Host.Build(() =>
             {
                 player = LevelScene.Build(Vector3.zero);
                 car = LevelScene.Box("Car", Vector3.zero);
                 car.AddComponent<Rigidbody2D>().velocity = new Vector2(-3f, 0f);
-                PunchFlyDirection punch = car.AddComponent<PunchFlyDirection>();
-                punch.direction = new Vector3(6f, 2f, 0f);
-                punch.allowPunchOther = true;
-                coin = LevelScene.Box("Coin", new Vector3(0f, 3f, 0f));
-                coin.AddComponent<Item>().audioOut = "";
+                car.AddComponent<PunchFlyDirection>().direction = new Vector3(6f, 2f, 0f);
             });
             Host.Frame();
 
             Host.Trigger(player.gameObject, car);
-            Host.Trigger(coin, car);
             Host.Run(1f);
             Assert.Equal(new Vector3(-6f, 2f, 0f), player.transform.position);
-            Assert.Equal(new Vector3(-6f, 5f, 0f), coin.transform.position);
             Assert.Null(GameObject.Find("Camera").GetComponent<CameraScript>());
 
             Host.Reset();

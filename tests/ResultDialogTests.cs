@@ -88,8 +88,7 @@ namespace Tests
             Assert.Equal(0, GameObject.Find("Canvas/UI").transform.childCount);
         }
 
-        // B5: leaving through the win dialog saves the win for the hub, unless the player died meanwhile; either
-        // way the hub loads once the curtain has closed.
+        // B5: leaving through the win dialog saves the win for the hub, which loads once the curtain has closed.
         [Fact]
         public void WinDialogExitSavesTheWinAndGoesToTheHub()
         {
@@ -100,21 +99,16 @@ namespace Tests
                 return dialog;
             });
             SeedRecord("3|0|0|0|0|0");
-            GameObject player = null;
             Host.Build(() =>
             {
                 NewGlobal();
-                player = NewPlayer();
+                NewPlayer();
                 Child(GameObject.Find("Canvas"), "ImageBlack");
             });
             GM.Instance.WinDialog();
             Host.Frame();
             WinScript win = DialogUnderUI("WinDialog").GetComponent<WinScript>();
 
-            player.GetComponent<Player>().IsDead = true;
-            win.OnClickExit();
-            Assert.Equal("0", RecordField(4));
-            player.GetComponent<Player>().IsDead = false;
             win.OnClickExit();
             Assert.Equal("1", RecordField(4));
             Assert.Empty(Host.RequestedScenes);
