@@ -19,6 +19,14 @@ namespace Tests
             });
         }
 
+        static Rigidbody2D Body(string name, Vector3 position)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.position = position;
+            go.AddComponent<BoxCollider2D>();
+            return go.AddComponent<Rigidbody2D>();
+        }
+
         // E11: a shooting enemy fires at the player within its range, on either side, aiming at the player with its
         // attack face on for 0.5 s; enemies with the player farther away, left or right, hold their fire.
         [Fact]
@@ -56,6 +64,94 @@ namespace Tests
             Assert.False(near.attackFace.activeSelf);
             Assert.True(near.originalFace.activeSelf);
             Assert.Single(Host.Objects("Shot(Clone)"));
+            Assert.Empty(Host.Exceptions);
+        }
+
+        // E11: a follower keeps to its limits, a switch enemy jumps once its trigger is in range, and an enemy that
+        // reaches a boundary on its left stops dead.
+        [Fact]
+        public void EnemiesFollowJumpAndStopWithinTheirLimits()
+        {
+            BuildLevel(9f, 3f);
+            EnemyFollow follower = new GameObject("Follower").AddComponent<EnemyFollow>();
+            follower.x = true;
+            follower.xLeft = -5f;
+            follower.xRight = 5f;
+            Rigidbody2D jumper = Body("Jumper", new Vector3(20f, 0f, 0f));
+            EnemySwitch jump = jumper.gameObject.AddComponent<EnemySwitch>();
+            jump.trigger = player.gameObject;
+            jump.start = 10;
+            jump.end = 15;
+            jump.interval = 1f;
+            jump.repeatTime = 2f;
+            Rigidbody2D walker = Body("Walker", new Vector3(30f, 0f, 0f));
+            walker.gameObject.AddComponent<EnemyBoundary>();
+            walker.velocity = new Vector2(-3f, -1f);
+            GameObject boundary = new GameObject("Boundary") { layer = LayerMask.NameToLayer("Boundary") };
+            boundary.AddComponent<BoxCollider2D>();
+            boundary.transform.position = new Vector3(28f, 0f, 0f);
+
+            Host.Frame();
+            Assert.Equal(new Vector3(5f, 0f, 0f), follower.transform.position);
+            Assert.Equal(new Vector2(-3f, -1f), walker.velocity);
+            boundary.transform.position = new Vector3(29f, 0f, 0f);
+            player.transform.position = new Vector3(12f, 3f, 0f);
+            Host.Frame();
+            Assert.Equal(Vector2.zero, walker.velocity);
+            Assert.True(walker.isKinematic);
+
+            Host.Run(0.95f);
+            Assert.Equal(0f, jumper.velocity.y);
+            Host.Run(0.1f);
+            Assert.True(jumper.velocity.y > 0f);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        // E11: the hidden hazard turns deadly 0.5 s after the start, is harmless while the player is in the upper
+        // left, and takes the player out on touch.
+        [Fact]
+        public void HiddenHazardTurnsDeadlyAndTakesThePlayerOut()
+        {
+            BuildLevel(10f, 6f);
+            ColliderEnemyScript hazard = new GameObject("Hazard").AddComponent<ColliderEnemyScript>();
+            hazard.gameObject.AddComponent<BoxCollider2D>();
+            hazard.player = player.gameObject;
+            Host.Run(0.45f);
+            Assert.Equal(Pub.STRING_TAG_DEFAULT, hazard.tag);
+            Assert.False(hazard.GetComponent<Collider2D>().enabled);
+            Host.Run(0.1f);
+            Assert.Equal(Pub.STRING_TAG_ENEMY, hazard.tag);
+
+            player.transform.position = new Vector3(14f, 6f, 0f);
+            Host.Frame();
+            Assert.True(hazard.GetComponent<Collider2D>().enabled);
+            Host.Trigger(hazard.gameObject, player.gameObject);
+            Assert.False(player.gameObject.activeSelf);
+            Assert.Empty(Host.Exceptions);
+        }
+
+        // E11: the sun follows until its enemy reaches x 77, then stops following, moves off and can punch for 1.5 s.
+        [Fact]
+        public void SunStopsFollowingAndPunchesForAMoment()
+        {
+            BuildLevel(10f);
+            SunEnemyScript sun = new GameObject("Sun").AddComponent<SunEnemyScript>();
+            sun.enemy = new GameObject("Enemy");
+            sun.gameObject.AddComponent<EnemyFollow>();
+            sun.gameObject.AddComponent<MoveObject>().enabled = false;
+            sun.gameObject.AddComponent<PunchFly>().enabled = false;
+            Host.Frame();
+            Assert.NotNull(sun.GetComponent<EnemyFollow>());
+
+            sun.enemy.transform.position = new Vector3(77f, 0f, 0f);
+            Host.Frame();
+            Assert.Null(sun.GetComponent<EnemyFollow>());
+            Assert.True(sun.GetComponent<MoveObject>().enabled);
+            Assert.True(sun.GetComponent<PunchFly>().enabled);
+            Host.Run(1.45f);
+            Assert.NotNull(sun.GetComponent<PunchFly>());
+            Host.Run(0.1f);
+            Assert.Null(sun.GetComponent<PunchFly>());
             Assert.Empty(Host.Exceptions);
         }
 
