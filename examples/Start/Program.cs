@@ -1,6 +1,7 @@
 // The start: the engine is the scripts' host, so this program does the host's part for the first scene and no more.
-// It builds what the boot scene holds, runs frames and prints what the game logs, and ends once "Select" is
-// requested.
+// It builds what the boot scene holds, runs frames and prints what the game logs, and once "Select" is requested
+// ends the game as closing its window does (Application.Quit and the frame that ends it), which leaves the cloud save
+// file beside the player prefs.
 using System;
 using StandIn;
 using UnityEngine;
@@ -50,6 +51,8 @@ namespace Start
             Console.WriteLine(done
                 ? string.Format("Scene \"Select\" requested after {0:F2} s.", Host.Time)
                 : "Scene \"Select\" was not requested.");
+            Application.Quit();
+            Host.Frame();
             return done ? 0 : 1;
         }
     }

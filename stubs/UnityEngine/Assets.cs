@@ -1,7 +1,8 @@
 // Engine stand-in (UnityEngine): assets. Resources.Load reads the Resources folder beside the built game (text
 // files give TextAsset, images Sprite or Texture2D, sounds AudioClip with the length of the file, fonts Font, each
 // named after its file; a missing path gives null); prefabs are the objects the host registered under a path.
-// Also textures, render textures, WWW for file:// images, fonts, materials and JsonUtility (over LitJson).
+// Also textures that keep their pixels (decoded from files, Blit, ReadPixels, EncodeToPNG), render textures, WWW for
+// file:// images, fonts, materials and JsonUtility (over LitJson). Nothing is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -123,9 +124,20 @@ namespace UnityEngine
     {
         internal int m_Width = 1;
         internal int m_Height = 1;
+        byte[] m_Pixels;
 
         public int width { get { return m_Width; } }
         public int height { get { return m_Height; } }
+
+        // RGBA bytes, top row first; a new texture is transparent black.
+        internal byte[] pixels
+        {
+            get { return m_Pixels ?? (m_Pixels = new byte[Math.Max(1, m_Width) * Math.Max(1, m_Height) * 4]); }
+            set { m_Pixels = value; }
+        }
+
+        // x and y count from the bottom left, as the engine's do.
+        internal int Offset(int x, int y) { return ((m_Height - 1 - y) * m_Width + x) * 4; }
     }
 
     public class Texture2D : Texture
@@ -138,49 +150,54 @@ namespace UnityEngine
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain) : this(width, height) { }
 
-        public void ReadPixels(Rect source, int destX, int destY) { }
+        // Copies the rectangle of RenderTexture.active into this texture at (destX, destY).
+        public void ReadPixels(Rect source, int destX, int destY)
+        {
+            RenderTexture from = RenderTexture.active;
+            if (from == null) return;
+            for (int y = 0; y < (int)source.height; y++)
+                for (int x = 0; x < (int)source.width; x++)
+                {
+                    int sx = (int)source.x + x, sy = (int)source.y + y, dx = destX + x, dy = destY + y;
+                    if (sx < from.width && sy < from.height && dx < width && dy < height)
+                        Buffer.BlockCopy(from.pixels, from.Offset(sx, sy), pixels, Offset(dx, dy), 4);
+                }
+        }
 
         public void Apply() { }
 
-        // The size is read from the file's header (PNG or JPEG); the picture itself is not decoded.
+        // A PNG or JPEG file, decoded by System.Drawing (libgdiplus under Mono).
         internal static Texture2D FromFile(string file)
         {
-            byte[] b = File.ReadAllBytes(file);
-            int w = 1, h = 1;
-            if (b.Length > 24 && b[0] == 0x89 && b[1] == (byte)'P')
+            using (MemoryStream stream = new MemoryStream(File.ReadAllBytes(file)))
+            using (System.Drawing.Bitmap image = new System.Drawing.Bitmap(stream))
             {
-                w = BigEndian(b, 16);
-                h = BigEndian(b, 20);
-            }
-            else if (b.Length > 4 && b[0] == 0xFF && b[1] == 0xD8)
-            {
-                int i = 2;
-                while (i + 9 < b.Length && b[i] == 0xFF)
+                int w = image.Width, h = image.Height;
+                System.Drawing.Imaging.BitmapData data = image.LockBits(new System.Drawing.Rectangle(0, 0, w, h),
+                    System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
+                byte[] rgba = new byte[w * h * 4];
+                for (int row = 0; row < h; row++)
+                    System.Runtime.InteropServices.Marshal.Copy(data.Scan0 + row * data.Stride, rgba, row * w * 4, w * 4);
+                image.UnlockBits(data);
+                for (int i = 0; i < rgba.Length; i += 4)
                 {
-                    int marker = b[i + 1];
-                    int len = (b[i + 2] << 8) | b[i + 3];
-                    if (marker >= 0xC0 && marker <= 0xC3)
-                    {
-                        h = (b[i + 5] << 8) | b[i + 6];
-                        w = (b[i + 7] << 8) | b[i + 8];
-                        break;
-                    }
-                    i += 2 + len;
+                    byte blue = rgba[i];
+                    rgba[i] = rgba[i + 2];
+                    rgba[i + 2] = blue;
                 }
+                return new Texture2D(w, h) { name = Path.GetFileNameWithoutExtension(file), pixels = rgba };
             }
-            return new Texture2D(w, h) { name = Path.GetFileNameWithoutExtension(file) };
         }
-
-        static int BigEndian(byte[] b, int i) { return (b[i] << 24) | (b[i + 1] << 16) | (b[i + 2] << 8) | b[i + 3]; }
     }
 
     public static class ImageConversion
     {
-        // A blank picture of the texture's size, as a real PNG file.
+        // The texture's own pixels, as a PNG file.
         public static byte[] EncodeToPNG(this Texture2D tex)
         {
             int w = Math.Max(1, tex.width), h = Math.Max(1, tex.height);
             byte[] raw = new byte[(w * 4 + 1) * h];
+            for (int row = 0; row < h; row++) Buffer.BlockCopy(tex.pixels, row * w * 4, raw, row * (w * 4 + 1) + 1, w * 4);
             MemoryStream png = new MemoryStream();
             png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A }, 0, 8);
             MemoryStream ihdr = new MemoryStream();
@@ -238,7 +255,14 @@ namespace UnityEngine
 
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest) { }
+        // Copies the source's pixels into dest, scaled to its size (nearest pixel) when they differ.
+        public static void Blit(Texture source, RenderTexture dest)
+        {
+            for (int y = 0; y < dest.height; y++)
+                for (int x = 0; x < dest.width; x++)
+                    Buffer.BlockCopy(source.pixels, source.Offset(x * source.width / dest.width, y * source.height / dest.height),
+                        dest.pixels, dest.Offset(x, y), 4);
+        }
     }
 
     public class Sprite : Object

@@ -1,6 +1,6 @@
 // Engine stand-in (UnityEngine): the frame loop the host drives. It keeps the scene's objects, sends the engine's
 // messages by name (private ones too), runs Start before a component's first Update, Invokes, coroutines, tweens,
-// and ends each frame with the Destroy calls and the scene load that were asked for.
+// and ends each frame with the Destroy calls and the scene load that were asked for, or with the quit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -34,6 +34,7 @@ namespace UnityEngine
         internal static float fixedDeltaTime = 0.02f;
         internal static float timeScale = 1f;
         internal static int frame;
+        static bool ended;
 
         internal static string activeScene = "";
         internal static string pendingScene;
@@ -301,6 +302,7 @@ namespace UnityEngine
 
         internal static void Frame(float dt)
         {
+            if (ended) return;
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             fixedDeltaTime = dt;
@@ -318,6 +320,11 @@ namespace UnityEngine
             AudioSource.Advance(unscaledDeltaTime);
             foreach (MonoBehaviour mb in Running()) if (mb.live && !mb.destroyed) Send(mb, "LateUpdate");
             RunDestroys();
+            if (Application.quitRequested)
+            {
+                Quit();
+                return;
+            }
             if (pendingScene != null)
             {
                 string scene = pendingScene;
@@ -345,6 +352,18 @@ namespace UnityEngine
                     Send(mb, "Start");
                 }
             }
+        }
+
+        // The end of the frame in which Application.Quit was called: the scripts of active objects get OnApplicationQuit,
+        // then every object goes, the kept ones too, and no frame runs after that.
+        static void Quit()
+        {
+            ended = true;
+            foreach (MonoBehaviour mb in behaviours.ToArray())
+                if (!mb.destroyed && mb.gameObject.activeInHierarchy) Send(mb, "OnApplicationQuit");
+            for (int round = 0; round < 100 && sceneObjects.Count > 0; round++)
+                foreach (GameObject go in SceneObjects())
+                    if (go.transform.parent == null) DestroyNow(go);
         }
 
         internal static void RequestScene(string name)
@@ -390,6 +409,7 @@ namespace UnityEngine
             unscaledDeltaTime = 0f;
             timeScale = 1f;
             frame = 0;
+            ended = false;
             activeScene = "";
             pendingScene = null;
             requestedScenes.Clear();
