@@ -30,13 +30,12 @@ public class PushCollect : MonoBehaviour
                 &&
                 gameObject != c.gameObject)
             {
-                // && binds tighter than ||, so the last clause alone admits any other object whose
-                // PushWeak is disabled.
+                // A strong piece is collected only by a player.
                 if(GetComponent<PushStrong>().enabled==false||
                     (GetComponent<PushWeak>().enabled==false&&
                     c.gameObject.GetComponent<PushPlayer>().enabled==true&&
-                    c.gameObject.GetComponent<PushStrong>().enabled == false||
-                    c.gameObject.GetComponent<PushWeak>().enabled == false))
+                    (c.gameObject.GetComponent<PushStrong>().enabled == false||
+                    c.gameObject.GetComponent<PushWeak>().enabled == false)))
                 {
                     AudioManager.Instance.Play(clip);
                     Debug.Log(gameObject.name+"被收集");

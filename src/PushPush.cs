@@ -12,6 +12,11 @@ public class PushPush : MonoBehaviour
 
     }
 
+    private void Awake()
+    {
+        originalTag = gameObject.tag;
+    }
+
     // Update is called once per frame
     void Update()
     {
@@ -20,8 +25,12 @@ public class PushPush : MonoBehaviour
 
     private void OnDisable()
     {
-        // Resets to the default tag, not originalTag, which is only recorded.
-        gameObject.tag = Pub.STRING_TAG_DEFAULT;
+        // An enabled PushStop keeps governing the tag, as in OnEnable; else the block gets back its own tag.
+        if (GetComponent<PushStop>() && GetComponent<PushStop>().enabled)
+        {
+            return;
+        }
+        gameObject.tag = originalTag;
     }
     private void OnEnable()
     {
@@ -30,7 +39,6 @@ public class PushPush : MonoBehaviour
         {
             return;
         }
-        originalTag = gameObject.tag;
         gameObject.tag = Pub.STRING_TAG_PUSH_PUSH;
     }
 }

@@ -21,15 +21,17 @@ public class PushShut : MonoBehaviour
     }
 
     string originalTag;
+    private void Awake()
+    {
+        originalTag = this.gameObject.tag;
+    }
     private void OnDisable()
     {
-        this.gameObject.tag = Pub.STRING_TAG_DEFAULT;
+        // While the stop rule is still on, the piece keeps blocking; else it gets back its own tag.
+        this.gameObject.tag = GetComponent<PushStop>() && GetComponent<PushStop>().enabled ? Pub.STRING_TAG_PUSH_STOP : originalTag;
     }
     private void OnEnable()
     {
-        // The previous tag is stored, but OnDisable always resets to the default tag rather than
-        // restoring it.
-        originalTag = this.gameObject.tag;
         // While this rule is on, the piece carries the push-stop tag, so shut pieces block
         // movement just as stop pieces do.
         this.gameObject.tag = Pub.STRING_TAG_PUSH_STOP;
@@ -60,6 +62,7 @@ public class PushShut : MonoBehaviour
                         AudioManager.Instance.Play(clip, 1f, false);
                         GameObject.Destroy(item.gameObject);
                         GameObject.Destroy(this.gameObject);
+                        break;
                     }
                     else if (item.gameObject == this.gameObject && item.gameObject.GetComponent<PushOpen>().enabled)
                     {

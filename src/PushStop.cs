@@ -18,15 +18,17 @@ public class PushStop : MonoBehaviour
     }
 
     string originalTag;
+    private void Awake()
+    {
+        originalTag = this.gameObject.tag;
+    }
     private void OnDisable()
     {
-        this.gameObject.tag = Pub.STRING_TAG_DEFAULT;
+        // While the shut rule is still on, the piece keeps blocking; else it gets back its own tag.
+        this.gameObject.tag = GetComponent<PushShut>() && GetComponent<PushShut>().enabled ? Pub.STRING_TAG_PUSH_STOP : originalTag;
     }
     private void OnEnable()
     {
-        originalTag = this.gameObject.tag;
-
-        // Disabling the rule sets the tag back to the default, not to the tag stored here.
         this.gameObject.tag = Pub.STRING_TAG_PUSH_STOP;
     }
 }

@@ -335,5 +335,51 @@ namespace Tests
             Assert.False(Pub.g_finish);
             Assert.Empty(Host.Exceptions);
         }
+
+        // A strong collectible is taken by a player only: a stone on its cell leaves it.
+        [Fact]
+        public void StrongCollectibleIsLeftByAPieceThatIsNoPlayer()
+        {
+            GameObject key = null;
+            Level("4|0|0|0|0|0", () =>
+            {
+                Piece("Mess", 0, 0);
+                key = Piece("Key", 10, 0);
+                Piece("Stone", 10, 0);
+                Sentence(20, 0, PushBoxWordA.Mess, PushBoxWordC.You);
+                Sentence(20, 2, PushBoxWordA.Key, PushBoxWordC.Collect);
+                Sentence(20, 4, PushBoxWordA.Key, PushBoxWordC.Strong);
+            });
+            Host.Frame();
+
+            Step(KeyCode.W);
+            Assert.True(key);
+            Assert.False(Pub.g_key);
+        }
+
+        // Stop and Shut both give the Stop tag: one going off leaves the other's, Push going off leaves Stop's, and
+        // the last going off gives the piece back its own tag (a word tile's Push).
+        [Fact]
+        public void RuleGoingOffKeepsAnotherRulesTagOrRestoresThePiecesOwn()
+        {
+            GameObject door = null, word = null;
+            Level("4|0|0|0|0|0", () => { door = Piece("Door", 0, 0); word = Word(5, 5); });
+            Host.Frame();
+            door.GetComponent<PushStop>().enabled = true;
+            door.GetComponent<PushShut>().enabled = true;
+            door.GetComponent<PushPush>().enabled = true;
+            door.GetComponent<PushShut>().enabled = false;
+            Assert.Equal("Stop", door.tag);
+            door.GetComponent<PushPush>().enabled = false;
+            Assert.Equal("Stop", door.tag);
+            door.GetComponent<PushShut>().enabled = true;
+            door.GetComponent<PushStop>().enabled = false;
+            Assert.Equal("Stop", door.tag);
+            door.GetComponent<PushShut>().enabled = false;
+            Assert.Equal("Untagged", door.tag);
+            word.GetComponent<PushPush>().enabled = true;
+            word.GetComponent<PushPush>().enabled = false;
+            Assert.Equal("Push", word.tag);
+        }
     }
 }
