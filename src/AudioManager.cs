@@ -85,8 +85,10 @@ public class AudioManager : MonoBehaviour
         audioSource.maxDistance = 1f;
         audioSource.loop = loop;
         audioSource.Play();
-        // Destroyed after one clip length even when loop is true.
-        Destroy(go, ac.length);//播放结束 毁灭自己
+        if (!loop)
+        {
+            Destroy(go, ac.length);//播放结束 毁灭自己
+        }
         Invoke("Number", ac.length);
         curNumber++;
     }

@@ -31,6 +31,17 @@ namespace Tests
             Assert.Equal(1, Playing("menu"));
         }
 
+        // A looping sound on an object keeps playing past its clip's length.
+        [Fact]
+        public void LoopingSoundOnAnObjectKeepsPlaying()
+        {
+            AudioManager audio = new GameObject("AudioManager").AddComponent<AudioManager>();
+            AudioClip menu = (AudioClip)Resources.Load("Audio/menu");
+            audio.Play3D(menu, new GameObject("Car"), 1, true);
+            Host.Run(menu.length * 2);
+            Assert.Equal(1, Playing("menu"));
+        }
+
         // B11: the music object survives scene loads and the next scene's copy removes itself; a quiet volume is
         // lifted to half and saved.
         [Fact]
