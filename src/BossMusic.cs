@@ -63,6 +63,7 @@ public class BossMusic : MonoBehaviour
 
 
             note.transform.GetChild(0).GetComponent<SpriteRenderer>().DOFade(1, 0);
+            note.transform.GetChild(0).GetComponent<BoxCollider2D>().enabled = true;
 
             DG.Tweening.Sequence seq = DG.Tweening.DOTween.Sequence();
 

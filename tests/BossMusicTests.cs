@@ -53,6 +53,9 @@ namespace Tests
                 for (int i = 0; i < shown.Length; i++) collected[i] |= !shown[i].activeSelf;
             }
             Assert.All(collected, Assert.True);
+            // Reused notes collide again.
+            Assert.All(Host.Objects("note").Where(n => n.activeSelf),
+                n => Assert.True(n.transform.GetChild(0).GetComponent<BoxCollider2D>().enabled));
             Assert.Empty(Host.Exceptions);
         }
     }
