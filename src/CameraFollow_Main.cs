@@ -142,8 +142,8 @@ public class CameraFollow_Main : MonoBehaviour
             if (player.transform.position.x <= 32.3f)
             {
                 // The width and height only snap when the player came from the left column, and
-                // only once the camera is within 1 unit of the new edge, so the view does not
-                // jump.
+                // only once the camera is no more than 1 unit beyond the new edge, so the view
+                // does not jump.
                 if (flag)
                 {
                     this.GetComponent<CameraScript>().m_LimitYMinHeight = 16f;
@@ -160,7 +160,7 @@ public class CameraFollow_Main : MonoBehaviour
             {
                 if (player.transform.position.y > 22)
                 {
-                    if(66.9 - this.transform.position.x < 1f)
+                    if(this.transform.position.x - 66.9f < 1f)
                     {
                         this.GetComponent<CameraScript>().m_MaxWidth = 66.9f;
                     }

@@ -53,6 +53,10 @@ namespace Tests
             Host.Run(3f);
             Assert.Equal(42f, follow.transform.position.x, 2);
             Assert.Equal(16f, follow.transform.position.y, 2);
+            // Above height 22 the right limit widens and the camera follows on.
+            player.transform.position = new Vector3(50f, 23f, 0f);
+            Host.Run(3f);
+            Assert.Equal(50f, follow.transform.position.x, 2);
             Assert.Empty(Host.Exceptions);
         }
 
