@@ -29,9 +29,8 @@ public class EnemyAttack : MonoBehaviour {
 			}
 		} else {
 			if (IsInvoking ("Attack")) {
-				// canAttack is never reset, so once cancelled the attack does not restart when the
-				// player returns.
 				CancelInvoke ("Attack");
+				canAttack = false;
 			}
 		}
 	}

@@ -17,13 +17,13 @@ public class EnemySwitch : MonoBehaviour {
 			// The bounds are exclusive: a trigger exactly at start or end counts as outside.
 			if (trigger.transform.position.x > start && trigger.transform.position.x < end) {
 				if (!isStartFlag) {
-					// isStartFlag is never cleared, so leaving the range stops the jumps for good.
 					InvokeRepeating ("Action", interval, repeatTime);
 					isStartFlag = true;
 				}
 			} else {
 				if (IsInvoking ("Action")) {
 					CancelInvoke ("Action");
+					isStartFlag = false;
 				}
 			}
 		}

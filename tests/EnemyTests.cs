@@ -64,6 +64,12 @@ namespace Tests
             Assert.False(near.attackFace.activeSelf);
             Assert.True(near.originalFace.activeSelf);
             Assert.Single(Host.Objects("Shot(Clone)"));
+            // The player leaves the range and comes back: the enemy fires again.
+            player.transform.position = new Vector3(30f, 0f, 0f);
+            Host.Frame();
+            player.transform.position = new Vector3(10f, 0f, 0f);
+            Host.Frame();
+            Assert.Equal(2, Host.Objects("Shot(Clone)").Length);
             Assert.Empty(Host.Exceptions);
         }
 
@@ -104,6 +110,13 @@ namespace Tests
             Assert.Equal(0f, jumper.velocity.y);
             Host.Run(0.1f);
             Assert.True(jumper.velocity.y > 0f);
+            // The trigger leaves the range and comes back: the jumps start again.
+            float v = jumper.velocity.y;
+            player.transform.position = new Vector3(20f, 3f, 0f);
+            Host.Frame();
+            player.transform.position = new Vector3(12f, 3f, 0f);
+            Host.Run(1.1f);
+            Assert.True(jumper.velocity.y > v);
             Assert.Empty(Host.Exceptions);
         }
 
