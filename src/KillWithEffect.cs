@@ -134,9 +134,8 @@ public class KillWithEffect : MonoBehaviour
                     }
                 }
 
-                // Unlike the allowOthers branch, only PunchFly is checked here, not
-                // PunchFlyDirection.
-                if (GetComponent<PunchFly>() == null)
+                // As in the allowOthers branch, either punch component handles the hit.
+                if (GetComponent<PunchFly>() == null && GetComponent<PunchFlyDirection>() == null)
                 {
                     if (!collision.gameObject.GetComponent<Player>().IsDead)
                         collision.gameObject.GetComponent<Player>().Dead();

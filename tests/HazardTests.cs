@@ -80,5 +80,27 @@ namespace Tests
             Assert.Equal(Vector3.one, boom.Find("Image").localScale);
             Assert.Empty(Host.Exceptions);
         }
+
+        // A hazard that also punches leaves the player alive to its punch.
+        [Fact]
+        public void PunchingHazardLeavesThePlayerToThePunch()
+        {
+            Player player = null;
+            GameObject car = null;
+            Host.Build(() =>
+            {
+                player = LevelScene.Build(Vector3.zero);
+                car = LevelScene.Box("Car", Vector3.zero);
+                car.AddComponent<Rigidbody2D>();
+                car.AddComponent<KillWithEffect>();
+                car.AddComponent<PunchFlyDirection>().direction = new Vector3(6f, 2f, 0f);
+            });
+            Host.Frame();
+
+            Host.Trigger(player.gameObject, car);
+            Host.Run(1f);
+            Assert.False(player.IsDead);
+            Assert.Equal(new Vector3(6f, 2f, 0f), player.transform.position);
+        }
     }
 }
