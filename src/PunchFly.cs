@@ -155,6 +155,7 @@ public class PunchFly : MonoBehaviour
                     direction.x = Mathf.Abs(direction.x);
                 }
             }
+            collision.transform.parent = null;
             collision.transform.rotation = Quaternion.Euler(0, 0, 0);
             Destroy(collision.gameObject.GetComponent<Rigidbody2D>());
             collision.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
@@ -178,9 +179,9 @@ public class PunchFly : MonoBehaviour
                 GM.Instance.PlayAudio(clip, collision.gameObject);
             }
         }
-        // Unlike the trigger path, this only excludes ground, so a player contact also runs this
-        // block, and the object is not destroyed afterwards.
-        if (allowPunchOther && collision.transform.tag != Pub.STRING_TAG_GROUND)
+        // Unlike the trigger path, the object is not destroyed afterwards.
+        if (allowPunchOther && collision.transform.tag != Pub.STRING_TAG_GROUND &&
+            collision.transform.tag != Pub.STRING_TAG_PLAYER)
         {
             if(useDirection)
             {

@@ -43,6 +43,28 @@ namespace Tests
             Assert.Empty(Host.Exceptions);
         }
 
+        // A punch that also launches others launches the player by contact once, by its direction.
+        [Fact]
+        public void PunchByContactLaunchesThePlayerOnce()
+        {
+            Player player = null;
+            GameObject fist = null;
+            Host.Build(() =>
+            {
+                player = LevelScene.Build(Vector3.zero);
+                fist = LevelScene.Box("Fist", Vector3.zero);
+                PunchFly punch = fist.AddComponent<PunchFly>();
+                punch.direction = new Vector3(4f, 0f, 0f);
+                punch.allowPunchOther = true;
+            });
+            Host.Frame();
+
+            Host.Collide(player.gameObject, fist, Vector2.left);
+            Host.Collide(player.gameObject, fist, Vector2.left);
+            Host.Run(1f);
+            Assert.Equal(new Vector3(4f, 0f, 0f), player.transform.position);
+        }
+
         // L4: a slow punch runs the world at 2% for 0.039 s of game time, then at full speed again.
         [Fact]
         public void SlowPunchSlowsTimeBriefly()
