@@ -219,7 +219,7 @@ public class GM : MonoBehaviour {
 
         foreach (char c in arr)
         {
-            myFont.GetCharacterInfo(c, out characterInfo, tex.fontSize);
+            myFont.GetCharacterInfo(c, out characterInfo, tex.fontSize, tex.fontStyle);
             // The total is the sum of glyph advances in pixels at the Text's size and style. It
             // ignores kerning and line breaks.
             totalLength += characterInfo.advance;

@@ -33,5 +33,17 @@ namespace Tests
             Assert.Equal("Загрузка...", GM.Instance.GetText(TextKey.Loading));
             Assert.Empty(Host.Exceptions);
         }
+
+        // Bold text is measured by its bold glyphs' advances.
+        [Fact]
+        public void BoldTextIsMeasuredByItsGlyphs()
+        {
+            Host.Build(() => new GameObject("Global").AddComponent<GM>());
+            Text text = new GameObject("Text").AddComponent<Text>();
+            text.font = (Font)Resources.Load("Font/ENG_CHN");
+            text.fontSize = 20;
+            text.fontStyle = FontStyle.Bold;
+            Assert.Equal(30, GM.Instance.CalculateLengthOfText("abc", text));
+        }
     }
 }

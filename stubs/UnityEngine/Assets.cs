@@ -307,13 +307,25 @@ namespace UnityEngine
 
     public class Font : Object
     {
+        readonly HashSet<string> requested = new HashSet<string>();
+
         public bool GetCharacterInfo(char ch, out CharacterInfo info, int size)
         {
-            info = new CharacterInfo { m_Advance = size / 2 };
-            return true;
+            return GetCharacterInfo(ch, out info, size, FontStyle.Normal);
         }
 
-        public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
+        // A glyph has data only once requested into the font texture at that size and style.
+        public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
+        {
+            bool found = requested.Contains(ch + "|" + size + "|" + style);
+            info = new CharacterInfo { m_Advance = found ? size / 2 : 0 };
+            return found;
+        }
+
+        public void RequestCharactersInTexture(string characters, int size, FontStyle style)
+        {
+            foreach (char c in characters) requested.Add(c + "|" + size + "|" + style);
+        }
     }
 
     public class AudioClip : Object
