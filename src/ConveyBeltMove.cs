@@ -37,8 +37,7 @@ public class ConveyBeltMove : MonoBehaviour
             }
             else if (direction == Forward.Vertical)
             {
-                // Vertical pushes along z, not y.
-                other.transform.Translate(Vector3.forward * speed * Time.deltaTime);
+                other.transform.Translate(Vector3.up * speed * Time.deltaTime);
             }
         }
     }

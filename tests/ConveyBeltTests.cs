@@ -35,6 +35,10 @@ namespace Tests
 
             Host.Trigger(zone, player, "Stay");
             Assert.Equal(1.02f, player.transform.position.x, 4);
+            zone.GetComponent<ConveyBeltMove>().direction = Forward.Vertical;
+            float y = player.transform.position.y;
+            Host.Trigger(zone, player, "Stay");
+            Assert.Equal(y + 0.02f, player.transform.position.y, 4);
 
             Host.RunFrames(2, 0.02f);
             Assert.Equal(360f - 3 * 10f, bar.transform.eulerAngles.z, 2);
