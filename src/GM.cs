@@ -1099,12 +1099,12 @@ public class GM : MonoBehaviour {
 
     /// <summary>
     /// Random.Range with ints excludes max. The result is redrawn until it differs from the value
-    /// returned by the previous call on this instance.
+    /// returned by the previous call on this instance, unless the range holds one value only.
     /// </summary>
     public int randomNotRepeat(int min,int max)
     {
         int rand = UnityEngine.Random.Range(min, max);
-        if (lastRandom == rand)
+        if (lastRandom == rand && max - min > 1)
         {
             rand = randomNotRepeat(min, max);
         }
