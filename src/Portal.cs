@@ -96,7 +96,10 @@ public class Portal : MonoBehaviour
     {
         if (other.tag == Pub.STRING_TAG_PLAYER)
         {
-            clone.SetActive(false);
+            if (clone != null)
+            {
+                clone.SetActive(false);
+            }
             enterFlag = true;
             exitAudioFlag = false;
             // Delayed so that an immediate entry into another portal still sees the flag as set.
