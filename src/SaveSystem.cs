@@ -25,8 +25,7 @@ public class SaveHelper : MonoBehaviour
         // scene change.
         DontDestroyOnLoad(this.gameObject);
 
-        // Only Windows and macOS set path. Elsewhere it stays null, and the file name is used on
-        // its own.
+        // Windows and macOS have their own folders; elsewhere the engine's data folder is used.
         if (Application.platform == RuntimePlatform.WindowsPlayer ||
             Application.platform == RuntimePlatform.WindowsEditor)
         {
@@ -35,6 +34,10 @@ public class SaveHelper : MonoBehaviour
         else if (Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.OSXEditor)
         {
             path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "/Documents";
+        }
+        else
+        {
+            path = Application.persistentDataPath;
         }
     }
 
