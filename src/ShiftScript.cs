@@ -61,11 +61,12 @@ public class ShiftScript : MonoBehaviour
 		}
 		GM.Instance.ShiftGravity();
 		// The named object drops to the Default layer for 0.05 seconds, then ResetLayer restores
-		// the layer saved in originalLayer.
+		// the layer saved in originalLayer. While an earlier flip still holds it on Default, that
+		// flip's reset brings it back, so Default is never saved as its layer.
 		if (specGameObjectString != "")
 		{
 			var obj = GameObject.Find(specGameObjectString);
-			if (obj)
+			if (obj && obj.layer != LayerMask.NameToLayer("Default"))
 			{
 				originalLayer = obj.layer;
 				GameObject.Find(specGameObjectString).layer = LayerMask.NameToLayer("Default");

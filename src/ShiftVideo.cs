@@ -54,13 +54,14 @@ public class ShiftVideo : MonoBehaviour
 
         GM.Instance.ShiftGravity();
 
-        // The named object's layer is set to Default for 0.05 s after each flip, then restored.
+        // The named object's layer is set to Default for 0.05 s after a flip, then restored.
         if (specGameObjectString != "")
         {
-            if (GameObject.Find(specGameObjectString))
+            // While an earlier flip still holds it on Default, that flip's reset brings it back,
+            // so Default is never recorded as the layer to restore.
+            if (GameObject.Find(specGameObjectString) &&
+                GameObject.Find(specGameObjectString).layer != LayerMask.NameToLayer("Default"))
             {
-                // The original layer is stored in one field, so a second flip within 0.05 s
-                // records Default as the layer to restore.
                 originalLayer = GameObject.Find(specGameObjectString).layer;
                 GameObject.Find(specGameObjectString).layer = LayerMask.NameToLayer("Default");
                 Invoke("ResetLayer", 0.05f);
