@@ -10,7 +10,7 @@ public class CaculateMoveSpeed : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-
+        m_pos = gameObject.transform.position;
     }
 
     // Update is called once per frame
@@ -23,8 +23,7 @@ public class CaculateMoveSpeed : MonoBehaviour
     {
         m_posF = m_pos;
         m_pos = gameObject.transform.position;
-        // Velocity over the last physics step; the first step measures from the origin, so its
-        // value is large.
+        // Velocity over the last physics step; the first step measures from the spawn position.
         m_velocity = (m_pos - m_posF) / Time.fixedDeltaTime;
     }
 }
