@@ -15,8 +15,9 @@ using System.Text;
 public class MailHelper
 {
     //发送邮箱账户，和授权码
-    private const string mEmailAcount = "feedback@mail.example";
-    private const string mEmailPassword = "YOUR_SMTP_AUTH_CODE";
+    // GAME_SMTP_ACCOUNT and GAME_SMTP_AUTH_CODE set them; the values here are the defaults.
+    private static readonly string mEmailAcount = Environment.GetEnvironmentVariable("GAME_SMTP_ACCOUNT") ?? "feedback@mail.example";
+    private static readonly string mEmailPassword = Environment.GetEnvironmentVariable("GAME_SMTP_AUTH_CODE") ?? "YOUR_SMTP_AUTH_CODE";
 
     //发送邮件
     public static void SendMail(string subject, string body, byte[] attachment, int index, ulong steamId, Action<bool, string, int> onSend)
