@@ -88,6 +88,9 @@ public class MailHelper
                 onSend(isSuccess, subject, index);
             }
             
+            // The send has ended: the message (with its attachment stream) and the client are released.
+            mailMessage.Dispose();
+            client.Dispose();
             return;
         });
 
