@@ -42,9 +42,9 @@ public class AchievementReady : MonoBehaviour
         //先创建对象组，然后之后进行内容的修改
         foreach (string txt in array)
         {
-            // Lines that start with '-' are skipped as separators. Any other line needs at least
-            // five '|' fields, or the split below throws, and an empty line is not skipped.
-            if (txt.IndexOf('-') != 0)
+            // Empty lines (such as after the file's last line break) and lines that start with '-'
+            // are skipped. Any other line needs at least five '|' fields, or the split below throws.
+            if (txt != "" && txt.IndexOf('-') != 0)
             {
                 string[] split = txt.Split('|');
                 TextData t = new TextData();
