@@ -220,11 +220,11 @@ public class AchievementBox : MonoBehaviour
         // A max progress of 0 marks a full unlock, not a progress update.
         if (pCallback.m_nMaxProgress == 0){
             Debug.Log("Achievement" + pCallback.m_rgchAchievementName + "已经解锁");
-            AudioManager.Instance.Play(clipAchievement);
-            // The callback fires for every achievement, so only the one matching this box switches
-            // its visuals.
+            // The callback fires for every achievement, so only the one matching this box plays the
+            // sound and switches its visuals.
             if (pCallback.m_rgchAchievementName == achivement.ToString())
             {
+                AudioManager.Instance.Play(clipAchievement);
                 //收集成功或者失效的时候必需的操作
                 objInit.SetActive(false);
                 objUnactived.SetActive(false);
