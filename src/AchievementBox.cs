@@ -28,8 +28,10 @@ public class AchievementBox : MonoBehaviour
    
     void OnDestroy()
     {
-        // Removes the listener added in Awake so a destroyed box gets no more stat events.
+        // Removes the listener added in Awake and the callback made in Start so a destroyed box gets
+        // no more stat or stored-achievement events.
         EventCenter.RemoveListener<Steamworks.UserStatsReceived_t>(NotificationEventType.StatRecieve, OnUserStatsReceived);
+        if (m_UserAchievementStored_t != null) m_UserAchievementStored_t.Dispose();
     }
 
     void Awake()

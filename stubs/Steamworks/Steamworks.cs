@@ -62,7 +62,7 @@ namespace Steamworks
         void Deliver(object data);
     }
 
-    public class Callback<T> : ICallbackTarget
+    public class Callback<T> : ICallbackTarget, IDisposable
     {
         public delegate void DispatchDelegate(T param);
 
@@ -78,6 +78,11 @@ namespace Steamworks
             Callback<T> callback = new Callback<T>(func);
             SteamStandIn.Callbacks.Add(callback);
             return callback;
+        }
+
+        public void Dispose()
+        {
+            SteamStandIn.Callbacks.Remove(this);
         }
 
         void ICallbackTarget.Deliver(object data)
