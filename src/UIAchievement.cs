@@ -554,5 +554,6 @@ public class UIAchievement : MonoBehaviour
         //等待加载图片
         yield return wwwTexture;
         slots[index].GetComponent<UIAchievementSlot>().SetTexture(wwwTexture.texture);
+        wwwTexture.Dispose();
     }
 }

@@ -239,6 +239,7 @@ public class UIAchievementVideo : MonoBehaviour
         Debug.Log(wwwTexture.url);
         yield return wwwTexture;
         slots[index].GetComponent<UIAchievementSlot>().SetTexture(wwwTexture.texture);
+        wwwTexture.Dispose();
     }
     public void OnEndEdit()
     {

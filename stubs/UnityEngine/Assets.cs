@@ -280,11 +280,13 @@ namespace UnityEngine
         }
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         readonly string m_Url;
 
         public WWW(string url) { m_Url = url; }
+
+        public void Dispose() { }
 
         public string url { get { return m_Url; } }
 
