@@ -54,12 +54,13 @@ public class FileTools : MonoBehaviour
     public void OnClickSelect()
     {
 
-        // Each selection starts from an empty list, so a failed lookup leaves no data for the
-        // other buttons.
+        // Each selection starts from an empty list and an empty display, so a failed lookup leaves
+        // no data for the other buttons.
         if (listData.Count > 0)
         {
             listData.Clear();
         }
+        textContent.GetComponent<Text>().text = "";
        
         // The typed date is used as-is as a folder name under defaultPath.
         if (inputDate.GetComponent<InputField>().text == "")
@@ -89,8 +90,14 @@ public class FileTools : MonoBehaviour
                             break;
                         }
                         // A line needs at least five '|' fields, steamID|name|title|content|index;
-                        // fewer throws here, extra fields are dropped.
+                        // with fewer the selection fails and keeps no entries, extra fields are dropped.
                         string[] strs = l.Split('|');
+                        if (strs.Length < 5)
+                        {
+                            listData.Clear();
+                            Msg("文本格式错误" + l);
+                            return;
+                        }
                         Debug.Log(string.Join("|",strs));
                         TextData data = new TextData();
                         data.steamID = strs[0];
@@ -151,6 +158,7 @@ public class FileTools : MonoBehaviour
             //再把游戏里的截图复制到自定义文件夹
             //先打开成就截图文件夹，读所有图片
             string[] files = Directory.GetFiles(downloadPath, "*.*");
+            List<string> copied = new List<string>();
             // Every downloaded file is tested against every folder under contentPath.
             foreach (string f in files)
             {
@@ -174,6 +182,7 @@ public class FileTools : MonoBehaviour
                         //如果id一样
                         //把文件复制到自定义目录中，并保持和游戏一样的文件名
                         File.Copy(downloadPath + nfilename, contentPath + directoryName + "\\" + nfilename,true);
+                        copied.Add(nfilename);
                     }
                 }
                 //复制完后，把文件删除
@@ -182,9 +191,9 @@ public class FileTools : MonoBehaviour
             foreach (string f in files)
             {
                 string nfilename = Path.GetFileName(f);
-                // Deletion runs only after all copies, and only for names containing .jpg; other
-                // files stay in downloadPath.
-                if (nfilename.Contains(".jpg"))
+                // Deletion runs only after all copies, and only for names containing .jpg that were
+                // copied into a folder; other files stay in downloadPath.
+                if (nfilename.Contains(".jpg") && copied.Contains(nfilename))
                 {
                     File.Delete(downloadPath + nfilename);
                 }
@@ -305,10 +314,13 @@ public class FileTools : MonoBehaviour
     private List<TextData> listData = new List<TextData>();
 
     //显示提示
+    Sequence seq;
     void Msg(string s)
     {
-        // Shows s at once, keeps it for 30 seconds, then hides it at once.
-        Sequence seq = DOTween.Sequence();
+        // Shows s at once, keeps it for 30 seconds, then hides it at once; a newer message ends the
+        // earlier one's sequence first, so that one cannot hide it early.
+        seq.Kill();
+        seq = DOTween.Sequence();
         seq.Append(textError.GetComponent<Text>().DOFade(1, 0));
         seq.AppendCallback(() =>
         {
