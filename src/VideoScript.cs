@@ -101,8 +101,9 @@ public class VideoScript : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.F1))
             {
                 // Developer-only key that hides the whole UI canvas; once hidden, Find no longer sees it.
-                if (GameObject.Find("Canvas"))
-                    GameObject.Find("Canvas").SetActive(false);
+                GameObject canvas = GameObject.Find("Canvas");
+                if (canvas)
+                    canvas.SetActive(false);
             }
         }
     }
