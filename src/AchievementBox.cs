@@ -39,9 +39,9 @@ public class AchievementBox : MonoBehaviour
         EventCenter.AddListener<Steamworks.UserStatsReceived_t>(NotificationEventType.StatRecieve, OnUserStatsReceived);
     }
 
-    public void SetContent(string steamId,string player, string index, string title, string content,GameAchievement emun)
+    public void SetContent(string steamId,string player, string index, string title, string content,GameAchievement achievement)
     {
-        achivement = emun;
+        achivement = achievement;
 
         name = title;
         desc = content;
@@ -55,12 +55,12 @@ public class AchievementBox : MonoBehaviour
 
     private void SetContentDelay()
     {
-        GameObject playerName = transform.parent.parent.Find("Flag").Find("Name").gameObject;
-        playerName.GetComponent<TextMesh>().text = this.playerName;
+        GameObject nameLabel = transform.parent.parent.Find("Flag").Find("Name").gameObject;
+        nameLabel.GetComponent<TextMesh>().text = this.playerName;
         // Names wider than about 2.81 units are shrunk until they are no wider than 3.
-        if (playerName.GetComponent<MeshRenderer>().bounds.size.x > 3-0.19f)
+        if (nameLabel.GetComponent<MeshRenderer>().bounds.size.x > 3-0.19f)
         {
-            ScaleDown(playerName.transform);
+            ScaleDown(nameLabel.transform);
         }
         
 
@@ -79,17 +79,17 @@ public class AchievementBox : MonoBehaviour
         {
             // Each line holds steamId|name|title|content|index; a line with fewer than five fields
             // throws, and when several lines match, the last one wins.
-            string[] datas = Resources.Load<TextAsset>("Images/Achievement/" + textPath + "/text_data").text.Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
-            foreach (var d in datas)
+            string[] lines = Resources.Load<TextAsset>("Images/Achievement/" + textPath + "/text_data").text.Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
+            foreach (var line in lines)
             {
-                var ss = d.Split('|');
-                if (ss[0] == steamId && ss[4] == index)
+                var fields = line.Split('|');
+                if (fields[0] == steamId && fields[4] == index)
                 {
-                    data.steamID = ss[0];
-                    data.name = ss[1];
-                    data.title = ss[2];
-                    data.content = ss[3];
-                    data.index = ss[4];
+                    data.steamID = fields[0];
+                    data.name = fields[1];
+                    data.title = fields[2];
+                    data.content = fields[3];
+                    data.index = fields[4];
                 }
             }
             name = data.title;
@@ -99,11 +99,11 @@ public class AchievementBox : MonoBehaviour
             text.GetComponent<AchievmentShowTextScript>().SetText(name, desc);
             objActived.GetComponent<SpriteRenderer>().sprite = image;
 
-            GameObject playerName = transform.parent.parent.Find("Flag").Find("Name").gameObject;
-            playerName.GetComponent<TextMesh>().text = data.name;
-            if (playerName.GetComponent<MeshRenderer>().bounds.size.x >  3-0.21f)
+            GameObject nameLabel = transform.parent.parent.Find("Flag").Find("Name").gameObject;
+            nameLabel.GetComponent<TextMesh>().text = data.name;
+            if (nameLabel.GetComponent<MeshRenderer>().bounds.size.x >  3-0.21f)
             {
-                ScaleDown(playerName.transform);
+                ScaleDown(nameLabel.transform);
             }
         }
 
