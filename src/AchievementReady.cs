@@ -38,23 +38,23 @@ public class AchievementReady : MonoBehaviour
     public void DoStart()
     {
         //按行分割
-        string[] array = Resources.Load<TextAsset>("Images/Achievement/text_data").text.Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
+        string[] lines = Resources.Load<TextAsset>("Images/Achievement/text_data").text.Split(new string[] { "\r\n" }, System.StringSplitOptions.None);
         //先创建对象组，然后之后进行内容的修改
-        foreach (string txt in array)
+        foreach (string line in lines)
         {
             // Empty lines (such as after the file's last line break) and lines that start with '-'
             // are skipped. Any other line needs at least five '|' fields, or the split below throws.
-            if (txt != "" && txt.IndexOf('-') != 0)
+            if (line != "" && line.IndexOf('-') != 0)
             {
-                string[] split = txt.Split('|');
-                TextData t = new TextData();
-                t.steamID = split[0];
-                t.name = split[1];
-                t.title = split[2];
-                t.content = split[3];
-                t.index = split[4];
+                string[] fields = line.Split('|');
+                TextData textData = new TextData();
+                textData.steamID = fields[0];
+                textData.name = fields[1];
+                textData.title = fields[2];
+                textData.content = fields[3];
+                textData.index = fields[4];
 
-                listTextData.Add(t);
+                listTextData.Add(textData);
             }
         }
 
@@ -67,14 +67,14 @@ public class AchievementReady : MonoBehaviour
             //只进行index=3的添加
             if (listTextData[i].index == "3")
             {
-                AchievementData d = new AchievementData();
-                d.steamID = listTextData[i].steamID;
-                d.name = listTextData[i].name;
+                AchievementData data = new AchievementData();
+                data.steamID = listTextData[i].steamID;
+                data.name = listTextData[i].name;
 
-                d.achievement3.title = listTextData[i].title;
-                d.achievement3.content = listTextData[i].content;
+                data.achievement3.title = listTextData[i].title;
+                data.achievement3.content = listTextData[i].content;
 
-                listAchievementData.Add(d);
+                listAchievementData.Add(data);
             }
         }
 
@@ -85,7 +85,7 @@ public class AchievementReady : MonoBehaviour
             if (listTextData[i].index == "2")
             {
                 //开始扫描内容，有则进行添加，无则直接新nm增
-                bool useNew = false;
+                bool found = false;
                 foreach(AchievementData ad in listAchievementData)
                 {
                     //扫到了修改，否则新建
@@ -94,22 +94,22 @@ public class AchievementReady : MonoBehaviour
                         ad.achievement2.title = listTextData[i].title;
                         ad.achievement2.content = listTextData[i].content;
 
-                        useNew = true;
+                        found = true;
                         break;
                     }
                 }
                 //扫描之后未建新的
-                if (!useNew)
+                if (!found)
                 {
                     //缺失步骤，建对象
-                    AchievementData asd = new AchievementData();
-                    asd.steamID = listTextData[i].steamID;
-                    asd.name = listTextData[i].name;
+                    AchievementData data = new AchievementData();
+                    data.steamID = listTextData[i].steamID;
+                    data.name = listTextData[i].name;
 
-                    asd.achievement2.title = listTextData[i].title;
-                    asd.achievement2.content = listTextData[i].content;
+                    data.achievement2.title = listTextData[i].title;
+                    data.achievement2.content = listTextData[i].content;
 
-                    listAchievementData.Add(asd);
+                    listAchievementData.Add(data);
                 }
             }
         }
@@ -120,7 +120,7 @@ public class AchievementReady : MonoBehaviour
             if (listTextData[i].index == "1")
             {
                 //开始扫描内容，有则进行添加，无则直接新nm增
-                bool useNew = false;
+                bool found = false;
                 foreach (AchievementData ad in listAchievementData)
                 {
                     //扫到了修改，否则新建
@@ -129,22 +129,22 @@ public class AchievementReady : MonoBehaviour
                         ad.achievement1.title = listTextData[i].title;
                         ad.achievement1.content = listTextData[i].content;
 
-                        useNew = true;
+                        found = true;
                         break;
                     }
                 }
                 //扫描之后未建新的
-                if (!useNew)
+                if (!found)
                 {
                     //缺失步骤，建对象
-                    AchievementData asd = new AchievementData();
-                    asd.steamID = listTextData[i].steamID;
-                    asd.name = listTextData[i].name;
+                    AchievementData data = new AchievementData();
+                    data.steamID = listTextData[i].steamID;
+                    data.name = listTextData[i].name;
 
-                    asd.achievement1.title = listTextData[i].title;
-                    asd.achievement1.content = listTextData[i].content;
+                    data.achievement1.title = listTextData[i].title;
+                    data.achievement1.content = listTextData[i].content;
 
-                    listAchievementData.Add(asd);
+                    listAchievementData.Add(data);
                 }
             }
         }
@@ -155,19 +155,19 @@ public class AchievementReady : MonoBehaviour
         {
             // Fifteen players fit on each board. For example, entry 31 goes under child 2 of
             // plant, so plant must have enough children for all entries.
-            int index = i / 15;
+            int boardIndex = i / 15;
 
             //创建实体
-            GameObject t = Instantiate(prefab, this.transform);
-            t.name = "PlayerSteamInfo_" + listAchievementData[i].steamID + "_" + listAchievementData[i].name;
+            GameObject playerInfo = Instantiate(prefab, this.transform);
+            playerInfo.name = "PlayerSteamInfo_" + listAchievementData[i].steamID + "_" + listAchievementData[i].name;
             // Setting the parent keeps the world position from the Instantiate call under this
             // transform; OrderScript then sets the local position.
-            t.transform.parent = plant.transform.GetChild(index).Find("Achievements");
+            playerInfo.transform.parent = plant.transform.GetChild(boardIndex).Find("Achievements");
 
             //挂上各个的创建信息
-            Transform a1 = t.transform.Find("Achievement1");
-            Transform a2 = t.transform.Find("Achievement2");
-            Transform a3 = t.transform.Find("Achievement3");
+            Transform a1 = playerInfo.transform.Find("Achievement1");
+            Transform a2 = playerInfo.transform.Find("Achievement2");
+            Transform a3 = playerInfo.transform.Find("Achievement3");
 
             //通过title来进行成就信息的假如
 
