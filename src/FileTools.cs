@@ -82,29 +82,29 @@ public class FileTools : MonoBehaviour
                     while (true)
                     {
 
-                        string l = reader.ReadLine();
+                        string line = reader.ReadLine();
                         // Reading stops at the first empty line or at end of file; lines after a
                         // blank one are ignored.
-                        if (l == null || l=="")
+                        if (line == null || line=="")
                         {
                             break;
                         }
                         // A line needs at least five '|' fields, steamID|name|title|content|index;
                         // with fewer the selection fails and keeps no entries, extra fields are dropped.
-                        string[] strs = l.Split('|');
-                        if (strs.Length < 5)
+                        string[] fields = line.Split('|');
+                        if (fields.Length < 5)
                         {
                             listData.Clear();
-                            Msg("文本格式错误" + l);
+                            Msg("文本格式错误" + line);
                             return;
                         }
-                        Debug.Log(string.Join("|",strs));
+                        Debug.Log(string.Join("|",fields));
                         TextData data = new TextData();
-                        data.steamID = strs[0];
-                        data.name = strs[1];
-                        data.title = strs[2];
-                        data.content = strs[3];
-                        data.index = strs[4];
+                        data.steamID = fields[0];
+                        data.name = fields[1];
+                        data.title = fields[2];
+                        data.content = fields[3];
+                        data.index = fields[4];
                         listData.Add(data);
                     }
                 }
@@ -149,10 +149,10 @@ public class FileTools : MonoBehaviour
             {
                 // One folder per entry, named name_steamID; entries with the same pair share a
                 // folder.
-                string f = contentPath + listData[i].name + "_" + listData[i].steamID;
-                if (!Directory.Exists(f))
+                string folder = contentPath + listData[i].name + "_" + listData[i].steamID;
+                if (!Directory.Exists(folder))
                 {
-                    Directory.CreateDirectory(f);
+                    Directory.CreateDirectory(folder);
                 }
             }
             //再把游戏里的截图复制到自定义文件夹
@@ -160,42 +160,42 @@ public class FileTools : MonoBehaviour
             string[] files = Directory.GetFiles(downloadPath, "*.*");
             List<string> copied = new List<string>();
             // Every downloaded file is tested against every folder under contentPath.
-            foreach (string f in files)
+            foreach (string file in files)
             {
                 //获取文件名
-                string nfilename = Path.GetFileName(f);
+                string fileName = Path.GetFileName(file);
                 //这个文件名后面有steam id
-                string[] name = nfilename.Split('_');
+                string[] fileParts = fileName.Split('_');
                 //接着读里面所有的目录
                 string[] dirs = Directory.GetDirectories(contentPath);
-                foreach (string d in dirs)
+                foreach (string dir in dirs)
                 {
                     //获取目录名字
-                    string directoryName = Path.GetFileName(d);
+                    string directoryName = Path.GetFileName(dir);
                     //目录的id
-                    string[] id = directoryName.Split('_');
+                    string[] dirParts = directoryName.Split('_');
                     // The part of the file name before its first '_' must equal the part of the
                     // folder name after its last '_'. Example: 123_a.jpg goes into Foo_123,
                     // overwriting an earlier copy.
-                    if (name[0] == id[id.Length - 1])
+                    if (fileParts[0] == dirParts[dirParts.Length - 1])
                     {
                         //如果id一样
                         //把文件复制到自定义目录中，并保持和游戏一样的文件名
-                        File.Copy(downloadPath + nfilename, contentPath + directoryName + "\\" + nfilename,true);
-                        copied.Add(nfilename);
+                        File.Copy(downloadPath + fileName, contentPath + directoryName + "\\" + fileName,true);
+                        copied.Add(fileName);
                     }
                 }
                 //复制完后，把文件删除
             }
             //删掉下载目录jpg
-            foreach (string f in files)
+            foreach (string file in files)
             {
-                string nfilename = Path.GetFileName(f);
+                string fileName = Path.GetFileName(file);
                 // Deletion runs only after all copies, and only for names containing .jpg that were
                 // copied into a folder; other files stay in downloadPath.
-                if (nfilename.Contains(".jpg") && copied.Contains(nfilename))
+                if (fileName.Contains(".jpg") && copied.Contains(fileName))
                 {
-                    File.Delete(downloadPath + nfilename);
+                    File.Delete(downloadPath + fileName);
                 }
             }
             //创建文本文件
@@ -230,12 +230,12 @@ public class FileTools : MonoBehaviour
             {
                 // Only files ending in img.jpg are copied, all into one flat folder, so equal
                 // names from different folders overwrite each other.
-                string[] f = Directory.GetFiles(item,"*img.jpg");
-                foreach (var img in f)
+                string[] images = Directory.GetFiles(item,"*img.jpg");
+                foreach (var img in images)
                 {
                     //获取文件名
-                    string nfilename = Path.GetFileName(img);
-                    File.Copy(img, gameDatePath +nfilename, true);
+                    string fileName = Path.GetFileName(img);
+                    File.Copy(img, gameDatePath +fileName, true);
                 }
             }
             // The .bytes extension makes Unity import the list as a TextAsset under Resources.
@@ -257,7 +257,7 @@ public class FileTools : MonoBehaviour
             return;
         }
         dicAnouncement.Clear();
-        string a = "";
+        string announcement = "";
         for (int i = 0; i < listData.Count; i++)
         {
             // Titles are grouped per name: two entries for A with titles t1 and t2 give A:
@@ -273,29 +273,29 @@ public class FileTools : MonoBehaviour
         }
         foreach (var item in dicAnouncement)
         {
-            a += item.Key + ": " + item.Value + "\n";
+            announcement += item.Key + ": " + item.Value + "\n";
         }
         
         // File.Create empties an existing file; GetBytes adds no byte-order mark.
         using (FileStream fs = File.Create(contentPath + "公告文本.txt"))
         {
             //开始写入
-            byte[] content = Encoding.Default.GetBytes(a);
+            byte[] content = Encoding.Default.GetBytes(announcement);
             foreach (byte info in content)
             {
                 fs.WriteByte(info);
             }
         }
-        string b = "";
+        string achievementNames = "";
         for (int i = 0; i < listData.Count; i++)
         {
             // One line per entry with a trailing comma: steamID 123 and index 2 give CUSTOM_123_2,
-            b += "CUSTOM_" + listData[i].steamID +"_" + listData[i].index+",\n";
+            achievementNames += "CUSTOM_" + listData[i].steamID +"_" + listData[i].index+",\n";
         }
         using (FileStream fs = File.Create(contentPath + "成就文本.txt"))
         {
             //开始写入
-            byte[] content = Encoding.Default.GetBytes(b);
+            byte[] content = Encoding.Default.GetBytes(achievementNames);
             foreach (byte info in content)
             {
                 fs.WriteByte(info);
@@ -315,16 +315,16 @@ public class FileTools : MonoBehaviour
 
     //显示提示
     Sequence seq;
-    void Msg(string s)
+    void Msg(string message)
     {
-        // Shows s at once, keeps it for 30 seconds, then hides it at once; a newer message ends the
+        // Shows message at once, keeps it for 30 seconds, then hides it at once; a newer message ends the
         // earlier one's sequence first, so that one cannot hide it early.
         seq.Kill();
         seq = DOTween.Sequence();
         seq.Append(textError.GetComponent<Text>().DOFade(1, 0));
         seq.AppendCallback(() =>
         {
-            textError.GetComponent<Text>().text = s;
+            textError.GetComponent<Text>().text = message;
         });
         seq.AppendInterval(30f);
         seq.Append(textError.GetComponent<Text>().DOFade(0, 0));
