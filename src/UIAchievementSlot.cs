@@ -51,34 +51,34 @@ public class UIAchievementSlot : MonoBehaviour
 
     }
 
-    public void ShowInfo(bool b, string audio = null)
+    public void ShowInfo(bool show, string audio = null)
     {
-        textInfo.SetActive(b);
+        textInfo.SetActive(show);
 
-        if(b && audio != null)
+        if(show && audio != null)
         {
             AudioClip clip = (AudioClip)Resources.Load(audio);
             AudioManager.Instance.Play(clip, 1);
         }
     }
 
-    public void Info(TextKey key, InfoColor c = InfoColor.Black)
+    public void Info(TextKey key, InfoColor color = InfoColor.Black)
     {
         // The key is stored on Localization as well as the text being set now, so the notice can
         // be looked up again by key.
         text.GetComponent<Localization>().key = key;
         text.text =  GM.Instance.GetText(key.ToString());
-        if(c == InfoColor.Red)
+        if(color == InfoColor.Red)
         {
             // Red is (173, 50, 50) and green is (7, 143, 11) on the 0-255 scale, divided by 255
             // for Color.
             text.color = new Color(173f / 255f, 50f / 255f, 50f / 255f);
         }
-        else if(c == InfoColor.Green)
+        else if(color == InfoColor.Green)
         {
             text.color = new Color(7f / 255f, 143f / 255f, 11f / 255f);
         }
-        else if(c == InfoColor.Black)
+        else if(color == InfoColor.Black)
         {
             text.color = Color.black;
         }
@@ -124,9 +124,9 @@ public class UIAchievementSlot : MonoBehaviour
         return false;
     }
 
-    public void Lock(bool b)
+    public void Lock(bool locked)
     {
-        conditionLock.SetActive(b);
+        conditionLock.SetActive(locked);
     }
 
     /// <summary>
