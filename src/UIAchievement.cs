@@ -25,7 +25,7 @@ public class UIAchievement : MonoBehaviour
 
     // 玩家
     public GameObject player;
-    private Player p;
+    private Player playerScript;
 
     // 成就提交槽
     public GameObject[] slots;
@@ -108,7 +108,7 @@ public class UIAchievement : MonoBehaviour
 
         
         clip = (AudioClip)Resources.Load("Audio/menu");
-        p = player.GetComponent<Player>();
+        playerScript = player.GetComponent<Player>();
         arrow = GameObject.Find("TipArrow");
         boundry = GameObject.Find("BoundryArrow");
 
@@ -317,7 +317,7 @@ public class UIAchievement : MonoBehaviour
         }
 
         // 退出成就系统
-        p.Stop(false);
+        playerScript.Stop(false);
     }
 
     /// <summary>
@@ -355,14 +355,14 @@ public class UIAchievement : MonoBehaviour
     /// <summary>
     /// 发送邮件回调
     /// </summary>
-    /// <param name="r"></param>
+    /// <param name="success"></param>
     /// <param name="title"></param>
     /// <param name="index"></param>
-    private void OnSendCB(bool r, string title, int index)
+    private void OnSendCB(bool success, string title, int index)
     {
-        Debug.Log("回调函数"+r.ToString());
+        Debug.Log("回调函数"+success.ToString());
         // Stats are written and stored only after the mail reports success.
-        if(r)
+        if(success)
         {
             // 更新获取
             try
@@ -496,12 +496,12 @@ public class UIAchievement : MonoBehaviour
         // one element long holding null.
         string[] filePath = new string[1];
 
-        ExtensionFilter[] multpleInputs = new[]
+        ExtensionFilter[] extensions = new[]
         {
                 new ExtensionFilter("Images", "jpg","jpeg","png")
         };
 
-        var paths = StandaloneFileBrowser.OpenFilePanel("Select your image Mess!", "", multpleInputs, false);
+        var paths = StandaloneFileBrowser.OpenFilePanel("Select your image Mess!", "", extensions, false);
 
         // for windows
         if(Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.WindowsEditor)

@@ -15,7 +15,7 @@ public class UIAchievementVideo : MonoBehaviour
     private AudioClip clip;
     public GameObject mask;
     public GameObject player;
-    private Player p;
+    private Player playerScript;
     public GameObject[] slots;
     public GameObject email;
     public GameObject messagebox;
@@ -35,7 +35,7 @@ public class UIAchievementVideo : MonoBehaviour
     {
 
         clip = (AudioClip)Resources.Load("Audio/menu");
-        p = player.GetComponent<Player>();
+        playerScript = player.GetComponent<Player>();
         int maxLevel = int.Parse(GM.Instance.GetMaxLevelFormData());
         arrow = GameObject.Find("Arrow");
         boundry = GameObject.Find("BoundryArrow");
@@ -58,9 +58,9 @@ public class UIAchievementVideo : MonoBehaviour
         // Runs every frame, so the stop state follows the scale as soon as any tween opens or
         // closes the panel.
         if (transform.localScale.x > 0.0f)
-            p.Stop(true);
+            playerScript.Stop(true);
         else
-            p.Stop(false);
+            playerScript.Stop(false);
     }
     public void OnClickTo()
     {
@@ -102,21 +102,21 @@ public class UIAchievementVideo : MonoBehaviour
     /// </summary>
     public void OnSend(int index)
     {        
-        UIAchievementSlot u = slots[index].GetComponent<UIAchievementSlot>();
+        UIAchievementSlot slot = slots[index].GetComponent<UIAchievementSlot>();
         StartCoroutine(OnSendCB(true,"",index));
-        u.ShowInfo(true);
-        u.Info(TextKey.Emailing, InfoColor.Black);
+        slot.ShowInfo(true);
+        slot.Info(TextKey.Emailing, InfoColor.Black);
     }
 
     /// <summary>
-    /// With r false, the failure text is hidden again after three more seconds.
+    /// With success false, the failure text is hidden again after three more seconds.
     /// </summary>
-    private IEnumerator OnSendCB(bool r, string title,int index)
+    private IEnumerator OnSendCB(bool success, string title,int index)
     {
         yield return new WaitForSeconds(1.0f);
         Debug.Log("second");
         {
-            if (r)
+            if (success)
             {
                 slots[index].GetComponent<UIAchievementSlot>().ShowInfo(true, "Audio/correct");
                 slots[index].GetComponent<UIAchievementSlot>().Info(TextKey.EmailSuccess, InfoColor.Green);
@@ -125,9 +125,9 @@ public class UIAchievementVideo : MonoBehaviour
             {
                 slots[index].GetComponent<UIAchievementSlot>().ShowInfo(true, "Audio/error");
                 slots[index].GetComponent<UIAchievementSlot>().Info(TextKey.EmailFaild, InfoColor.Red);
-                Sequence s = DOTween.Sequence();
-                s.AppendInterval(3f);
-                s.AppendCallback(() =>
+                Sequence sequence = DOTween.Sequence();
+                sequence.AppendInterval(3f);
+                sequence.AppendCallback(() =>
                     {
                         slots[index].GetComponent<UIAchievementSlot>().ShowInfo(false);
                     });
@@ -163,14 +163,14 @@ public class UIAchievementVideo : MonoBehaviour
         // The slot index comes back as text from the hidden "Index" label set by ConfirmBoxShow;
         // int.Parse throws if that label holds anything else.
         int index = int.Parse(confirmbox.transform.Find("Index").GetComponent<Text>().text); 
-        UIAchievementSlot u = slots[index].GetComponent<UIAchievementSlot>();
+        UIAchievementSlot slot = slots[index].GetComponent<UIAchievementSlot>();
         string toEmail = email.GetComponent<InputField>().text;
-        string title = u.GetTitle();
+        string title = slot.GetTitle();
         // The last entry of Screen.resolutions is used as the reported resolution.
-        var body = "内容: " + u.GetContent() + "\nE-mail: " + toEmail + "\n分辨率:" + Screen.resolutions[Screen.resolutions.Length - 1];
-        var png = u.GetPic();
-        u.ShowInfo(true);
-        u.Info(TextKey.Emailing, InfoColor.Black);
+        var body = "内容: " + slot.GetContent() + "\nE-mail: " + toEmail + "\n分辨率:" + Screen.resolutions[Screen.resolutions.Length - 1];
+        var png = slot.GetPic();
+        slot.ShowInfo(true);
+        slot.Info(TextKey.Emailing, InfoColor.Black);
         ConfirmClose();
     }
 
