@@ -3,11 +3,11 @@ using UnityEngine.UI;
 
 public class MailErrorText : MonoBehaviour
 {
-    private Text t;
+    private Text label;
     // Start is called before the first frame update
     void Start()
     {
-        t = this.GetComponent<Text>();
+        label = this.GetComponent<Text>();
     }
 
     // Update is called once per frame
@@ -17,7 +17,7 @@ public class MailErrorText : MonoBehaviour
         // before the panel reopens.
         if(this.transform.parent.localScale.x == 0)
         {
-            t.text = "";
+            label.text = "";
         }
     }
 }

@@ -27,15 +27,15 @@ public class OrderScript : MonoBehaviour
     private void Order()
     {
         //至少也有个70
-        foreach(Transform t in this.transform)
+        foreach(Transform child in this.transform)
         {
             if (Forward)
             {
-                t.localPosition = new Vector2(1 + t.GetSiblingIndex() * 5, 4.75f);
+                child.localPosition = new Vector2(1 + child.GetSiblingIndex() * 5, 4.75f);
             }
             else
             {
-                t.localPosition = new Vector2(71 - (t.GetSiblingIndex() * 5), 4.75f);
+                child.localPosition = new Vector2(71 - (child.GetSiblingIndex() * 5), 4.75f);
             }
             
         }

@@ -137,8 +137,8 @@ public class UIAchievementSlot : MonoBehaviour
     {
         Debug.Log("设置图片"+ texture);
         // The loaded texture becomes a Texture2D and then a Sprite before it replaces the picture.
-        Texture2D t = GM.Instance.TextureToTexture2D(texture);
-        Sprite screenshotSprite = GM.Instance.Texture2DToSprite(t);
+        Texture2D texture2D = GM.Instance.TextureToTexture2D(texture);
+        Sprite screenshotSprite = GM.Instance.Texture2DToSprite(texture2D);
         pic.GetComponent<Image>().sprite= screenshotSprite;
     }
 }
