@@ -40,7 +40,7 @@ public class PushBlast : MonoBehaviour
             && gameObject != c.gameObject)
             {
                 Debug.Log("什么bug");
-                GM.Instance.ShowObjectEffect(effect, transform,0.65f,0,0,0.65f);
+                GM.Instance.ShowObjectEffect(effect, transform,Pub.g_pushEffectScale,0,0,Pub.g_pushEffectTime);
                 AudioManager.Instance.Play(clip);
                 Destroy(c.gameObject);
                 // Destroy is deferred to frame end, so further colliders in this loop can still

@@ -35,7 +35,7 @@ public class PushDefeat : MonoBehaviour
             c.gameObject.GetComponent<PushStrong>().enabled == false && c.gameObject.GetComponent<PushWeak>().enabled == false
             && c.gameObject.GetComponent<PushPlayer>().enabled == true)
             {
-                GM.Instance.ShowObjectEffect(effect, transform, 0.65f, 0, 0, 0.65f);
+                GM.Instance.ShowObjectEffect(effect, transform, Pub.g_pushEffectScale, 0, 0, Pub.g_pushEffectTime);
                 AudioManager.Instance.Play(clip);
                 Destroy(c.gameObject);
             }

@@ -34,7 +34,7 @@ public class PushHot : MonoBehaviour
              &&
             c.gameObject.GetComponent<PushStrong>().enabled == false && c.gameObject.GetComponent<PushMelt>().enabled == true)
             {
-                GM.Instance.ShowObjectEffect(effect, transform, 0.65f, 0, 0, 0.65f);
+                GM.Instance.ShowObjectEffect(effect, transform, Pub.g_pushEffectScale, 0, 0, Pub.g_pushEffectTime);
                 AudioManager.Instance.Play(clip);
                 Destroy(c.gameObject);
             }

@@ -37,7 +37,7 @@ public class PushSink : MonoBehaviour
                 if (!item.gameObject.GetComponent<PushStrong>().enabled && item.gameObject != this.gameObject && !item.gameObject.GetComponent<PushSwim>().enabled)
                 {
                     // 陷阱 跳出粒子特效
-                    GM.Instance.ShowObjectEffect(effect, transform, 0.65f, 0 , 0, 0.65f);
+                    GM.Instance.ShowObjectEffect(effect, transform, Pub.g_pushEffectScale, 0 , 0, Pub.g_pushEffectTime);
                     // The splash and the sound fire once for each piece sunk, so two pieces sunk
                     // in one call play twice.
                     AudioManager.Instance.Play(clip, 1f, false);

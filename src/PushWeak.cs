@@ -39,7 +39,7 @@ public class PushWeak : MonoBehaviour
                     {
 
                         // 陷阱 跳出粒子特效
-                        GM.Instance.ShowObjectEffect(effect, transform, 0.65f, 0, 0, 0.65f);
+                        GM.Instance.ShowObjectEffect(effect, transform, Pub.g_pushEffectScale, 0, 0, Pub.g_pushEffectTime);
                         // Weak against weak removes both pieces with a single smash effect and
                         // sound.
                         AudioManager.Instance.Play(clip, 1f, false);
@@ -52,7 +52,7 @@ public class PushWeak : MonoBehaviour
                     else
                     {
                         // 陷阱 跳出粒子特效
-                        GM.Instance.ShowObjectEffect(effect, transform, 0.65f, 0, 0, 0.65f);
+                        GM.Instance.ShowObjectEffect(effect, transform, Pub.g_pushEffectScale, 0, 0, Pub.g_pushEffectTime);
                         // Against any other piece only this weak piece breaks, and the other piece
                         // stays.
                         AudioManager.Instance.Play(clip, 1f, false);
