@@ -14,7 +14,7 @@ public class PushPlayer : MonoBehaviour
     bool isMoving;
     RaycastHit2D hitinfo;
     RaycastHit2D[] hitinfos;
-    Vector2 direct;
+    Vector2 moveDirection;
     GameObject weakEffect;
     AudioClip weakClip;
     void Start()
@@ -41,7 +41,7 @@ public class PushPlayer : MonoBehaviour
             {
                 return;
             }
-            direct = Vector2.up;
+            moveDirection = Vector2.up;
             // Push decides legality and also moves the chain of pushed blocks ahead of this one.
             if (Push(gameObject))
             {
@@ -49,7 +49,7 @@ public class PushPlayer : MonoBehaviour
                 GetComponent<PushBlock>().IsMoving = true;
                 // The 0.1 s linear tween moves exactly one unit; MovingFalse runs afterwards to
                 // evaluate rules.
-                transform.DOBlendableLocalMoveBy(direct, 0.1f).SetEase(Ease.Linear)
+                transform.DOBlendableLocalMoveBy(moveDirection, 0.1f).SetEase(Ease.Linear)
                     .OnComplete(MovingFalse);
             }
 
@@ -60,12 +60,12 @@ public class PushPlayer : MonoBehaviour
             {
                 return;
             }
-            direct = Vector2.left;
+            moveDirection = Vector2.left;
             if (Push(gameObject))
             {
                 isMoving = true;
                 GetComponent<PushBlock>().IsMoving = true;
-                transform.DOBlendableLocalMoveBy(direct, 0.1f).SetEase(Ease.Linear)
+                transform.DOBlendableLocalMoveBy(moveDirection, 0.1f).SetEase(Ease.Linear)
                     .OnComplete(MovingFalse);
             }
             
@@ -76,12 +76,12 @@ public class PushPlayer : MonoBehaviour
             {
                 return;
             }
-            direct = Vector2.down;
+            moveDirection = Vector2.down;
             if (Push(gameObject))
             {
                 isMoving = true;
                 GetComponent<PushBlock>().IsMoving = true;
-                transform.DOBlendableLocalMoveBy(direct, 0.1f).SetEase(Ease.Linear)
+                transform.DOBlendableLocalMoveBy(moveDirection, 0.1f).SetEase(Ease.Linear)
                     .OnComplete(MovingFalse);
             }
             
@@ -92,12 +92,12 @@ public class PushPlayer : MonoBehaviour
             {
                 return;
             }
-            direct = Vector2.right;
+            moveDirection = Vector2.right;
             if (Push(gameObject))
             {
                 isMoving = true;
                 GetComponent<PushBlock>().IsMoving = true;
-                transform.DOBlendableLocalMoveBy(direct, 0.1f).SetEase(Ease.Linear)
+                transform.DOBlendableLocalMoveBy(moveDirection, 0.1f).SetEase(Ease.Linear)
                     .OnComplete(MovingFalse);
             }
             
@@ -125,16 +125,16 @@ public class PushPlayer : MonoBehaviour
     bool Look(GameObject obj)
     {
         // The 0.7 ray length reaches only the adjacent cell at one unit spacing.
-        hitinfo = Physics2D.Raycast(obj.transform.position, direct, 0.7f);
+        hitinfo = Physics2D.Raycast(obj.transform.position, moveDirection, 0.7f);
 
         if (hitinfo.transform)
         {
-            GameObject temp = hitinfo.transform.gameObject;
-            if (temp.tag == Pub.STRING_TAG_PUSH_STOP)
+            GameObject ahead = hitinfo.transform.gameObject;
+            if (ahead.tag == Pub.STRING_TAG_PUSH_STOP)
             {
-                if (temp.GetComponent<PushPlayer>().enabled)
+                if (ahead.GetComponent<PushPlayer>().enabled)
                 {
-                    if (Look(temp))
+                    if (Look(ahead))
                     {
                         return true;
                     }
@@ -165,25 +165,25 @@ public class PushPlayer : MonoBehaviour
 
 
     /// <summary>
-    /// Returns whether obj may step in direct, recursively moving push-tagged blocks ahead; the
+    /// Returns whether obj may step in moveDirection, recursively moving push-tagged blocks ahead; the
     /// first hit decides, later hits are skipped.
     /// </summary>
     bool Push(GameObject obj)
     {
         // RaycastAll from obj's centre can also report obj's own collider among the hits.
-        hitinfos = Physics2D.RaycastAll(obj.transform.position, direct, 0.7f);
+        hitinfos = Physics2D.RaycastAll(obj.transform.position, moveDirection, 0.7f);
 
         if (hitinfos.Length != 0)
         {
-            foreach(RaycastHit2D temp in hitinfos)
+            foreach(RaycastHit2D hit in hitinfos)
             {
-                GameObject temp_go = temp.transform.gameObject;
+                GameObject hitObject = hit.transform.gameObject;
                 // Another player block that is stop-tagged is handled by Look, so players move in
                 // step rather than being pushed.
-                if (temp_go.GetComponent<PushPlayer>() && temp_go.GetComponent<PushPlayer>().enabled
-                    && temp_go.tag == Pub.STRING_TAG_PUSH_STOP)
+                if (hitObject.GetComponent<PushPlayer>() && hitObject.GetComponent<PushPlayer>().enabled
+                    && hitObject.tag == Pub.STRING_TAG_PUSH_STOP)
                 {
-                    if (Look(temp_go))
+                    if (Look(hitObject))
                     {
                         return true;
                     }
@@ -195,42 +195,42 @@ public class PushPlayer : MonoBehaviour
 
                 // Open meeting shut lets the mover through; this branch compares the mover, not
                 // obj, so it applies to the whole chain.
-                if (temp_go.GetComponent<PushOpen>().enabled == true &&
-                    temp_go.tag == Pub.STRING_TAG_PUSH_PUSH &&
+                if (hitObject.GetComponent<PushOpen>().enabled == true &&
+                    hitObject.tag == Pub.STRING_TAG_PUSH_PUSH &&
                     GetComponent<PushShut>().enabled == true)
                 {
                     return true;
                 }
-                else if (temp_go.GetComponent<PushShut>().enabled == true &&
-                        temp_go.tag == Pub.STRING_TAG_PUSH_PUSH && GetComponent<PushOpen>().enabled == true)
+                else if (hitObject.GetComponent<PushShut>().enabled == true &&
+                        hitObject.tag == Pub.STRING_TAG_PUSH_PUSH && GetComponent<PushOpen>().enabled == true)
                 {
 
                     return true;
                 }
-                else if (temp_go.tag == Pub.STRING_TAG_PUSH_PUSH)
+                else if (hitObject.tag == Pub.STRING_TAG_PUSH_PUSH)
                 {
                     // Depth-first: the farthest block is tested and moved first, so no block
                     // starts moving into an occupied cell.
-                    if (Push(temp_go))
+                    if (Push(hitObject))
                     {
 
                         // Skips a block already moving this step so it is not tweened twice.
-                        if (temp_go.GetComponent<PushBlock>().IsMoving) { }
+                        if (hitObject.GetComponent<PushBlock>().IsMoving) { }
                         else
                         {
-                            temp_go.transform.DOBlendableLocalMoveBy(direct, 0.1f).SetEase(Ease.Linear);
-                            temp_go.GetComponent<PushBlock>().IsMoving = true;
+                            hitObject.transform.DOBlendableLocalMoveBy(moveDirection, 0.1f).SetEase(Ease.Linear);
+                            hitObject.GetComponent<PushBlock>().IsMoving = true;
                         }
                         return true;
                     }
                     else
                     {
-                        if (temp_go.gameObject.GetComponent<PushShut>() && temp_go.gameObject.GetComponent<PushShut>().enabled &&
+                        if (hitObject.gameObject.GetComponent<PushShut>() && hitObject.gameObject.GetComponent<PushShut>().enabled &&
                             obj.gameObject.GetComponent<PushOpen>() && obj.gameObject.GetComponent<PushOpen>().enabled)
                         {
                             return true;
                         }
-                        else if (temp_go.gameObject.GetComponent<PushOpen>() && temp_go.gameObject.GetComponent<PushOpen>().enabled &&
+                        else if (hitObject.gameObject.GetComponent<PushOpen>() && hitObject.gameObject.GetComponent<PushOpen>().enabled &&
                             obj.gameObject.GetComponent<PushShut>() && obj.gameObject.GetComponent<PushShut>().enabled)
                         {
                             return true;
@@ -263,17 +263,17 @@ public class PushPlayer : MonoBehaviour
 
 
                 }
-                else if (temp_go.tag == Pub.STRING_TAG_PUSH_STOP)
+                else if (hitObject.tag == Pub.STRING_TAG_PUSH_STOP)
                 {
 
 
 
-                    if (temp_go.gameObject.GetComponent<PushShut>() && temp_go.gameObject.GetComponent<PushShut>().enabled &&
+                    if (hitObject.gameObject.GetComponent<PushShut>() && hitObject.gameObject.GetComponent<PushShut>().enabled &&
                             obj.gameObject.GetComponent<PushOpen>() && obj.gameObject.GetComponent<PushOpen>().enabled)
                     {
                         return true;
                     }
-                    else if (temp_go.gameObject.GetComponent<PushOpen>() && temp_go.gameObject.GetComponent<PushOpen>().enabled &&
+                    else if (hitObject.gameObject.GetComponent<PushOpen>() && hitObject.gameObject.GetComponent<PushOpen>().enabled &&
                         obj.gameObject.GetComponent<PushShut>() && obj.gameObject.GetComponent<PushShut>().enabled)
                     {
                         return true;
