@@ -185,7 +185,6 @@ public class PushBlock : MonoBehaviour
         // This lookup uses the name before it is renamed, so it must come before the rename at the
         // end.
         Transform currentObj = GameObject.Find("WordExample").transform.Find(this.gameObject.name);
-        Sprite sp = currentObj.GetComponent<SpriteRenderer>().sprite;
         Debug.Log("怎么回事" + this.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite);
         this.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite = currentObj.GetComponent<SpriteRenderer>().sprite;
         Debug.Log("赋值后" + this.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite);
@@ -200,16 +199,16 @@ public class PushBlock : MonoBehaviour
 
         if (currentObj.GetComponent<PushDirection>())
         {
-            PushDirection anim = this.transform.GetChild(0).gameObject.AddComponent<PushDirection>();
-            anim.animationSpritesRight = currentObj.GetComponent<PushDirection>().animationSpritesRight;
-            anim.animationSpritesLeft = currentObj.GetComponent<PushDirection>().animationSpritesLeft;
-            anim.animationSpritesUp = currentObj.GetComponent<PushDirection>().animationSpritesUp;
-            anim.animationSpritesDown = currentObj.GetComponent<PushDirection>().animationSpritesDown;
+            PushDirection pd = this.transform.GetChild(0).gameObject.AddComponent<PushDirection>();
+            pd.animationSpritesRight = currentObj.GetComponent<PushDirection>().animationSpritesRight;
+            pd.animationSpritesLeft = currentObj.GetComponent<PushDirection>().animationSpritesLeft;
+            pd.animationSpritesUp = currentObj.GetComponent<PushDirection>().animationSpritesUp;
+            pd.animationSpritesDown = currentObj.GetComponent<PushDirection>().animationSpritesDown;
 
-            anim.intervalRight = currentObj.GetComponent<PushDirection>().intervalRight;
-            anim.intervalLeft = currentObj.GetComponent<PushDirection>().intervalLeft;
-            anim.intervalUp = currentObj.GetComponent<PushDirection>().intervalUp;
-            anim.intervalDown = currentObj.GetComponent<PushDirection>().intervalDown;
+            pd.intervalRight = currentObj.GetComponent<PushDirection>().intervalRight;
+            pd.intervalLeft = currentObj.GetComponent<PushDirection>().intervalLeft;
+            pd.intervalUp = currentObj.GetComponent<PushDirection>().intervalUp;
+            pd.intervalDown = currentObj.GetComponent<PushDirection>().intervalDown;
         }
         // 判断添加 词
         if (!this.GetComponent<PushUsing>())
