@@ -44,16 +44,16 @@ public class PushScript : MonoBehaviour
 
     /// <summary>
     /// Applies "this noun is that noun". Every object GM.FindObjects returns for this tile's noun
-    /// under "Blocks" becomes the noun named on hitInfo. hitInfo must carry a PushScript.
+    /// under "Blocks" becomes the noun named on targetWord. targetWord must carry a PushScript.
     /// </summary>
-    void IsA(GameObject hitInfo)
+    void IsA(GameObject targetWord)
     {
         var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
         foreach (var obj in objs)
         {
             // A block whose name already equals the target noun is not transformed. It only gets
             // PushNeverTransform switched on, when it has one.
-            if (obj.name == hitInfo.transform.gameObject.GetComponent<PushScript>().typeA.ToString())
+            if (obj.name == targetWord.transform.gameObject.GetComponent<PushScript>().typeA.ToString())
             {
                 if (obj.GetComponent<PushNeverTransform>())
                 {
@@ -64,14 +64,14 @@ public class PushScript : MonoBehaviour
             {
                 // A Text target goes through TransformToText, and every other noun goes through
                 // Transform. Both are given the target noun's name.
-                if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeA == PushBoxWordA.Text)
+                if (targetWord.transform.gameObject.GetComponent<PushScript>().typeA == PushBoxWordA.Text)
                 {
-                    obj.GetComponent<PushBlock>().TransformToText(hitInfo.transform.gameObject.GetComponent<PushScript>().typeA
+                    obj.GetComponent<PushBlock>().TransformToText(targetWord.transform.gameObject.GetComponent<PushScript>().typeA
                         .ToString());
                 }
                 else
                 {
-                    obj.GetComponent<PushBlock>().Transform(hitInfo.transform.gameObject.GetComponent<PushScript>().typeA
+                    obj.GetComponent<PushBlock>().Transform(targetWord.transform.gameObject.GetComponent<PushScript>().typeA
                         .ToString()); 
                 }
             }
@@ -79,15 +79,15 @@ public class PushScript : MonoBehaviour
     }
     
     /// <summary>
-    /// Applies "this noun is property": the component matching hitInfo's typeC is enabled on every
+    /// Applies "this noun is property": the component matching targetWord's typeC is enabled on every
     /// object found for this tile's noun. Objects without that component are skipped. This method
     /// only switches behaviours on and never turns one off.
     /// </summary>
-    void IsC(GameObject hitInfo)
+    void IsC(GameObject targetWord)
     {
         // Each typeC value maps to the behaviour component of the same name, for example Win to
         // PushWin. typeC holds a single value, so at most one of these blocks runs per call.
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.You)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.You)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -98,7 +98,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Win)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Win)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -109,7 +109,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Stop)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Stop)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -120,7 +120,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Push)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Push)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -131,7 +131,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }  
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Defeat)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Defeat)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -142,7 +142,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Float)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Float)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -153,7 +153,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Sink)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Sink)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -164,7 +164,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Melt)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Melt)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -175,7 +175,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Hot)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Hot)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -186,7 +186,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Blast)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Blast)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -197,7 +197,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Open)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Open)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -208,7 +208,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Shut)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Shut)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -219,7 +219,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Strong)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Strong)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -230,7 +230,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Weak)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Weak)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -241,7 +241,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Swim)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Swim)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
@@ -252,7 +252,7 @@ public class PushScript : MonoBehaviour
                 }
             }
         }
-        if (hitInfo.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Collect)
+        if (targetWord.transform.gameObject.GetComponent<PushScript>().typeC == PushBoxWordC.Collect)
         {
             var objs=GM.Instance.FindObjects(typeA.ToString(),"Blocks");
             foreach (var obj in objs)
