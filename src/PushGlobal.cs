@@ -52,13 +52,13 @@ public class PushGlobal : MonoBehaviour {
         }
     }
 
-    bool flag = true;
+    bool ready = true;
     // 执行动作
     public void Condition()
     {
-        // The flag is reset after 0.05 seconds, so calls within that window are dropped. After a
+        // The ready flag is reset after 0.05 seconds, so calls within that window are dropped. After a
         // defeat it is never reset, which blocks any further moves.
-        if (flag)
+        if (ready)
         {
             GM.Instance.PushUpdateScentence(true);
             GM.Instance.PushCheckTextEffect();
@@ -72,7 +72,7 @@ public class PushGlobal : MonoBehaviour {
             }
             else
             {
-                flag = false;
+                ready = false;
                 Invoke("FlagReset", .05f);
             }
         }
@@ -93,7 +93,7 @@ public class PushGlobal : MonoBehaviour {
             Invoke("Restart", 2);
             return;
         }
-        flag = true;
+        ready = true;
     }
 
     private void Restart()
