@@ -75,39 +75,39 @@ public class TankEnemy : MonoBehaviour
     }
 
     /// <summary>
-    /// r must be 0 to 3; any other value leaves the tank stopped.
+    /// directionIndex must be 0 to 3; any other value leaves the tank stopped.
     /// </summary>
-    private void Move(int r)
+    private void Move(int directionIndex)
     {
         GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 
-        Vector2 vector2 = Vector2.zero;
+        Vector2 newDirection = Vector2.zero;
 
-        if (r == 0)
+        if (directionIndex == 0)
         {
-            vector2 = Vector2.left;
+            newDirection = Vector2.left;
         }
-        else if (r == 1)
+        else if (directionIndex == 1)
         {
-            vector2 = Vector2.right;
+            newDirection = Vector2.right;
         }
-        else if (r == 2)
+        else if (directionIndex == 2)
         {
-            vector2 = Vector2.up;
+            newDirection = Vector2.up;
         }
-        else if (r == 3)
+        else if (directionIndex == 3)
         {
-            vector2 = Vector3.down;
-        }
-
-        direction = vector2;
-
-        if (vector2 == Vector2.left || vector2 == Vector2.right)
-        {
-            directionLeftRight = vector2;
+            newDirection = Vector3.down;
         }
 
-        GetComponent<Rigidbody2D>().velocity = speed * vector2;
+        direction = newDirection;
+
+        if (newDirection == Vector2.left || newDirection == Vector2.right)
+        {
+            directionLeftRight = newDirection;
+        }
+
+        GetComponent<Rigidbody2D>().velocity = speed * newDirection;
     }
 
     public GameObject proBullet;
@@ -118,12 +118,12 @@ public class TankEnemy : MonoBehaviour
         if (canAttack)
         {
             // Spawned half a unit ahead, in the facing direction.
-            GameObject gameObject = Instantiate(proBullet, transform.position + (Vector3)direction * 0.5f, transform.rotation);
-            gameObject.name = "Bullet";
-            gameObject.GetComponent<TankBullet>().isPlayers = false;
-            gameObject.GetComponent<TankBullet>().setDirection(direction);
+            GameObject bullet = Instantiate(proBullet, transform.position + (Vector3)direction * 0.5f, transform.rotation);
+            bullet.name = "Bullet";
+            bullet.GetComponent<TankBullet>().isPlayers = false;
+            bullet.GetComponent<TankBullet>().setDirection(direction);
 
-            gameObject.GetComponent<Rigidbody2D>().velocity = direction * 5;
+            bullet.GetComponent<Rigidbody2D>().velocity = direction * 5;
 
             canAttack = false;
 

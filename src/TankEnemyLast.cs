@@ -9,7 +9,7 @@ public class TankEnemyLast : MonoBehaviour
 {
     public GameObject proBullet;
 
-    private bool flag;
+    private bool moveStarted;
     // Start is called before the first frame update
 
         public BubbleKey[] arraySpeakText;
@@ -46,7 +46,7 @@ public class TankEnemyLast : MonoBehaviour
 
         // One-shot. TankGlobal calls this every frame once the queue is empty, and later calls are
         // ignored.
-        if(!flag)
+        if(!moveStarted)
         {
                 AudioManager.Instance.Play(clipLast, 1, false);
 
@@ -57,18 +57,18 @@ public class TankEnemyLast : MonoBehaviour
 
 
 
-        flag = true;
+        moveStarted = true;
 
     }
 
     private void Attack()
     {
-        GameObject gameObject = Instantiate(proBullet, transform.position + new Vector3(0,-1,0), transform.rotation);
-        gameObject.name = "Bullet";
-        gameObject.GetComponent<TankBullet>().isPlayers = false;
-        gameObject.GetComponent<TankBullet>().setDirection(Vector2.down);
+        GameObject bullet = Instantiate(proBullet, transform.position + new Vector3(0,-1,0), transform.rotation);
+        bullet.name = "Bullet";
+        bullet.GetComponent<TankBullet>().isPlayers = false;
+        bullet.GetComponent<TankBullet>().setDirection(Vector2.down);
 
-        gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.down * 5;
+        bullet.GetComponent<Rigidbody2D>().velocity = Vector2.down * 5;
     }
 
     public void Attacked() {

@@ -157,12 +157,12 @@ public class TankPlayer : MonoBehaviour
         if (canAttack && !Pub.g_finish)
         {
             // Spawned half a unit ahead so the shot starts clear of the tank.
-            GameObject gameObject = Instantiate(proBullet, transform.position + (Vector3)direction * 0.5f, transform.rotation);
-            gameObject.name = "Bullet";
-            gameObject.GetComponent<TankBullet>().isPlayers = true;
-            gameObject.GetComponent<TankBullet>().setDirection(direction);
+            GameObject bullet = Instantiate(proBullet, transform.position + (Vector3)direction * 0.5f, transform.rotation);
+            bullet.name = "Bullet";
+            bullet.GetComponent<TankBullet>().isPlayers = true;
+            bullet.GetComponent<TankBullet>().setDirection(direction);
 
-            gameObject.GetComponent<Rigidbody2D>().velocity = direction * 5;
+            bullet.GetComponent<Rigidbody2D>().velocity = direction * 5;
 
             canAttack = false;
 
