@@ -47,8 +47,8 @@ public class TankGlobal : MonoBehaviour
 
         for (int i = 0; i < totleEnemy; i++)
         {
-            GameObject obj = Instantiate(profebSmall, enemys.transform);
-            obj.name = "EnemySmall";
+            GameObject icon = Instantiate(profebSmall, enemys.transform);
+            icon.name = "EnemySmall";
 
         }
 
@@ -120,10 +120,10 @@ public class TankGlobal : MonoBehaviour
         }
 
 
-        GameObject enemy = profebs[Random.Range(0, profebs.Length)];
+        GameObject enemyPrefab = profebs[Random.Range(0, profebs.Length)];
         GameObject loc = locs[Random.Range(0, locs.Length)];
 
-        GameObject go = Instantiate(enemy, loc.transform.position, new Quaternion(), GameObject.Find("Blocks").transform);
+        GameObject go = Instantiate(enemyPrefab, loc.transform.position, new Quaternion(), GameObject.Find("Blocks").transform);
         go.name = "Enemy";
         // Two sorting orders per tank keep the child above its parent and newer tanks above older
         // ones.
@@ -132,11 +132,11 @@ public class TankGlobal : MonoBehaviour
         go.transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = curZOrder;
         curZOrder++;
 
-        Transform transform = enemys.transform.GetChild(0);
+        Transform icon = enemys.transform.GetChild(0);
         // Unparent first, because Destroy is deferred and the icon would otherwise still count in
         // childCount and in UpdatePosition.
-        transform.parent = null;
-        Destroy(transform.gameObject);
+        icon.parent = null;
+        Destroy(icon.gameObject);
 
         UpdatePosition();
 
@@ -147,7 +147,7 @@ public class TankGlobal : MonoBehaviour
     {
         curEnemy--;
         killed++;
-        isWin();
+        CheckWin();
     }
 
     /// <summary>
@@ -157,7 +157,7 @@ public class TankGlobal : MonoBehaviour
     {
         Destroy(obj);
         killed++;
-        isWin();
+        CheckWin();
     }
 
     public void AttackTime()
@@ -183,7 +183,7 @@ public class TankGlobal : MonoBehaviour
         GM.Instance.DefeatDialog();
     }
 
-    void isWin()
+    void CheckWin()
     {
 
         if(killed >= target)

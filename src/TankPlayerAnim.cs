@@ -26,7 +26,7 @@ public class TankPlayerAnim : MonoBehaviour
         PlayAnimation();
     }
 
-    private bool flag;
+    private bool directionLocked;
 
     private int index = 0;
 
@@ -48,7 +48,7 @@ public class TankPlayerAnim : MonoBehaviour
     {
         // Calls are ignored until Stop. Without this, the per-frame calls while a key is held
         // would restart at frame 0 and freeze the animation.
-        if (!flag)
+        if (!directionLocked)
         {
             if (direction == Vector2.right)
             {
@@ -68,7 +68,7 @@ public class TankPlayerAnim : MonoBehaviour
             }
 
             index = 0;
-            flag = true;
+            directionLocked = true;
 
             // Cancel first so two repeating Play invokes never run together.
             if (IsInvoking("Play"))
@@ -94,7 +94,7 @@ public class TankPlayerAnim : MonoBehaviour
 
     public void Stop()
     {
-        flag = false;
+        directionLocked = false;
         if (IsInvoking("Play"))
         {
             CancelInvoke("Play");
