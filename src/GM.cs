@@ -99,60 +99,60 @@ public class GM : MonoBehaviour {
         // The three sequences run in parallel, each as two 0.1 s steps, so the whole bounce lasts
         // 0.2 s. Each move is followed by the opposite move, so the position ends where it
         // started; the scale ends at 1.
-        Sequence seq_x = DOTween.Sequence();
-        Sequence seq_y = DOTween.Sequence();
+        Sequence seq_squash = DOTween.Sequence();
+        Sequence seq_move = DOTween.Sequence();
 
-        Sequence seq_s = DOTween.Sequence();
+        Sequence seq_stretch = DOTween.Sequence();
         if(direction == Vector2.up)
         {
 
             // Only the up bounce moves 0.68; the other three directions move 0.415.
-            seq_x.Append(tras.DOScaleY(0.23f, 0.1f));
-            seq_y.Append(tras.DOBlendableLocalMoveBy(new Vector3(0f, 0.68f, 0f), 0.1f, false));
-            seq_s.Append(tras.DOScaleX(1.5f, 0.1f));
-            seq_x.Append(tras.DOScaleY(1f, 0.1f));
-            seq_y.Append(tras.DOBlendableLocalMoveBy(new Vector3(0f, -0.68f, 0f), 0.1f, false));
-            seq_s.Append(tras.DOScaleX(1f, 0.1f));
+            seq_squash.Append(tras.DOScaleY(0.23f, 0.1f));
+            seq_move.Append(tras.DOBlendableLocalMoveBy(new Vector3(0f, 0.68f, 0f), 0.1f, false));
+            seq_stretch.Append(tras.DOScaleX(1.5f, 0.1f));
+            seq_squash.Append(tras.DOScaleY(1f, 0.1f));
+            seq_move.Append(tras.DOBlendableLocalMoveBy(new Vector3(0f, -0.68f, 0f), 0.1f, false));
+            seq_stretch.Append(tras.DOScaleX(1f, 0.1f));
 
         }
         if(direction == Vector2.down)
         {
 
-            seq_x.Append(tras.DOScaleY(0.23f, 0.1f));
-            seq_y.Append(tras.DOBlendableLocalMoveBy(new Vector3(0f, -0.415f, 0f), 0.1f, false));
-            seq_s.Append(tras.DOScaleX(1.5f, 0.1f));
-            seq_x.Append(tras.DOScaleY(1f, 0.1f));
-            seq_y.Append(tras.DOBlendableLocalMoveBy(new Vector3(0f, 0.415f, 0f), 0.1f, false));
-            seq_s.Append(tras.DOScaleX(1f, 0.1f));
+            seq_squash.Append(tras.DOScaleY(0.23f, 0.1f));
+            seq_move.Append(tras.DOBlendableLocalMoveBy(new Vector3(0f, -0.415f, 0f), 0.1f, false));
+            seq_stretch.Append(tras.DOScaleX(1.5f, 0.1f));
+            seq_squash.Append(tras.DOScaleY(1f, 0.1f));
+            seq_move.Append(tras.DOBlendableLocalMoveBy(new Vector3(0f, 0.415f, 0f), 0.1f, false));
+            seq_stretch.Append(tras.DOScaleX(1f, 0.1f));
 
         }
         if(direction == Vector2.left)
         {
 
-            seq_x.Append(tras.DOScaleX(0.23f, 0.1f));
-            seq_y.Append(tras.DOBlendableLocalMoveBy(new Vector3(- 0.415f, 0f, 0f), 0.1f, false));
-            seq_s.Append(tras.DOScaleY(1.5f, 0.1f));
-            seq_x.Append(tras.DOScaleX(1f, 0.1f));
-            seq_y.Append(tras.DOBlendableLocalMoveBy(new Vector3(0.415f, 0f, 0f), 0.1f, false));
-            seq_s.Append(tras.DOScaleY(1f, 0.1f));
+            seq_squash.Append(tras.DOScaleX(0.23f, 0.1f));
+            seq_move.Append(tras.DOBlendableLocalMoveBy(new Vector3(- 0.415f, 0f, 0f), 0.1f, false));
+            seq_stretch.Append(tras.DOScaleY(1.5f, 0.1f));
+            seq_squash.Append(tras.DOScaleX(1f, 0.1f));
+            seq_move.Append(tras.DOBlendableLocalMoveBy(new Vector3(0.415f, 0f, 0f), 0.1f, false));
+            seq_stretch.Append(tras.DOScaleY(1f, 0.1f));
 
         }
         if(direction == Vector2.right)
         {
 
-            seq_x.Append(tras.DOScaleX(0.23f, 0.1f));
-            seq_y.Append(tras.DOBlendableLocalMoveBy(new Vector3(0.415f, 0f, 0f), 0.1f, false));
-            seq_s.Append(tras.DOScaleY(1.5f, 0.1f));
-            seq_x.Append(tras.DOScaleX(1f, 0.1f));
-            seq_y.Append(tras.DOBlendableLocalMoveBy(new Vector3(- 0.415f, 0f, 0f), 0.1f, false));
-            seq_s.Append(tras.DOScaleY(1f, 0.1f));
+            seq_squash.Append(tras.DOScaleX(0.23f, 0.1f));
+            seq_move.Append(tras.DOBlendableLocalMoveBy(new Vector3(0.415f, 0f, 0f), 0.1f, false));
+            seq_stretch.Append(tras.DOScaleY(1.5f, 0.1f));
+            seq_squash.Append(tras.DOScaleX(1f, 0.1f));
+            seq_move.Append(tras.DOBlendableLocalMoveBy(new Vector3(- 0.415f, 0f, 0f), 0.1f, false));
+            seq_stretch.Append(tras.DOScaleY(1f, 0.1f));
 
         }
 
 
-        seq_x.SetLoops(1);
-        seq_y.SetLoops(1);
-        seq_s.SetLoops(1);
+        seq_squash.SetLoops(1);
+        seq_move.SetLoops(1);
+        seq_stretch.SetLoops(1);
         if(clip)
             AudioManager.Instance.Play(clip, vol);
 
@@ -315,7 +315,7 @@ public class GM : MonoBehaviour {
     {
 
 
-        List<GameObject> tb = new List<GameObject>();
+        List<GameObject> found = new List<GameObject>();
         GameObject[] objs = (GameObject[])GameObject.FindObjectsOfType(typeof(GameObject));
 
         foreach (GameObject obj in objs)
@@ -323,36 +323,36 @@ public class GM : MonoBehaviour {
 
             if (obj.name == name)
             {
-                tb.Add(obj);
+                found.Add(obj);
             }
 
         }
-        return tb;
+        return found;
     }
     //寻找指定父亲有特定名字的物体
     public List<GameObject> FindObjects(string name, string parentName)
     {
-        List<GameObject> tb = new List<GameObject>();
+        List<GameObject> found = new List<GameObject>();
         GameObject parent = GameObject.Find(parentName);
-		Transform tran;
+		Transform child;
 
         for (int i = 0; i < parent.transform.childCount; i++)
         {
-            tran = parent.transform.GetChild(i);
-            if (tran.name == name)
+            child = parent.transform.GetChild(i);
+            if (child.name == name)
             {
-                tb.Add(tran.gameObject);
+                found.Add(child.gameObject);
             }
 
         }
-        return tb;
+        return found;
 
     }
     //设置文本块上色的优先级
     public void PushUpdateOrder(GameObject child)
     {
 
-        int i;
+        int order;
         if (!child.GetComponent<PushFloat>().enabled)
         {
             // Matching is on the exact GameObject name, so a renamed instance (for example "Wall
@@ -360,53 +360,53 @@ public class GM : MonoBehaviour {
             switch (child.name)
             {
                 case "Mess":
-                    i = 11;
+                    order = 11;
                     break;
                 case "Wall":
-                    i = 1;
+                    order = 1;
                     break;
                 case "Stone":
-                    i = 2;
+                    order = 2;
                     break;
                 case "Pipe":
-                    i = 3;
+                    order = 3;
 
                     break;
                 case "Bomb":
-                    i = 4;
+                    order = 4;
                     break;
                 case "Fire":
-                    i = 7;
+                    order = 7;
                     break;
                 case "Water":
-                    i = 5;
+                    order = 5;
                     break;
                 case "Grass":
-                    i = 8;
+                    order = 8;
                     break;
                 case "Key":
-                    i = 9;
+                    order = 9;
                     break;
                 case "Door":
-                    i = 6;
+                    order = 6;
                     break;
                 case "Text":
-                    i = 10;
+                    order = 10;
                     break;
                 default:
-                    i = 0;
+                    order = 0;
                     break;
             }
 
         }
         else
         {
-            i = 0;
+            order = 0;
 
         }
         // Higher values draw on top among the block sprites. Floating blocks and unnamed kinds all
         // share order 0. This expects the sprite to be on the first child.
-        child.transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = i;
+        child.transform.GetChild(0).GetComponent<SpriteRenderer>().sortingOrder = order;
 
     }
     //重超写代码
@@ -447,11 +447,11 @@ public class GM : MonoBehaviour {
         List<GameObject> texts = Instance.FindObjects("Text", "Blocks");
         for (int d = 0; d < texts.Count; d++)
         {
-            GameObject t = texts[d];
+            GameObject text = texts[d];
             // PushUsing is optional on text blocks, so it is checked before it is disabled.
-            if (t.GetComponent<PushUsing>())
+            if (text.GetComponent<PushUsing>())
             {
-                t.GetComponent<PushUsing>().enabled = false;
+                text.GetComponent<PushUsing>().enabled = false;
             }
         }
 
@@ -585,12 +585,12 @@ public class GM : MonoBehaviour {
         }
         // The world position is converted to screen pixels, so the offsets here are in pixels,
         // under CanvasEffect.
-        Vector3 v2 = Camera.main.WorldToScreenPoint(t.position);
+        Vector3 screenPos = Camera.main.WorldToScreenPoint(t.position);
         GameObject effect;
 
         effect = (GameObject)Instantiate(profeb, GameObject.Find("CanvasEffect").transform);
 
-        effect.transform.position = v2 + new Vector3(offSetX, offSetY, 0f);
+        effect.transform.position = screenPos + new Vector3(offSetX, offSetY, 0f);
         effect.transform.localScale = new Vector3(1, 1, 1) * scale;
 
         Destroy(effect, lastTime);
@@ -607,13 +607,13 @@ public class GM : MonoBehaviour {
             return null;
         }
         // Offsets here are world units, applied to a new root-level instance.
-        Vector3 v2 = t.position;
+        Vector3 pos = t.position;
 
         GameObject effect;
 
         effect = (GameObject)Instantiate(profeb);
 
-        effect.transform.position = v2 + new Vector3(offSetX, offSetY, 0f);
+        effect.transform.position = pos + new Vector3(offSetX, offSetY, 0f);
         effect.transform.localScale = new Vector3(1, 1, 1) * scale;
         // A lastTime of -1 keeps the effect alive; any other value destroys it after that many
         // seconds.
@@ -862,9 +862,9 @@ public class GM : MonoBehaviour {
     //从记录中获取时间
     public string GetSpendTimeFromData()
     {
-        string [] spl = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
-        Debug.Log("获取时间" + spl[3]);
-        return spl[3];
+        string [] fields = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
+        Debug.Log("获取时间" + fields[3]);
+        return fields[3];
     }
 
     public string GetExitWinFromData()
@@ -906,10 +906,10 @@ public class GM : MonoBehaviour {
 
         // Reads the current slot, swaps one field and writes all six back. This needs an existing
         // six-field record for the same Pub.g_dataIndex.
-        string[] strs = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
+        string[] fields = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
 
 
-        string content = maxLevel + "|" + strs[1] + "|" + strs[2] + "|" + strs[3] + "|" + strs[4] + "|" + strs[5];
+        string content = maxLevel + "|" + fields[1] + "|" + fields[2] + "|" + fields[3] + "|" + fields[4] + "|" + fields[5];
         PlayerPrefs.SetString("data_save_" + Pub.g_dataIndex, content);
     }
 
@@ -919,10 +919,10 @@ public class GM : MonoBehaviour {
     public void UpdateDateValue(string value)
     {
 
-        string[] strs = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
+        string[] fields = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
 
 
-        string content = strs[0] + "|" + value  + "|" + strs[2] + "|" + strs[3] + "|" + strs[4] + "|" + strs[5];
+        string content = fields[0] + "|" + value  + "|" + fields[2] + "|" + fields[3] + "|" + fields[4] + "|" + fields[5];
         PlayerPrefs.SetString("data_save_" + Pub.g_dataIndex, content);
     }
 
@@ -932,9 +932,9 @@ public class GM : MonoBehaviour {
     public void UpdateDataSpetials(string specitals)
     {
 
-        string[] strs = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
+        string[] fields = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
 
-        string content = strs[0] + "|" + strs[1] + "|" + specitals + "|" + strs[3] + "|" + strs[4] + "|" + strs[5];
+        string content = fields[0] + "|" + fields[1] + "|" + specitals + "|" + fields[3] + "|" + fields[4] + "|" + fields[5];
         PlayerPrefs.SetString("data_save_" + Pub.g_dataIndex, content);
     }
 
@@ -944,9 +944,9 @@ public class GM : MonoBehaviour {
     public void UpdateDataSpendTime(string spendTime)
     {
 
-        string[] strs = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
+        string[] fields = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
 
-        string content = strs[0] + "|" + strs[1] + "|" + strs[2] + "|" + spendTime + "|" + strs[4] + "|" + strs[5];
+        string content = fields[0] + "|" + fields[1] + "|" + fields[2] + "|" + spendTime + "|" + fields[4] + "|" + fields[5];
         PlayerPrefs.SetString("data_save_" + Pub.g_dataIndex, content);
     }
 
@@ -957,9 +957,9 @@ public class GM : MonoBehaviour {
     public void UpdateExitWin(string exitWin)
     {
 
-        string[] strs = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
+        string[] fields = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
 
-        string content = strs[0] + "|" + strs[1] + "|" + strs[2] + "|" + strs[3] + "|" + exitWin + "|" + strs[5];
+        string content = fields[0] + "|" + fields[1] + "|" + fields[2] + "|" + fields[3] + "|" + exitWin + "|" + fields[5];
         PlayerPrefs.SetString("data_save_" + Pub.g_dataIndex, content);
     }
 
@@ -970,9 +970,9 @@ public class GM : MonoBehaviour {
     public void UpdateDataAchievementTip(string achievementTip)
     {
 
-        string[] strs = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
+        string[] fields = PlayerPrefs.GetString("data_save_" + Pub.g_dataIndex).Split('|');
 
-        string content = strs[0] + "|" + strs[1] + "|"+ strs[2] + "|" + strs[3] + "|"+ strs[4] + "|" + achievementTip;
+        string content = fields[0] + "|" + fields[1] + "|"+ fields[2] + "|" + fields[3] + "|"+ fields[4] + "|" + achievementTip;
         PlayerPrefs.SetString("data_save_" + Pub.g_dataIndex, content);
     }
 
@@ -1089,11 +1089,11 @@ public class GM : MonoBehaviour {
         // For example, 3725.9 becomes 1:02'05''. Hours use at least one digit and have no upper
         // limit; minutes and seconds are padded to two digits.
         int hour = (int)timeSpend / 3600;
-        int minuts = ((int)timeSpend - hour * 3600) / 60;
-        int s = (int)timeSpend - hour * 3600 - minuts * 60;
+        int minutes = ((int)timeSpend - hour * 3600) / 60;
+        int seconds = (int)timeSpend - hour * 3600 - minutes * 60;
 
         string formatStr = "{0:D1}:{1:D2}'{2:D2}''";
-        return String.Format(formatStr, hour, minuts, s);
+        return String.Format(formatStr, hour, minutes, seconds);
 
     }
 
@@ -1129,12 +1129,12 @@ public class GM : MonoBehaviour {
         // is released. Other rendering therefore keeps its target.
         RenderTexture previous = RenderTexture.active;
         RenderTexture.active = renderTex;
-        Texture2D readableText = new Texture2D(source.width, source.height);
-        readableText.ReadPixels(new Rect(0, 0, renderTex.width, renderTex.height), 0, 0);
-        readableText.Apply();
+        Texture2D readableTexture = new Texture2D(source.width, source.height);
+        readableTexture.ReadPixels(new Rect(0, 0, renderTex.width, renderTex.height), 0, 0);
+        readableTexture.Apply();
         RenderTexture.active = previous;
         RenderTexture.ReleaseTemporary(renderTex);
-        return readableText;
+        return readableTexture;
     }
     // 纹理转为精灵
     public Sprite Texture2DToSprite(Texture2D self)
@@ -1269,8 +1269,8 @@ public class GM : MonoBehaviour {
         // endings, means false.
         if (new FileInfo(rootPath + "//based_on_cloud.txt").Exists)
         {
-            string context = File.ReadAllText(rootPath + "//based_on_cloud.txt");
-            if (context == "true" || context == "TRUE" || context == "True" || context == "true\n" || context == "TRUE\n" || context == "True\n")
+            string content = File.ReadAllText(rootPath + "//based_on_cloud.txt");
+            if (content == "true" || content == "TRUE" || content == "True" || content == "true\n" || content == "TRUE\n" || content == "True\n")
             {
                 return true;
             }
