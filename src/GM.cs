@@ -215,9 +215,7 @@ public class GM : MonoBehaviour {
         myFont.RequestCharactersInTexture(message, tex.fontSize, tex.fontStyle);
         CharacterInfo characterInfo = new CharacterInfo();
 
-        char[] arr = message.ToCharArray();
-
-        foreach (char c in arr)
+        foreach (char c in message)
         {
             myFont.GetCharacterInfo(c, out characterInfo, tex.fontSize, tex.fontStyle);
             // The total is the sum of glyph advances in pixels at the Text's size and style. It
@@ -233,8 +231,7 @@ public class GM : MonoBehaviour {
     public void loadConfig()
     {
 
-        ConfigManager cfm = new ConfigManager();
-        cfm.LoadAllConfig();
+        new ConfigManager().LoadAllConfig();
 
     }
     /// <param name="flip">要不要水平翻转</param>
@@ -588,7 +585,7 @@ public class GM : MonoBehaviour {
         Vector3 screenPos = Camera.main.WorldToScreenPoint(t.position);
         GameObject effect;
 
-        effect = (GameObject)Instantiate(profeb, GameObject.Find("CanvasEffect").transform);
+        effect = Instantiate(profeb, GameObject.Find("CanvasEffect").transform);
 
         effect.transform.position = screenPos + new Vector3(offSetX, offSetY, 0f);
         effect.transform.localScale = new Vector3(1, 1, 1) * scale;
@@ -611,7 +608,7 @@ public class GM : MonoBehaviour {
 
         GameObject effect;
 
-        effect = (GameObject)Instantiate(profeb);
+        effect = Instantiate(profeb);
 
         effect.transform.position = pos + new Vector3(offSetX, offSetY, 0f);
         effect.transform.localScale = new Vector3(1, 1, 1) * scale;
