@@ -59,15 +59,15 @@ public class SaveHelper : MonoBehaviour
             }
             // An empty volume means 1. The value is written with ToString and read with
             // float.Parse, both using the current culture.
-            var material = PlayerPrefs.GetString("data_volume");
-            if (material == null || material == "")
+            var volume = PlayerPrefs.GetString("data_volume");
+            if (volume == null || volume == "")
             {
                 PlayerPrefs.SetString("data_volume", 1.ToString());
                 AudioListener.volume = 1;
             }
             else
             {
-                AudioListener.volume = float.Parse(material);
+                AudioListener.volume = float.Parse(volume);
             }
         }
         else
@@ -103,15 +103,15 @@ public class SaveHelper : MonoBehaviour
                     PlayerPrefs.SetString("data_volume", SteamStorage.vol);
                 }
                 
-                var material = PlayerPrefs.GetString("data_volume");
-                if (material == null || material == "")
+                var volume = PlayerPrefs.GetString("data_volume");
+                if (volume == null || volume == "")
                 {
                     PlayerPrefs.SetString("data_volume", 1.ToString());
                     AudioListener.volume = 1;
                 }
                 else
                 {
-                    AudioListener.volume = float.Parse(material);
+                    AudioListener.volume = float.Parse(volume);
                 }
             }
         }
@@ -151,8 +151,7 @@ public static class SaveManager
         {
             try
             {
-                SteamCloudFile steamCloudPrefs = JsonUtility.FromJson<SteamCloudFile>(File.ReadAllText(path + FILENAME));
-                return steamCloudPrefs;
+                return JsonUtility.FromJson<SteamCloudFile>(File.ReadAllText(path + FILENAME));
             }
             catch (ArgumentException)
             {
