@@ -3,18 +3,18 @@ using UnityEngine;
 public class SpendTime : MonoBehaviour
 {
 	private float spendTime;
-	private bool flag = true;
+	private bool counting = true;
 
 	void Start()
 	{
 		// Resumes from the stored total; float.Parse throws if the stored string is not a number.
 		spendTime = float.Parse( GM.Instance.GetSpendTimeFromData() );
-		flag = true;
+		counting = true;
 	}
 
 	void Update()
 	{
-		if ( flag )
+		if ( counting )
 		{
 			spendTime += Time.deltaTime;
 		}
@@ -27,12 +27,12 @@ public class SpendTime : MonoBehaviour
 	void OnDestroy()
 	{
 		GM.Instance.UpdateDataSpendTime( spendTime.ToString() );
-		flag = false;
+		counting = false;
 	}
 
 	void OnApplicationQuit()
 	{
 		GM.Instance.UpdateDataSpendTime( spendTime.ToString() );
-		flag = false;
+		counting = false;
 	}
 }
