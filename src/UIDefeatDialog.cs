@@ -24,10 +24,10 @@ public class UIDefeatDialog : MonoBehaviour
         InitPara();
 
         // The shown value is the one read before saving; stored data then gets the value plus 100.
-        int r = int.Parse(GM.Instance.GetValueFromData());
-        TextNumberValue.GetComponent<Text>().text = r.ToString();
-        r += 100;
-        GM.Instance.UpdateDateValue(r.ToString());
+        int value = int.Parse(GM.Instance.GetValueFromData());
+        TextNumberValue.GetComponent<Text>().text = value.ToString();
+        value += 100;
+        GM.Instance.UpdateDateValue(value.ToString());
 
         // dotween动画
         transform
