@@ -39,17 +39,17 @@ public class IfIsNew : MonoBehaviour
             GoMan.SetActive(true);
             bg.SetActive(true);
 
-            Sequence sce = DOTween.Sequence();
-            sce.AppendInterval(1.5f);
-            sce.AppendCallback(() =>
+            Sequence speakSeq = DOTween.Sequence();
+            speakSeq.AppendInterval(1.5f);
+            speakSeq.AppendCallback(() =>
             {
                 GM.Instance.Speak(GoMan, BubbleKey.BubbleStart, 250, 50, true, 4, 100, 0);
 
-                Sequence seqce = DOTween.Sequence();
+                Sequence blinkSeq = DOTween.Sequence();
                 // SetLoops(5) is applied to the whole blink sequence, giving five 1-second
                 // fade-out and fade-in cycles of the child's material.
-                seqce.Append(go.transform.GetChild(0).GetComponent<SpriteRenderer>().material.DOFade(0f, 0.5f).SetEase(Ease.Linear));
-                seqce.Append(go.transform.GetChild(0).GetComponent<SpriteRenderer>().material.DOFade(1f, 0.5f).SetEase(Ease.Linear)).SetLoops(5);
+                blinkSeq.Append(go.transform.GetChild(0).GetComponent<SpriteRenderer>().material.DOFade(0f, 0.5f).SetEase(Ease.Linear));
+                blinkSeq.Append(go.transform.GetChild(0).GetComponent<SpriteRenderer>().material.DOFade(1f, 0.5f).SetEase(Ease.Linear)).SetLoops(5);
             });
 
             foreach (GameObject o in show)
@@ -89,19 +89,19 @@ public class IfIsNew : MonoBehaviour
     {
         go.GetComponent<MoveObject>().ActionStart();
         hide.GetComponent<MoveObject>().ActionStart();
-        Sequence s = DOTween.Sequence();
-        s.AppendInterval(0.5f);
-        s.AppendCallback(() =>
+        Sequence seq = DOTween.Sequence();
+        seq.AppendInterval(0.5f);
+        seq.AppendCallback(() =>
         {
             GM.Instance.Speak(GoMan, BubbleKey.BubbleOver, 250, 50, false, 100, 50, 0);
         });
-        s.AppendInterval(1);
-        s.AppendCallback(() =>
+        seq.AppendInterval(1);
+        seq.AppendCallback(() =>
         {
             GM.Instance.Speak(hide, BubbleKey.BubbleOverYes, 150, 50, false, 100, 0, 0);
         });
-        s.AppendInterval(1);
-        s.AppendCallback(() =>
+        seq.AppendInterval(1);
+        seq.AppendCallback(() =>
         {
             bgmText.transform.DOBlendableLocalMoveBy(new Vector2(1500, 0), 0.5f).SetEase(Ease.InBack);
         });
