@@ -147,9 +147,9 @@ public class MainSceneScript : MonoBehaviour
             {
                 playerEnterAnim = false;
                 player.transform.position = locExit.position;
-                Vector3 pos = player.transform.localScale;
+                Vector3 scale = player.transform.localScale;
                 player.transform.localScale = new Vector3(0, 0, 0);
-                player.transform.DOScale(pos, 0.3f).SetEase(Ease.Linear);
+                player.transform.DOScale(scale, 0.3f).SetEase(Ease.Linear);
                 player.GetComponent<Player>().enabled = false;
                 Invoke("PlayerEnable", 0.3f);
             }
@@ -158,14 +158,14 @@ public class MainSceneScript : MonoBehaviour
                 direction = locExit.GetComponent<OutPipeDirection>().direction;
                 dir = GM.Instance.DirectionToVecter2(direction);
             }
-            string locGo = maxLevel;
+            string openUpTo = maxLevel;
             // Uses whichever is higher, the current level or the stored max, so the level just
             // left is always opened too.
             if (int.Parse(Pub.g_currentLevel) > int.Parse(maxLevel))
             {
-                locGo = Pub.g_currentLevel;
+                openUpTo = Pub.g_currentLevel;
             }
-            for (int i = 0; i < int.Parse(locGo); i++)
+            for (int i = 0; i < int.Parse(openUpTo); i++)
             {
                 foreach (GameObject obj in arrays[i].arraySpecTrigger)
                 {
