@@ -6,9 +6,9 @@ public class SpriteText : MonoBehaviour
 	{
 		// Copies the parent renderer's sorting so this text draws in the same layer and order as
 		// the parent.
-		Renderer r3d = transform.parent.GetComponent<Renderer>();
-		Renderer r2d = GetComponent<Renderer>();
-		r2d.sortingLayerID = r3d.sortingLayerID;
-		r2d.sortingOrder = r3d.sortingOrder;
+		Renderer parentRenderer = transform.parent.GetComponent<Renderer>();
+		Renderer ownRenderer = GetComponent<Renderer>();
+		ownRenderer.sortingLayerID = parentRenderer.sortingLayerID;
+		ownRenderer.sortingOrder = parentRenderer.sortingOrder;
 	}
 }
