@@ -6,7 +6,7 @@ using UnityEngine;
 public class CameraDisable : MonoBehaviour
 {
     public GameObject cameraObj;
-    private bool flag;
+    private bool followStopped;
 
     // Start is called before the first frame update
     void Start()
@@ -21,8 +21,8 @@ public class CameraDisable : MonoBehaviour
     }
 
     void OnTriggerEnter2D(Collider2D collision) {
-        if (collision.tag == Pub.STRING_TAG_PLAYER && !flag) {
-            flag = true;
+        if (collision.tag == Pub.STRING_TAG_PLAYER && !followStopped) {
+            followStopped = true;
             Destroy(cameraObj.GetComponent<CameraFollow1_2>());
             Destroy(cameraObj.GetComponent<CameraScript>());
         }

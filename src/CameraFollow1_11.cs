@@ -5,7 +5,7 @@ public class CameraFollow1_11 : MonoBehaviour
 {
 
 	public GameObject player;
-	bool flag;
+	bool followStopped;
   
     private AudioClip originalBGM;
 
@@ -35,17 +35,17 @@ public class CameraFollow1_11 : MonoBehaviour
 		{
 			return;
 		}
-		if ( player.transform.position.x <= 55 && !flag )
+		if ( player.transform.position.x <= 55 && !followStopped )
 		{
 			GetComponent<CameraScript>().enabled = true;
 		}
 		// Past x 55 the follow stops and the camera slides 11.31 units right over 1 second, just
 		// once.
-		if ( player.transform.position.x > 55 && !flag )
+		if ( player.transform.position.x > 55 && !followStopped )
 		{
 			GetComponent<CameraScript>().enabled = false;
 			transform.DOBlendableLocalMoveBy( new Vector3( 11.31f, 0, 0 ), 1f ).SetEase( Ease.OutQuart );
-			flag = true;
+			followStopped = true;
 		}
 	}
 }

@@ -13,7 +13,7 @@ public class CameraFollow1_13 : MonoBehaviour
         }
     }
 
-    private bool flag = false;
+    private bool followStopped = false;
 
     // Update is called once per frame
     void Update()
@@ -25,16 +25,16 @@ public class CameraFollow1_13 : MonoBehaviour
         }
 
 
-        if (player.transform.position.x <= 40 && !flag)
+        if (player.transform.position.x <= 40 && !followStopped)
         {
             GetComponent<CameraScript>().enabled = true;
         }
 
-        if(player.transform.position.x > 40 && !flag)
+        if(player.transform.position.x > 40 && !followStopped)
         {
             GetComponent<CameraScript>().enabled = false;
             transform.DOBlendableLocalMoveBy(new Vector3(9.29f, 0f, 0f), 1f).SetEase(Ease.OutQuart);
-            flag = true;
+            followStopped = true;
         }
     }
 }

@@ -2,8 +2,8 @@ using UnityEngine;
 using DG.Tweening;
 
 /// <summary>
-/// Sets the main map camera limits by area. Flag records whether the player reached the upper area
-/// from the left column, which is x at most 12.5.
+/// Sets the main map camera limits by area. cameFromLeftColumn records whether the player reached
+/// the upper area from the left column, which is x at most 12.5.
 /// </summary>
 public class CameraFollow_Main : MonoBehaviour
 {
@@ -11,7 +11,7 @@ public class CameraFollow_Main : MonoBehaviour
 
     private int maxLevel;
 
-    private bool flag = true;
+    private bool cameFromLeftColumn = true;
     private bool active;
 
     // Start is called before the first frame update
@@ -50,7 +50,7 @@ public class CameraFollow_Main : MonoBehaviour
 
         if (this.player.transform.position.x <= 12.5f)
         {
-            flag = true;
+            cameFromLeftColumn = true;
             if (this.player.transform.position.y > 11)
             {
                 // The upper left area is unlocked at level 16 and above. Below that, the earlier
@@ -98,11 +98,11 @@ public class CameraFollow_Main : MonoBehaviour
         }
         else
         {
-            flag = false;
+            cameFromLeftColumn = false;
             this.GetComponent<CameraScript>().m_LimitYMinHeight = 4f;
         }
         // The threshold here is 11.5, while Update uses 11.
-        Debug.Log("看看这时候的flag" + flag);
+        Debug.Log("看看这时候的flag" + cameFromLeftColumn);
 
 
         active = true;
@@ -123,7 +123,7 @@ public class CameraFollow_Main : MonoBehaviour
        
         if (this.player.transform.position.x <= 12.5f)
         {
-            flag = true;
+            cameFromLeftColumn = true;
             if (this.player.transform.position.y > 11)
             {
                 if (maxLevel >= 16)
@@ -144,7 +144,7 @@ public class CameraFollow_Main : MonoBehaviour
                 // The width and height only snap when the player came from the left column, and
                 // only once the camera is no more than 1 unit beyond the new edge, so the view
                 // does not jump.
-                if (flag)
+                if (cameFromLeftColumn)
                 {
                     this.GetComponent<CameraScript>().m_LimitYMinHeight = 16f;
                 }
@@ -156,7 +156,7 @@ public class CameraFollow_Main : MonoBehaviour
                     this.GetComponent<CameraScript>().m_LimitYMinHeight = 23f;
                 }
             }
-            if (flag)
+            if (cameFromLeftColumn)
             {
                 if (player.transform.position.y > 22)
                 {
@@ -179,9 +179,9 @@ public class CameraFollow_Main : MonoBehaviour
         }
         else
         {
-            // Entering the lower right area clears the flag, so later upward moves there leave the
-            // limits alone.
-            flag = false;
+            // Entering the lower right area clears cameFromLeftColumn, so later upward moves there
+            // leave the limits alone.
+            cameFromLeftColumn = false;
         }
     }
 }

@@ -14,7 +14,7 @@ public class CameraScript1_16 : MonoBehaviour
     public GameObject[] enemy;
     public GameObject textFailed;
     public GameObject textSucess;
-    bool flag = false;
+    bool stageStarted = false;
     //失败之后要停止的活动
     public GameObject[] needStop;
     AudioClip clipBegin;
@@ -55,10 +55,10 @@ public class CameraScript1_16 : MonoBehaviour
             return;
         }
         // The stage starts once when the player reaches x = 33.
-        if (!flag && player.transform.position.x >= 33)
+        if (!stageStarted && player.transform.position.x >= 33)
         {
             Wait();
-            flag=true;
+            stageStarted=true;
         }
     }
 

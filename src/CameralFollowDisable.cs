@@ -7,7 +7,7 @@ using UnityEngine;
 public class CameralFollowDisable : MonoBehaviour
 {
     public GameObject cameraObj;
-    private bool flag;
+    private bool followerRemoved;
 
     // Start is called before the first frame update
     void Start()
@@ -22,8 +22,8 @@ public class CameralFollowDisable : MonoBehaviour
     }
 
     void OnTriggerEnter2D(Collider2D collision) {
-        if (collision.tag == Pub.STRING_TAG_PLAYER && !flag) {
-            flag = true;
+        if (collision.tag == Pub.STRING_TAG_PLAYER && !followerRemoved) {
+            followerRemoved = true;
             Destroy(cameraObj.GetComponent<CameraFollow1_2>());
             //调整回去
             cameraObj.GetComponent<CameraScript>().m_FallBack = true;

@@ -5,7 +5,7 @@ public class TriggerEndCamera : MonoBehaviour {
 
 	// Start is called before the first frame update
 	public GameObject cameraObj;
-	bool flag = false;
+	bool followStopped = false;
 	public GameObject last;
 	void Start () {
 
@@ -17,7 +17,7 @@ public class TriggerEndCamera : MonoBehaviour {
 	}
 
 	void OnTriggerEnter2D (Collider2D collision) {
-		if (!flag && collision.tag == Pub.STRING_TAG_PLAYER) {
+		if (!followStopped && collision.tag == Pub.STRING_TAG_PLAYER) {
 			// The follow script is turned off first so it does not fight the tween.
 			cameraObj.GetComponent<CameraScript> ().enabled = false;
 			// Moves the camera 21.5 units right over 1.4 seconds, relative to where it is.
@@ -27,7 +27,7 @@ public class TriggerEndCamera : MonoBehaviour {
 			collision.GetComponent<DragObj>().enabled = false;
 			last.SetActive(true);
 			cameraObj.GetComponent<CameraFollow1_24> ().ChangeMusic ();
-			flag = true;
+			followStopped = true;
 		}
 
 	}
