@@ -4,7 +4,7 @@ using UnityEngine;
 public class EnemeyStoneStart : MonoBehaviour {
 
     public GameObject[] actionObjs;
-    private bool flag;
+    private bool started;
 
     // Use this for initialization
     void Start () {
@@ -21,9 +21,9 @@ public class EnemeyStoneStart : MonoBehaviour {
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        if (!flag && collision.tag == Pub.STRING_TAG_PLAYER)
+        if (!started && collision.tag == Pub.STRING_TAG_PLAYER)
         {
-            flag = true;
+            started = true;
             foreach(var g in actionObjs)
             {
                 g.GetComponent<MoveObject>().ActionStart();

@@ -4,7 +4,7 @@ public class EnemyFinish : MonoBehaviour
 {
 	private Player player;
 	public Sprite face;
-	private bool flag;
+	private bool faceSwapped;
 	// Use this for initialization
 	void Start()
 	{
@@ -17,14 +17,14 @@ public class EnemyFinish : MonoBehaviour
 	{
 		// The face is swapped once, on the first frame the player is dead, and stays swapped after
 		// that.
-		if ( flag )
+		if ( faceSwapped )
 		{
 			return;
 		}
 		if ( player.IsDead )
 		{
 			GetComponent<SpriteRenderer>().sprite = face;
-			flag = true;
+			faceSwapped = true;
 		}
 	}
 }

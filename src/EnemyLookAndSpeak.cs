@@ -12,7 +12,7 @@ public class EnemyLookAndSpeak : MonoBehaviour
     [Space]
     public GameObject face;
 
-    private bool flag = false;
+    private bool playerSeen = false;
     // Start is called before the first frame update
     void Start()
     {
@@ -45,8 +45,9 @@ public class EnemyLookAndSpeak : MonoBehaviour
             }
         }
 
-        // Facing keeps updating after flag is set. Only the speaking and face change happen once.
-        if (flag)
+        // Facing keeps updating after playerSeen is set. Only the speaking and face change happen
+        // once.
+        if (playerSeen)
         {
             return;
         }
@@ -75,7 +76,7 @@ public class EnemyLookAndSpeak : MonoBehaviour
                     }
                 }
             }
-            flag = true;
+            playerSeen = true;
         }
     }
 }

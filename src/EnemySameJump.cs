@@ -15,8 +15,8 @@ public class EnemySameJump : MonoBehaviour
     public float boundaryLeft;  //移动的左边界
     public float boundaryRight; //移动的右边界
 
-    private bool flag;
-    private bool alwaysFlag;
+    private bool inJumpRect;
+    private bool alwaysInRect;
     Rigidbody2D rigid;
     void Start()
     {
@@ -33,9 +33,9 @@ public class EnemySameJump : MonoBehaviour
         if (!(bool)this.GetComponent<Rigidbody2D>())
             return;
         
-        // flag is the previous frame's result of the area check below, so movement lags the check
-        // by one frame.
-        if (flag)
+        // inJumpRect is the previous frame's result of the area check below, so movement lags the
+        // check by one frame.
+        if (inJumpRect)
         {
             if (speed != 0)
             {
@@ -67,9 +67,9 @@ public class EnemySameJump : MonoBehaviour
             }
         }
 
-        // Once isAlways has latched alwaysFlag, the rect check is skipped for the rest of this
+        // Once isAlways has latched alwaysInRect, the rect check is skipped for the rest of this
         // object's life.
-        if (alwaysFlag || GM.Instance.CountainPoint(jumpRect, player.transform.position))
+        if (alwaysInRect || GM.Instance.CountainPoint(jumpRect, player.transform.position))
         {
             if (Input.GetKeyDown(KeyCode.Space))
             {
@@ -81,19 +81,19 @@ public class EnemySameJump : MonoBehaviour
                 {
                     // Under flipped gravity the force is pushed downward so the jump still moves
                     // away from the floor.
-                    int zheng = Pub.g_gravityDown ? 1 : -1;
-                    rigid.AddForce(new Vector2(0, zheng * player.GetComponent<Player>().GetJumpForce()));
+                    int gravitySign = Pub.g_gravityDown ? 1 : -1;
+                    rigid.AddForce(new Vector2(0, gravitySign * player.GetComponent<Player>().GetJumpForce()));
                 }
             }
 
 
-            flag = true;
+            inJumpRect = true;
             if (isAlways)
-                alwaysFlag = true;
+                alwaysInRect = true;
         }
         else
         {
-            flag = false;
+            inJumpRect = false;
         }
 
 

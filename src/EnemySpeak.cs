@@ -8,7 +8,7 @@ public class EnemySpeak : MonoBehaviour
     public GameObject player;
     public BubbleInfo bubble;
 
-    private bool flag;
+    private bool playerEntered;
     public Rect rect;
 
     public float delayTime;
@@ -23,9 +23,9 @@ public class EnemySpeak : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // flag is set on first entry even when bubble.speak is false, so the check never runs
-        // again.
-        if (flag)
+        // playerEntered is set on first entry even when bubble.speak is false, so the check never
+        // runs again.
+        if (playerEntered)
             return;
 
 
@@ -46,7 +46,7 @@ public class EnemySpeak : MonoBehaviour
 
             }
 
-            flag = true;
+            playerEntered = true;
         }
     }
 

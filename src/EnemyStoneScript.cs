@@ -4,8 +4,8 @@ public class EnemyStoneScript : MonoBehaviour
 {
    
     private GameObject player;
-    private bool flag;
-    private bool flagOne;
+    private bool playerHit;
+    private bool colliderEnabled;
 
     public GameObject stone;
     public GameObject effect;
@@ -28,9 +28,9 @@ public class EnemyStoneScript : MonoBehaviour
     void Update()
     {
         // The collider is switched on only once z becomes positive, and only once ever.
-        if (!flagOne&&transform.position.z > 0)
+        if (!colliderEnabled&&transform.position.z > 0)
         {
-            flagOne = true;
+            colliderEnabled = true;
             GetComponent<BoxCollider2D>().enabled = true;
         }
         if (player == null || player.GetComponent<Player>().IsDead)
@@ -40,7 +40,7 @@ public class EnemyStoneScript : MonoBehaviour
 
         // Before the hit the stone follows the player's x and y; after it, the player is pinned to
         // the stone instead.
-        if (flag)
+        if (playerHit)
         {
             player.transform.position = transform.position;
         }
@@ -68,12 +68,12 @@ public class EnemyStoneScript : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D collision)
     {
         // The stone's movement and sound start only on the first contact with the player.
-        if (collision.tag == Pub.STRING_TAG_PLAYER&&!flag)
+        if (collision.tag == Pub.STRING_TAG_PLAYER&&!playerHit)
         {
             
             stone.GetComponent<MoveObject>().ActionStart();
             AudioManager.Instance.Play(clip);
-            flag = true;
+            playerHit = true;
            
         }
     }

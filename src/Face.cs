@@ -15,7 +15,7 @@ public class Face : MonoBehaviour
 	[Space]
 	public BubbleInfo killBubble;
 
-	private bool flag;
+	private bool reacted;
 
 	void Start()
 	{
@@ -30,7 +30,7 @@ public class Face : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-		if (flag)
+		if (reacted)
 			return;
 
 		// Works for either a Player or an EnemyPlayer object assigned as player.
@@ -96,7 +96,7 @@ public class Face : MonoBehaviour
 			}
 
             // Reacts to one death only.
-            flag = true;
+            reacted = true;
 		}
     }
 }

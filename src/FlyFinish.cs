@@ -11,7 +11,7 @@ public class FlyFinish : MonoBehaviour
     public GameObject finish;
     private int width;
     private GameObject player;
-    private bool flag;
+    private bool finishDropped;
 
     public GameObject pos;
 
@@ -29,12 +29,12 @@ public class FlyFinish : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (flag) {
+        if (finishDropped) {
             return;
         }
         if (Camera.main.WorldToScreenPoint(player.transform.position).x 
             - Camera.main.WorldToScreenPoint(pos.transform.position).x > (Screen.width / 2 - 150 * Screen.width / 1920)) {
-            flag = true;
+            finishDropped = true;
             // Moves 30 units down over 1 second at constant speed.
             finish.transform.DOBlendableLocalMoveBy(new Vector3(0, -30, 0), 1f).SetEase(Ease.Linear);
             trueFinish.transform.DOBlendableLocalMoveBy(new Vector3(-1, 0, 0), 0.01f);

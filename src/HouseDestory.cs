@@ -7,7 +7,7 @@ public class HouseDestory : MonoBehaviour
     public GameObject top;
     public GameObject back;
     public GameObject powerPosition;
-    private bool flag = false;
+    private bool destroyed = false;
     void Start()
     {
 
@@ -15,12 +15,12 @@ public class HouseDestory : MonoBehaviour
 
     void Update()
     {
-        if (!flag)
+        if (!destroyed)
         {
             // Runs once the y rotation reaches about 0.
             if(Mathf.Abs(transform.localRotation.eulerAngles.y)<0.01){
                 Action();
-                flag=true;
+                destroyed=true;
             }
         }
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// </summary>
 public class HouseLeftBounce : MonoBehaviour
 {
-    bool flag=false;
+    bool launched=false;
     void Start()
     {
 
@@ -17,11 +17,11 @@ public class HouseLeftBounce : MonoBehaviour
     void OnTriggerEnter2D(Collider2D collision)
     {
         // Launches only once; velocity is cleared so the push is the same every time.
-        if (!flag&&collision.tag == Pub.STRING_TAG_PLAYER)
+        if (!launched&&collision.tag == Pub.STRING_TAG_PLAYER)
         {
             collision.gameObject.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
             collision.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(20000, 0));
-            flag=true;
+            launched=true;
         }
     }
 }

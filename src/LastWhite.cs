@@ -8,7 +8,7 @@ using DG.Tweening;
 public class LastWhite : MonoBehaviour
 {
     public GameObject screen;
-    private bool flag = false;
+    private bool fadeStarted = false;
 
     // Start is called before the first frame update
     void Start()
@@ -19,14 +19,14 @@ public class LastWhite : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The flag makes the half-second wait and 1.25 s fade start once, the first frame the
+        // fadeStarted makes the half-second wait and 1.25 s fade start once, the first frame the
         // screen rises above y = 0.
-        if (screen.transform.position.y > 0 && !flag)
+        if (screen.transform.position.y > 0 && !fadeStarted)
         {
             Sequence s = DOTween.Sequence();
             s.AppendInterval(0.5f);
             s.Append(GetComponent<Image>().DOFade(1f, 1.25f));
-            flag = true;
+            fadeStarted = true;
         }
     }
 }

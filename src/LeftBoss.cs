@@ -12,7 +12,7 @@ public class LeftBoss : MonoBehaviour
     private bool isStop = true;
     private GameObject player;
 
-    private bool onePlayerFlag;
+    private bool playerKnocked;
     public GameObject speakEnemy;
 
     public GameObject camera;
@@ -81,11 +81,11 @@ public class LeftBoss : MonoBehaviour
             {
                 // The player branch runs once; later touches by the player return before the knock
                 // code.
-                if (onePlayerFlag)
+                if (playerKnocked)
                 {
                     return;
                 }
-                onePlayerFlag = true;
+                playerKnocked = true;
                 time = 5f;
                 //给character添加动画
                 camera.GetComponent<CameraFollow1_23>().enabled = false;

@@ -9,7 +9,7 @@ public class MoveHouseScript : MonoBehaviour
 {
     public GameObject house;
     public GameObject actor;
-    bool flag;
+    bool handShown;
     public GameObject hand;
     public CameraScript1_16 director;
 
@@ -26,7 +26,7 @@ public class MoveHouseScript : MonoBehaviour
     void Update()
     {
         // Fires once when actor is past x 23.5 and within 1.5 of the player's x, or ahead.
-        if (!flag&&actor.transform.position.x > player.transform.position.x - 1.5f&&actor.transform.position.x>23.5)
+        if (!handShown&&actor.transform.position.x > player.transform.position.x - 1.5f&&actor.transform.position.x>23.5)
         {
             // 移动
             hand.SetActive(true);
@@ -34,7 +34,7 @@ public class MoveHouseScript : MonoBehaviour
             // Slow-motion at 0.1 speed; Invoke uses scaled time, so 0.15 s here is about 1.5 s
             // real.
             Time.timeScale=0.1f;
-            flag=true;
+            handShown=true;
             Invoke("TimeScale",0.15f);
         }
 

@@ -6,7 +6,7 @@ public class MoveHouseVedioScript : MonoBehaviour
 {
     public GameObject house;
     public GameObject actor;
-    private bool flag = false;
+    private bool handShown = false;
 
     public GameObject hand;
     public CameraScript1_16 director;
@@ -31,7 +31,7 @@ public class MoveHouseVedioScript : MonoBehaviour
     void Update()
     {
         // Fires once, when the actor comes within 1.5 units left of the player or passes them.
-        if (!flag &&
+        if (!handShown &&
             actor.transform.position.x > player.transform.position.x - 1.5f)
         {
             hand.SetActive(true);
@@ -39,7 +39,7 @@ public class MoveHouseVedioScript : MonoBehaviour
             // At a time scale of 0.1 the 0.15 s Invoke delay lasts about 1.5 real seconds, as
             // Invoke runs on scaled time.
             Time.timeScale = 0.1f;
-            flag = true;
+            handShown = true;
 
             Invoke("TimeScale", 0.15f);
         }

@@ -9,7 +9,7 @@ public class NotBackSpeak : MonoBehaviour
     public GameObject speakMan;
     public GameObject exlaimationBox;
     public GameObject tip;
-    private bool flag;
+    private bool spoken;
 
     // Start is called before the first frame update
     void Start()
@@ -24,11 +24,11 @@ public class NotBackSpeak : MonoBehaviour
     }
 
     void OnTriggerEnter2D(Collider2D collision) {
-        if (collision.tag == Pub.STRING_TAG_PLAYER && !flag) {
-            // flag is set only inside this check, so an early touch with the box high can be
+        if (collision.tag == Pub.STRING_TAG_PLAYER && !spoken) {
+            // spoken is set only inside this check, so an early touch with the box high can be
             // followed by a later one that speaks.
             if (exlaimationBox.transform.position.y < 7.65) {
-                flag = true;
+                spoken = true;
                 GM.Instance.Speak(speakMan, BubbleKey.BubbleCanNotBack, 400, 49, true, 15f, 50, 50);
                 tip.GetComponent<MoveObject>().ActionStart();
             }

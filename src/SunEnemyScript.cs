@@ -3,7 +3,7 @@ using UnityEngine;
 public class SunEnemyScript : MonoBehaviour {
 
     public GameObject enemy;
-    private bool flag;
+    private bool followStopped;
 
     // Use this for initialization
     void Start () {
@@ -12,7 +12,7 @@ public class SunEnemyScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        if (flag)
+        if (followStopped)
         {
             return;
         }
@@ -24,7 +24,7 @@ public class SunEnemyScript : MonoBehaviour {
             gameObject.GetComponent<MoveObject>().enabled = true;
             gameObject.GetComponent<PunchFly>().enabled = true;
             Invoke("PunchFlyEnable",1.5f);
-            flag = true;
+            followStopped = true;
         }
     }
 
