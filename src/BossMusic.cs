@@ -37,11 +37,11 @@ public class BossMusic : MonoBehaviour
     private void Play()
     {
         int randomNumber = GM.Instance.randomNotRepeat(0, clips.Length);
-        AudioClip n = clips[randomNumber];
+        AudioClip clip = clips[randomNumber];
         Debug.Log("randomNumber= "+randomNumber);
-        source.clip = n;
+        source.clip = clip;
         source.Play();
-        Invoke("Play", n.length);
+        Invoke("Play", clip.length);
     }
 
     // Update is called once per frame

@@ -21,44 +21,44 @@ public class EnemyFollow : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float xx = transform.position.x;
-        float yy = transform.position.y;
+        float targetX = transform.position.x;
+        float targetY = transform.position.y;
 
         if (x)
         {
-            xx = player.transform.position.x;
+            targetX = player.transform.position.x;
             // If xLeft exceeds xRight, the later check wins and xRight is used. The same holds for
             // y with yTop.
-            if (xx < xLeft)
+            if (targetX < xLeft)
             {
-                xx = xLeft;
+                targetX = xLeft;
             }
-            if (xx > xRight)
+            if (targetX > xRight)
             {
-                xx = xRight;
+                targetX = xRight;
             }
         }
         if (y)
         {
-            yy = player.transform.position.y;
-            if (yy < yBottom)
+            targetY = player.transform.position.y;
+            if (targetY < yBottom)
             {
-                yy = yBottom;
+                targetY = yBottom;
             }
-            if (yy > yTop)
+            if (targetY > yTop)
             {
-                yy = yTop;
+                targetY = yTop;
             }
         }
         // Zero snaps to the target. Otherwise Lerp closes deltaTime × speed of the gap, e.g. speed
         // 6 at 60 fps moves 10% per frame.
         if (m_MoveSpeed == 0)
         {
-            transform.position = new Vector3(xx, yy, transform.position.z);
+            transform.position = new Vector3(targetX, targetY, transform.position.z);
         }
         else
         {
-            transform.position = Vector3.Lerp(transform.position, new Vector3(xx, yy, transform.position.z), Time.deltaTime * m_MoveSpeed);
+            transform.position = Vector3.Lerp(transform.position, new Vector3(targetX, targetY, transform.position.z), Time.deltaTime * m_MoveSpeed);
         }
     }
 }

@@ -130,10 +130,10 @@ public class LeftBoss : MonoBehaviour
             }
             //增加角度翻滚
             collision.transform.DOBlendableLocalMoveBy(new Vector3(-100, 9, 0), time);
-            Sequence sql = DOTween.Sequence();
-            sql.Append(collision.transform.DORotate(new Vector3(0, 0, 180f), 0.1f));
+            Sequence spin = DOTween.Sequence();
+            spin.Append(collision.transform.DORotate(new Vector3(0, 0, 180f), 0.1f));
             // 100 yoyo half-turns of 0.1 s give about 10 seconds of spin.
-            sql.SetLoops(100, LoopType.Yoyo);
+            spin.SetLoops(100, LoopType.Yoyo);
             GM.Instance.PlayAudio(clip, collision.gameObject, 1f);
             GM.Instance.PlayUIEffectWithCheck(effect, collision.gameObject, 1f);
         }

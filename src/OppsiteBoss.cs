@@ -107,9 +107,9 @@ public class OppsiteBoss : MonoBehaviour
         }
     }
 
-    public void Stop(bool b)
+    public void Stop(bool stop)
     {
-        isStop = b;
+        isStop = stop;
     }
 
     private void Speak(string text)
@@ -122,17 +122,17 @@ public class OppsiteBoss : MonoBehaviour
         isSpeaking = true;
 
         GameObject bubble = Instantiate(profebBubble, new Vector2(transform.position.x, transform.position.y), new Quaternion(), this.transform);
-        var act = bubble.transform.GetChild(0);
+        var label = bubble.transform.GetChild(0);
 
-        act.GetComponent<TextMesh>().text = text;
+        label.GetComponent<TextMesh>().text = text;
 
         if (!moveRight)
         {
-            act.transform.localScale = new Vector2(Mathf.Abs(act.transform.localScale.x) * -1, act.transform.localScale.y);
+            label.transform.localScale = new Vector2(Mathf.Abs(label.transform.localScale.x) * -1, label.transform.localScale.y);
             bubble.transform.localPosition = new Vector2(bubble.transform.localPosition.x - 4 / this.transform.localScale.x, bubble.transform.localPosition.y + 4 / this.transform.localScale.y);
         } else
         {
-            act.transform.localScale = new Vector2(Mathf.Abs(act.transform.localScale.x), act.transform.localScale.y);
+            label.transform.localScale = new Vector2(Mathf.Abs(label.transform.localScale.x), label.transform.localScale.y);
             bubble.transform.localPosition = new Vector2(bubble.transform.localPosition.x + 4 / this.transform.localScale.x, bubble.transform.localPosition.y + 4 / this.transform.localScale.y);
         }
 
@@ -160,9 +160,9 @@ public class OppsiteBoss : MonoBehaviour
         ems.Dead();
     }
 
-    public void Hurt(int number)
+    public void Hurt(int damage)
     {
-        HP.HpValue -= number;
+        HP.HpValue -= damage;
         if (HP.HpValue <= 0)
         {
             HP.HpValue = 0;

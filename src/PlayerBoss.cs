@@ -181,14 +181,14 @@ public class PlayerBoss : MonoBehaviour
 	            Destroy(collision.gameObject.GetComponent<Rigidbody2D>());
 	        }
 	       // Objects level with or left of the boss fly left by 100 units, the rest fly right.
-	       int xLocRoShow=100;
+	       int flyX=100;
 	        if (collision.transform.position.x <= transform.position.x)
 	        {
-	            xLocRoShow = -100;
+	            flyX = -100;
 	        }
 	        else
 	        {
-	            xLocRoShow = 100;
+	            flyX = 100;
 	        }
 	        Destroy(collision.gameObject.GetComponent<BoxCollider2D>());
 	        // Only sprites drawn above order -5 are raised to 5; deep background layers keep their
@@ -198,11 +198,11 @@ public class PlayerBoss : MonoBehaviour
 	            collision.gameObject.GetComponent<SpriteRenderer>().sortingOrder = 5;
 	        }
 	        // The object drifts 100 units sideways and 9 up over 9 seconds.
-	        collision.transform.DOBlendableLocalMoveBy(new Vector3(xLocRoShow, 9, 0), 9);
-	        Sequence s = DOTween.Sequence();
-	        s.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f, RotateMode.Fast));
+	        collision.transform.DOBlendableLocalMoveBy(new Vector3(flyX, 9, 0), 9);
+	        Sequence spin = DOTween.Sequence();
+	        spin.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f, RotateMode.Fast));
 	        // Each 0.1 s spin yoyos, so 100 loops last about 10 s, just past the 9 s drift.
-	        s.SetLoops(100, LoopType.Yoyo);
+	        spin.SetLoops(100, LoopType.Yoyo);
             GM.Instance.PlayAudio(clip, collision.gameObject,0.3f);
             GM.Instance.PlayObjectEffectWithCheck(effect,collision.gameObject);
         }
@@ -220,24 +220,24 @@ public class PlayerBoss : MonoBehaviour
 	        {
 	            Destroy(collision.gameObject.GetComponent<Rigidbody2D>());
 	        }
-	        int xLocRoShow = 100;
+	        int flyX = 100;
 	        if (collision.transform.position.x <= transform.position.x)
 	        {
-	            xLocRoShow = -100;
+	            flyX = -100;
 	        }
 	        else
 	        {
-	            xLocRoShow = 100;
+	            flyX = 100;
 	        }
 	        Destroy(collision.gameObject.GetComponent<BoxCollider2D>());
 	        if (collision.gameObject.GetComponent<SpriteRenderer>()&& collision.gameObject.GetComponent<SpriteRenderer>().sortingOrder>-5)
 	        {
 	            collision.gameObject.GetComponent<SpriteRenderer>().sortingOrder = 5;
 	        }
-	        collision.transform.DOBlendableLocalMoveBy(new Vector3(xLocRoShow, 9, 0), 9);
-	        Sequence s = DOTween.Sequence();
-	        s.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f, RotateMode.Fast));
-	        s.SetLoops(100, LoopType.Yoyo);
+	        collision.transform.DOBlendableLocalMoveBy(new Vector3(flyX, 9, 0), 9);
+	        Sequence spin = DOTween.Sequence();
+	        spin.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f, RotateMode.Fast));
+	        spin.SetLoops(100, LoopType.Yoyo);
             GM.Instance.PlayAudio(clip, collision.gameObject,0.3f);
             GM.Instance.PlayObjectEffectWithCheck(effect,collision.gameObject);
         }
