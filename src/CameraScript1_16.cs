@@ -101,25 +101,25 @@ public class CameraScript1_16 : MonoBehaviour
     /// </summary>
     public void Faild()
     {
-        foreach (var active in needStop)
+        foreach (var toStop in needStop)
         {
             // Entries that are already destroyed are skipped.
-            if (active)
+            if (toStop)
             {
-                Debug.Log("停止"+active.name);
+                Debug.Log("停止"+toStop.name);
                 //移动平台
-                if (active.GetComponent<MoveObject>())
+                if (toStop.GetComponent<MoveObject>())
                 {
-                    active.GetComponent<MoveObject>().ActionStop();
+                    toStop.GetComponent<MoveObject>().ActionStop();
                 }
                 //敌人
-                if (active.GetComponent<EnemySameJump>())
+                if (toStop.GetComponent<EnemySameJump>())
                 {
-                    Destroy(active.GetComponent<EnemySameJump>());
+                    Destroy(toStop.GetComponent<EnemySameJump>());
                 }
-                if (active.GetComponent<EnemyFollow>())
+                if (toStop.GetComponent<EnemyFollow>())
                 {
-                    Destroy(active.GetComponent<EnemyFollow>());
+                    Destroy(toStop.GetComponent<EnemyFollow>());
                 }
             }
         }

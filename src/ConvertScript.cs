@@ -3,7 +3,7 @@ using UnityEngine;
 public class ConvertScript : MonoBehaviour
 {
     public Camera cam;
-    ContactPoint2D[] contracts = new ContactPoint2D[1];
+    ContactPoint2D[] contacts = new ContactPoint2D[1];
     public float power;
 
     public Material m2;
@@ -76,14 +76,14 @@ public class ConvertScript : MonoBehaviour
         }
 
         // The buffer holds one contact, so only the first contact decides the direction.
-        System.Array.Clear(contracts, 0, contracts.Length);
-        collision.GetContacts(contracts);
+        System.Array.Clear(contacts, 0, contacts.Length);
+        collision.GetContacts(contacts);
 
         // Dead players don't trigger the block, but enemies always do.
         if ((collision.collider.tag == Pub.STRING_TAG_PLAYER && !collision.collider.GetComponent<Player>().IsDead)
             || collision.collider.tag == Pub.STRING_TAG_ENEMY)
         {
-            if (GM.Instance.CollideInDerection(contracts[0], Vector2.up))
+            if (GM.Instance.CollideInDerection(contacts[0], Vector2.up))
             {
                 Convert();
                 GM.Instance.DoBouncyAnim(transform, Vector2.up, clip, 0.31f);
@@ -98,7 +98,7 @@ public class ConvertScript : MonoBehaviour
         if ((collision.collider.tag == Pub.STRING_TAG_PLAYER && !collision.collider.GetComponent<Player>().IsDead) || 
             collision.collider.tag == Pub.STRING_TAG_ENEMY)
         {
-            if (GM.Instance.CollideInDerection(contracts[0], Vector2.down))
+            if (GM.Instance.CollideInDerection(contacts[0], Vector2.down))
             {
                 Convert();
                 GM.Instance.DoBouncyAnim(transform, Vector2.down, clip, 0.31f);

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class ConvertVideo : MonoBehaviour
 {
-    ContactPoint2D[] contracts = new ContactPoint2D[1];
+    ContactPoint2D[] contacts = new ContactPoint2D[1];
     public Camera cam;
     public float power;
     public Material m2;
@@ -86,8 +86,8 @@ public class ConvertVideo : MonoBehaviour
 
         // The buffer holds one contact only, so just the first contact point is ever tested for
         // direction.
-        Array.Clear(contracts, 0, contracts.Length);
-        collision.GetContacts(contracts);
+        Array.Clear(contacts, 0, contacts.Length);
+        collision.GetContacts(contacts);
 
         // Dead players are skipped, but enemies trigger the block whatever their state.
         if ((collision.collider.tag == Pub.STRING_TAG_PLAYER && !collision.collider.GetComponent<Player>().IsDead) ||
@@ -96,7 +96,7 @@ public class ConvertVideo : MonoBehaviour
 
             // Each bump direction pushes the collider the opposite way; the return keeps one
             // collision from converting twice.
-            if (GM.Instance.CollideInDerection(contracts[0], Vector2.up))
+            if (GM.Instance.CollideInDerection(contacts[0], Vector2.up))
             {
                 Convert();
 
@@ -110,7 +110,7 @@ public class ConvertVideo : MonoBehaviour
             (collision.collider.tag == Pub.STRING_TAG_ENEMY))
         {
 
-            if (GM.Instance.CollideInDerection(contracts[0], Vector2.down))
+            if (GM.Instance.CollideInDerection(contacts[0], Vector2.down))
             {
                 Convert();
 

@@ -10,7 +10,7 @@ public class ConverterScript1_15 : MonoBehaviour
     public Material m3;
     public GameObject[] convertObjects;
     public GameObject shakeObject;
-    ContactPoint2D[] contracts = new ContactPoint2D[1];
+    ContactPoint2D[] contacts = new ContactPoint2D[1];
     AudioClip clip;
 
     void Start()
@@ -26,14 +26,14 @@ public class ConverterScript1_15 : MonoBehaviour
             Camera.main.orthographic=false;
             transform.GetChild(0).GetComponent<Renderer>().material=m3;
             // Each convert object needs child 0 as its 2D look and child 1 as its 3D look.
-            foreach (var gameobject in convertObjects)
+            foreach (var convertObject in convertObjects)
             {
-                if (gameobject)
+                if (convertObject)
                 {
                     //2d
-                    gameobject.transform.GetChild(0).gameObject.SetActive(false);
+                    convertObject.transform.GetChild(0).gameObject.SetActive(false);
                     //3d
-                    gameobject.transform.GetChild(1).gameObject.SetActive(true);
+                    convertObject.transform.GetChild(1).gameObject.SetActive(true);
                 }
             }
         }
@@ -41,14 +41,14 @@ public class ConverterScript1_15 : MonoBehaviour
         {
             Camera.main.orthographic=true;
             transform.GetChild(0).GetComponent<Renderer>().material=m2;
-            foreach (var gameobject in convertObjects)
+            foreach (var convertObject in convertObjects)
             {
-                if (gameobject)
+                if (convertObject)
                 {
                     //2d
-                    gameobject.transform.GetChild(0).gameObject.SetActive(true);
+                    convertObject.transform.GetChild(0).gameObject.SetActive(true);
                     //3d
-                    gameobject.transform.GetChild(1).gameObject.SetActive(false);
+                    convertObject.transform.GetChild(1).gameObject.SetActive(false);
                 }
             }
         }
@@ -77,19 +77,19 @@ public class ConverterScript1_15 : MonoBehaviour
     //=============================事件===============
     void OnCollisionEnter2D(Collision2D collision)
     {
-        // Contact-free collisions would leave contracts[0] unset, so they are skipped.
+        // Contact-free collisions would leave contacts[0] unset, so they are skipped.
         if (collision.contacts.Length == 0)
         {
             return;
         }
         // A single reused buffer; only the first contact point decides the hit direction.
-        System.Array.Clear(contracts, 0, contracts.Length);
-        collision.GetContacts(contracts);
+        System.Array.Clear(contacts, 0, contacts.Length);
+        collision.GetContacts(contacts);
 
         // A dead player does nothing; enemies trigger it too.
         if (collision.collider.tag == Pub.STRING_TAG_PLAYER && !collision.collider.GetComponent<Player>().IsDead || collision.collider.tag == Pub.STRING_TAG_ENEMY)
         {
-            if (GM.Instance.CollideInDerection(contracts[0], Vector2.up))
+            if (GM.Instance.CollideInDerection(contacts[0], Vector2.up))
             {
                 //跳跃动画，切换2d/3d
                 Convert();
@@ -101,7 +101,7 @@ public class ConverterScript1_15 : MonoBehaviour
         }
         if (collision.collider.tag == Pub.STRING_TAG_PLAYER && !collision.collider.GetComponent<Player>().IsDead || collision.collider.tag == Pub.STRING_TAG_ENEMY)
         {
-            if (GM.Instance.CollideInDerection(contracts[0], Vector2.down))
+            if (GM.Instance.CollideInDerection(contacts[0], Vector2.down))
             {
                 Convert();
                 GM.Instance.DoBouncyAnim(transform, Vector2.down, clip);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class IconStep : MonoBehaviour
 {
-    ContactPoint2D[] contracts = new ContactPoint2D[1];
+    ContactPoint2D[] contacts = new ContactPoint2D[1];
 
     public bool isPlayers = false;
     public GameObject Player;
@@ -31,12 +31,12 @@ public class IconStep : MonoBehaviour
         {
             return;
         }
-        System.Array.Clear(contracts, 0, contracts.Length);
-        collision.GetContacts(contracts);
+        System.Array.Clear(contacts, 0, contacts.Length);
+        collision.GetContacts(contacts);
 
 
 
-        if (collision.collider.tag == Pub.STRING_TAG_PLAYER && GM.Instance.CollideInDerection(contracts[0], Vector2.down))
+        if (collision.collider.tag == Pub.STRING_TAG_PLAYER && GM.Instance.CollideInDerection(contacts[0], Vector2.down))
         {
             GM.Instance.DoBouncyAnim(transform, Vector2.down, clip, 1f);
             collision.collider.GetComponent<Rigidbody2D>().AddForce(Vector2.up * 400f);

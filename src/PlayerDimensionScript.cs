@@ -36,9 +36,9 @@ public class PlayerDimensionScript : MonoBehaviour
 					}
 					else
 					{
-						foreach ( BoxCollider2D b in GetComponents<BoxCollider2D>() )
+						foreach ( BoxCollider2D box in GetComponents<BoxCollider2D>() )
 						{
-							b.enabled = true;
+							box.enabled = true;
 						}
 					}
 				}
@@ -50,9 +50,9 @@ public class PlayerDimensionScript : MonoBehaviour
 					}
 					else
 					{
-						foreach ( BoxCollider2D b in GetComponents<BoxCollider2D>() )
+						foreach ( BoxCollider2D box in GetComponents<BoxCollider2D>() )
 						{
-							b.enabled = false;
+							box.enabled = false;
 						}
 					}
 				}
@@ -67,9 +67,9 @@ public class PlayerDimensionScript : MonoBehaviour
 					}
 					else
 					{
-						foreach ( BoxCollider2D b in GetComponents<BoxCollider2D>() )
+						foreach ( BoxCollider2D box in GetComponents<BoxCollider2D>() )
 						{
-							b.enabled = false;
+							box.enabled = false;
 						}
 					}
 				}
@@ -81,9 +81,9 @@ public class PlayerDimensionScript : MonoBehaviour
 					}
 					else
 					{
-						foreach ( BoxCollider2D b in GetComponents<BoxCollider2D>() )
+						foreach ( BoxCollider2D box in GetComponents<BoxCollider2D>() )
 						{
-							b.enabled = true;
+							box.enabled = true;
 						}
 					}
 				}
@@ -100,9 +100,9 @@ public class PlayerDimensionScript : MonoBehaviour
 			}
 			else
 			{
-				foreach ( BoxCollider2D b in GetComponents<BoxCollider2D>() )
+				foreach ( BoxCollider2D box in GetComponents<BoxCollider2D>() )
 				{
-					b.enabled = true;
+					box.enabled = true;
 				}
 			}
 		}

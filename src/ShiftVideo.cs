@@ -5,7 +5,7 @@ using UnityEngine;
 public class ShiftVideo : MonoBehaviour
 {
     public float power = 300;
-    ContactPoint2D[] contracts = new ContactPoint2D[1];
+    ContactPoint2D[] contacts = new ContactPoint2D[1];
 
     public Material mu;
     public Material md;
@@ -91,8 +91,8 @@ public class ShiftVideo : MonoBehaviour
             return;
 
         // The single-slot buffer means only the first contact point decides the direction.
-        Array.Clear(contracts, 0, contracts.Length);
-        collision.GetContacts(contracts);
+        Array.Clear(contacts, 0, contacts.Length);
+        collision.GetContacts(contacts);
 
         // Dead players are ignored; enemies always count. The return after the upward case stops a
         // second shift from the same hit.
@@ -100,7 +100,7 @@ public class ShiftVideo : MonoBehaviour
             (collision.collider.tag == Pub.STRING_TAG_ENEMY))
         {
 
-            if (GM.Instance.CollideInDerection(contracts[0], Vector2.up))
+            if (GM.Instance.CollideInDerection(contacts[0], Vector2.up))
             {
                 Shift();
 
@@ -116,7 +116,7 @@ public class ShiftVideo : MonoBehaviour
             (collision.collider.tag == Pub.STRING_TAG_ENEMY))
         {
 
-            if (GM.Instance.CollideInDerection(contracts[0], Vector2.down))
+            if (GM.Instance.CollideInDerection(contacts[0], Vector2.down))
             {
                 Shift();
 
