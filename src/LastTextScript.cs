@@ -10,22 +10,22 @@ public class LastTextScript : MonoBehaviour {
 	void Start () {
 		// Timeline: fade in 1.5s, hold 5s, fade out 1.5s, wait 1s, thanks in 1.5s, hold 5s. The
 		// exit prompt then starts, and exit is allowed one second later, about 16.5s in.
-		Sequence me = DOTween.Sequence ();
-		me.Append (textOver.GetComponent<Text> ().DOFade (1f, 1.5f));
-		me.AppendInterval (5f);
-		me.Append (textOver.GetComponent<Text> ().DOFade (0f, 1.5f));
-		me.AppendInterval (1f);
-		me.Append (textThank.GetComponent<Text> ().DOFade (1f, 1.5f));
-		me.AppendInterval (5f);
-		me.AppendCallback (() => {
+		Sequence textAnim = DOTween.Sequence ();
+		textAnim.Append (textOver.GetComponent<Text> ().DOFade (1f, 1.5f));
+		textAnim.AppendInterval (5f);
+		textAnim.Append (textOver.GetComponent<Text> ().DOFade (0f, 1.5f));
+		textAnim.AppendInterval (1f);
+		textAnim.Append (textThank.GetComponent<Text> ().DOFade (1f, 1.5f));
+		textAnim.AppendInterval (5f);
+		textAnim.AppendCallback (() => {
 			Sequence seq = DOTween.Sequence();
 			seq.Append(textExit.GetComponent<Text>().DOFade(1f,1f).SetEase(Ease.Linear));
 			seq.Append(textExit.GetComponent<Text>().DOFade(0f,1f).SetEase(Ease.Linear));
 			// -1 loops forever; this sequence is never killed.
 			seq.SetLoops(-1);
 		});
-		me.AppendInterval (1f);
-		me.AppendCallback (() => {
+		textAnim.AppendInterval (1f);
+		textAnim.AppendCallback (() => {
 			canExit = true;
 		});
 
@@ -35,13 +35,13 @@ public class LastTextScript : MonoBehaviour {
 			textOver.transform.localPosition = Vector3.zero;
 			textThank.transform.localPosition = Vector3.zero;
 		} else {
-			Sequence me2 = DOTween.Sequence ();
-			me2.Append (textOverEng.GetComponent<Text> ().DOFade (1f, 1.5f));
-			me2.AppendInterval (5f);
-			me2.Append (textOverEng.GetComponent<Text> ().DOFade (0f, 1.5f));
-			me2.AppendInterval (1f);
-			me2.Append (textThankEng.GetComponent<Text> ().DOFade (1f, 1.5f));
-			me2.AppendInterval (5f);
+			Sequence englishTextAnim = DOTween.Sequence ();
+			englishTextAnim.Append (textOverEng.GetComponent<Text> ().DOFade (1f, 1.5f));
+			englishTextAnim.AppendInterval (5f);
+			englishTextAnim.Append (textOverEng.GetComponent<Text> ().DOFade (0f, 1.5f));
+			englishTextAnim.AppendInterval (1f);
+			englishTextAnim.Append (textThankEng.GetComponent<Text> ().DOFade (1f, 1.5f));
+			englishTextAnim.AppendInterval (5f);
 
 		}
 

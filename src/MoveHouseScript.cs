@@ -48,13 +48,13 @@ public class MoveHouseScript : MonoBehaviour
         isMoved=true;
         AudioManager.Instance.Play(clip, 1);
         GameObject.Find("Player").GetComponent<PlayerPositionScript>().enabled=false;
-        Sequence houseAnim = DOTween.Sequence();
-        houseAnim
+        Sequence actorAnim = DOTween.Sequence();
+        actorAnim
         .Append(actor.transform.DOBlendableLocalMoveBy(new Vector2(0, 1.7f), 0.5f).SetEase(Ease.OutBack))
         .AppendInterval(1)
         .Append(actor.transform.DOBlendableLocalMoveBy(new Vector2(30, 0), 5).SetEase(Ease.OutBack));
-        Sequence actorAnim = DOTween.Sequence();
-        actorAnim
+        Sequence houseAnim = DOTween.Sequence();
+        houseAnim
         .AppendInterval(1.5f)
         .Append(house.transform.DOBlendableLocalMoveBy(new Vector2(30, 0), 5).SetEase(Ease.OutBack));
         

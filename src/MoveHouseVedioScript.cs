@@ -52,20 +52,20 @@ public class MoveHouseVedioScript : MonoBehaviour
 
         GameObject.Find("Player").GetComponent<PlayerPositionScript>().enabled = false;
 
-        Sequence s = DOTween.Sequence();
+        Sequence actorAnim = DOTween.Sequence();
         // Lift 1.7 up, pause 1 s, then slide 30 units right; the house starts the same slide at
         // 1.5 s so the two move in step.
-        s.Append(actor.transform.DOBlendableLocalMoveBy(new Vector2(0, 1.7f), 0.5f).SetEase(Ease.OutBack));
-        s.AppendInterval(1f);
-        s.Append(actor.transform.DOBlendableLocalMoveBy(new Vector2(30, 0), 5f).SetEase(Ease.OutBack));
+        actorAnim.Append(actor.transform.DOBlendableLocalMoveBy(new Vector2(0, 1.7f), 0.5f).SetEase(Ease.OutBack));
+        actorAnim.AppendInterval(1f);
+        actorAnim.Append(actor.transform.DOBlendableLocalMoveBy(new Vector2(30, 0), 5f).SetEase(Ease.OutBack));
 
-        Sequence s1 = DOTween.Sequence();
-        s1.AppendInterval(1.5f);
-        s1.Append(house.transform.DOBlendableLocalMoveBy(new Vector2(30, 0), 5f).SetEase(Ease.OutBack));
+        Sequence houseAnim = DOTween.Sequence();
+        houseAnim.AppendInterval(1.5f);
+        houseAnim.Append(house.transform.DOBlendableLocalMoveBy(new Vector2(30, 0), 5f).SetEase(Ease.OutBack));
 
-        Sequence s2 = DOTween.Sequence();
-        s2.AppendInterval(2.5f);
-        s2.AppendCallback(() =>
+        Sequence waitAnim = DOTween.Sequence();
+        waitAnim.AppendInterval(2.5f);
+        waitAnim.AppendCallback(() =>
         {
         });
 

@@ -117,25 +117,25 @@ public class VideoScript : MonoBehaviour
     {
         if (mrStrong)
         {
-            Sequence _sequence1 = DOTween.Sequence();
+            Sequence _sequence_lineUp = DOTween.Sequence();
             // In these chains a SetEase that follows Append is called on the Sequence, so it sets
             // the sequence's ease, not that one tween's.
-            _sequence1.Append(lineUp.transform.DOBlendableLocalMoveBy(new Vector3(-1950, 0), 0.2f)).SetEase(Ease.Linear)
+            _sequence_lineUp.Append(lineUp.transform.DOBlendableLocalMoveBy(new Vector3(-1950, 0), 0.2f)).SetEase(Ease.Linear)
                 .AppendInterval(0.9f).Append(lineUp.transform.DOBlendableLocalMoveBy(new Vector3(-1600, 0), 0.2f)).SetEase(Ease.Linear).AppendInterval(5f)
                 .Append(lineUp.transform.DOBlendableLocalMoveBy(new Vector3(-1600, 0), 0.2f)).SetEase(Ease.Linear)
                 .AppendCallback(() => { Destroy(lineUp);});
             
-            Sequence _sequence2 = DOTween.Sequence();
-            _sequence2.Append(lineBottom.transform.DOBlendableLocalMoveBy(new Vector3(1950, 0), 0.2f)).SetEase(Ease.Linear)
+            Sequence _sequence_lineBottom = DOTween.Sequence();
+            _sequence_lineBottom.Append(lineBottom.transform.DOBlendableLocalMoveBy(new Vector3(1950, 0), 0.2f)).SetEase(Ease.Linear)
                 .AppendInterval(0.9f).Append(lineBottom.transform.DOBlendableLocalMoveBy(new Vector3(-1600, 0), 0.2f)).SetEase(Ease.Linear).AppendInterval(5f)
                 .Append(lineBottom.transform.DOBlendableLocalMoveBy(new Vector3(-1600, 0), 0.2f)).SetEase(Ease.Linear)
                 .AppendCallback(() => { Destroy(lineBottom);});
             
             //strong文本
-            Sequence sequence = DOTween.Sequence();
+            Sequence _sequence_strong = DOTween.Sequence();
             // Timeline: waits 0.9, slides in by 1.1, moves at 1.2 to 1.3, drifts -150 over 5 s to
             // 6.3, exits by 6.55, then is destroyed at 12.05.
-            sequence.AppendInterval(0.9f).Append(strong.transform.DOBlendableLocalMoveBy(new Vector3(-1900, 0), 0.2f)).SetEase(Ease.Linear)
+            _sequence_strong.AppendInterval(0.9f).Append(strong.transform.DOBlendableLocalMoveBy(new Vector3(-1900, 0), 0.2f)).SetEase(Ease.Linear)
                 .AppendInterval(0.1f).Append(strong.transform.DOBlendableLocalMoveBy(new Vector3(-450, 0), 0.1f)).SetEase(Ease.Linear)
                 .Insert(1.2f,strongAndText.transform.DOScale(0.9f, 0.1f)).SetEase(Ease.Linear).Append(strong.transform.DOBlendableLocalMoveBy(new Vector3(-150, 0), 5f)
                 .SetEase(Ease.Linear))
@@ -144,21 +144,21 @@ public class VideoScript : MonoBehaviour
                 .AppendCallback(() => { Destroy(strong);});
            
             //文本
-            Sequence _sequence = DOTween.Sequence();
+            Sequence _sequence_text = DOTween.Sequence();
             // Arrives over 0.9 to 1.3, drifts 5 s, exits, and is destroyed 5.5 s after leaving the
             // screen.
-            _sequence
+            _sequence_text
                 .AppendInterval(0.9f).Append(text.transform.DOBlendableLocalMoveBy(new Vector3(1950, 0), 0.4f)).SetEase(Ease.Linear)
                 .Append(text.transform.DOBlendableLocalMoveBy(new Vector3(100, 0), 5f).SetEase(Ease.Linear))
                 .Append(text.transform.DOBlendableLocalMoveBy(new Vector3(1500, 0), 0.25f))
                 .AppendInterval(5.5f)
                 .AppendCallback(() => { Destroy(text);});
            
-            Sequence sequence2 = DOTween.Sequence();
+            Sequence _sequence_scale = DOTween.Sequence();
             // Holds until 1.3; each 0.4 wait then sets a new scale with a zero-length tween. The
             // steps land at 1.7 (0.93), 2.1 (0.96), 2.5 (0.99) and 2.9 (1.02).
-            sequence2.AppendInterval(1.3f);
-            sequence2
+            _sequence_scale.AppendInterval(1.3f);
+            _sequence_scale
                 .AppendInterval(0.4f).Append(strongAndText.transform.DOScale(0.93f, 0))
                 .AppendInterval(0.4f).Append(strongAndText.transform.DOScale(0.96f, 0))
                 .AppendInterval(0.4f).Append(strongAndText.transform.DOScale(0.99f, 0))
