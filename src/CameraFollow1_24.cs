@@ -10,7 +10,7 @@ public class CameraFollow1_24 : MonoBehaviour
 {
     public GameObject player;
 
-    private bool moveFlag;
+    private bool pipeMoved;
 
     public GameObject pipe;
     public GameObject pipe2;
@@ -41,8 +41,8 @@ public class CameraFollow1_24 : MonoBehaviour
     private float enemyPositionX1;
     private float enemyPositionX2;
 
-    private bool enemyFlag1;
-    private bool enemyFlag2;
+    private bool enemyMoved1;
+    private bool enemyMoved2;
 
     private bool enemyOver1;
     private bool enemyOver2;
@@ -95,11 +95,11 @@ public class CameraFollow1_24 : MonoBehaviour
         if (this.GetComponent<CameraScript>() == null) {
             return;
         }
-        // moveFlag makes pipe and pipe2 exclusive: whichever moves first destroys the other and
+        // pipeMoved makes pipe and pipe2 exclusive: whichever moves first destroys the other and
         // starts the single scroll.
-        if (pipe && pipe.transform.localPosition != originalPipePos && !moveFlag && pipe.GetComponent<BoxCollider2D>()) {
+        if (pipe && pipe.transform.localPosition != originalPipePos && !pipeMoved && pipe.GetComponent<BoxCollider2D>()) {
             //移动位置
-            moveFlag = true;
+            pipeMoved = true;
             Destroy(pipe2);
             Destroy(Question2);
             // If the player is already dead, CameraScript stays enabled and no scroll starts.
@@ -126,10 +126,10 @@ public class CameraFollow1_24 : MonoBehaviour
 
         }
 
-        if (pipe2 && pipe2.transform.localPosition != originalPipePos2 && !moveFlag)
+        if (pipe2 && pipe2.transform.localPosition != originalPipePos2 && !pipeMoved)
         {
             //移动位置
-            moveFlag = true;
+            pipeMoved = true;
             Destroy(pipe);
             if (player.GetComponent<Player>().IsDead)
             {
@@ -152,7 +152,7 @@ public class CameraFollow1_24 : MonoBehaviour
         }
 
         //判断 player 死亡 kill  sql
-        if (moveFlag) {
+        if (pipeMoved) {
             if (player.GetComponent<Player>().IsDead) {
                 // Killing the sequence skips its callback, so CameraScript stays disabled after
                 // death.
@@ -164,15 +164,15 @@ public class CameraFollow1_24 : MonoBehaviour
         }
 
             // The first leftward move of enemy1 from its start switches to otherBgm once.
-            if (enemy1.transform.position.x < enemyPositionX1 && !enemyFlag1) {
+            if (enemy1.transform.position.x < enemyPositionX1 && !enemyMoved1) {
                 Debug.Log("切换");
-                enemyFlag1 = true;
+                enemyMoved1 = true;
                 originalBgm.Stop();
                 otherBgm.Play();
             }
 
             // Music returns once enemy1 is more than 9 units left of the camera.
-            if (enemyFlag1 && !enemyOver1 && enemy1.transform.position.x < this.transform.position.x - 9f) {
+            if (enemyMoved1 && !enemyOver1 && enemy1.transform.position.x < this.transform.position.x - 9f) {
                 Debug.Log("音乐该停了");
                 otherBgm.Stop();
                 originalBgm.Play();
@@ -181,9 +181,9 @@ public class CameraFollow1_24 : MonoBehaviour
 
 
         // enemy2 switches music once, but nothing here switches it back.
-        if(enemy2.transform.position.x < enemyPositionX2 && !enemyFlag2) {
+        if(enemy2.transform.position.x < enemyPositionX2 && !enemyMoved2) {
             Debug.Log("切换");
-            enemyFlag2 = true;
+            enemyMoved2 = true;
             originalBgm.Stop();
             otherBgm.Play();
         }
