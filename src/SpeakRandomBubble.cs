@@ -23,7 +23,7 @@ public class SpeakRandomBubble : MonoBehaviour
 	void Speak()
 	{
 		// The index is drawn from 0 up to bubbles.Length.
-		var b = bubbles[GM.Instance.randomNotRepeat( 0, bubbles.Length )];
-		GM.Instance.Speak( gameObject, b, 150, 50, GM.Instance.RandomBool(), 5, 50, 50 );
+		var bubble = bubbles[GM.Instance.randomNotRepeat( 0, bubbles.Length )];
+		GM.Instance.Speak( gameObject, bubble, 150, 50, GM.Instance.RandomBool(), 5, 50, 50 );
 	}
 }
