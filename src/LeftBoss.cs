@@ -12,7 +12,7 @@ public class LeftBoss : MonoBehaviour
     private bool isStop = true;
     private GameObject player;
 
-    private bool onePlayerFlag;
+    private bool playerKnocked;
     public GameObject speakEnemy;
 
     public GameObject camera;
@@ -81,11 +81,11 @@ public class LeftBoss : MonoBehaviour
             {
                 // The player branch runs once; later touches by the player return before the knock
                 // code.
-                if (onePlayerFlag)
+                if (playerKnocked)
                 {
                     return;
                 }
-                onePlayerFlag = true;
+                playerKnocked = true;
                 time = 5f;
                 //给character添加动画
                 camera.GetComponent<CameraFollow1_23>().enabled = false;
@@ -130,10 +130,10 @@ public class LeftBoss : MonoBehaviour
             }
             //增加角度翻滚
             collision.transform.DOBlendableLocalMoveBy(new Vector3(-100, 9, 0), time);
-            Sequence sql = DOTween.Sequence();
-            sql.Append(collision.transform.DORotate(new Vector3(0, 0, 180f), 0.1f));
+            Sequence spin = DOTween.Sequence();
+            spin.Append(collision.transform.DORotate(new Vector3(0, 0, 180f), 0.1f));
             // 100 yoyo half-turns of 0.1 s give about 10 seconds of spin.
-            sql.SetLoops(100, LoopType.Yoyo);
+            spin.SetLoops(100, LoopType.Yoyo);
             GM.Instance.PlayAudio(clip, collision.gameObject, 1f);
             GM.Instance.PlayUIEffectWithCheck(effect, collision.gameObject, 1f);
         }

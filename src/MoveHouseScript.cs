@@ -9,7 +9,7 @@ public class MoveHouseScript : MonoBehaviour
 {
     public GameObject house;
     public GameObject actor;
-    bool flag;
+    bool handShown;
     public GameObject hand;
     public CameraScript1_16 director;
 
@@ -26,7 +26,7 @@ public class MoveHouseScript : MonoBehaviour
     void Update()
     {
         // Fires once when actor is past x 23.5 and within 1.5 of the player's x, or ahead.
-        if (!flag&&actor.transform.position.x > player.transform.position.x - 1.5f&&actor.transform.position.x>23.5)
+        if (!handShown&&actor.transform.position.x > player.transform.position.x - 1.5f&&actor.transform.position.x>23.5)
         {
             // 移动
             hand.SetActive(true);
@@ -34,7 +34,7 @@ public class MoveHouseScript : MonoBehaviour
             // Slow-motion at 0.1 speed; Invoke uses scaled time, so 0.15 s here is about 1.5 s
             // real.
             Time.timeScale=0.1f;
-            flag=true;
+            handShown=true;
             Invoke("TimeScale",0.15f);
         }
 
@@ -48,13 +48,13 @@ public class MoveHouseScript : MonoBehaviour
         isMoved=true;
         AudioManager.Instance.Play(clip, 1);
         GameObject.Find("Player").GetComponent<PlayerPositionScript>().enabled=false;
-        Sequence houseAnim = DOTween.Sequence();
-        houseAnim
+        Sequence actorAnim = DOTween.Sequence();
+        actorAnim
         .Append(actor.transform.DOBlendableLocalMoveBy(new Vector2(0, 1.7f), 0.5f).SetEase(Ease.OutBack))
         .AppendInterval(1)
         .Append(actor.transform.DOBlendableLocalMoveBy(new Vector2(30, 0), 5).SetEase(Ease.OutBack));
-        Sequence actorAnim = DOTween.Sequence();
-        actorAnim
+        Sequence houseAnim = DOTween.Sequence();
+        houseAnim
         .AppendInterval(1.5f)
         .Append(house.transform.DOBlendableLocalMoveBy(new Vector2(30, 0), 5).SetEase(Ease.OutBack));
         

@@ -6,7 +6,7 @@ public class MoveHouseVedioScript : MonoBehaviour
 {
     public GameObject house;
     public GameObject actor;
-    private bool flag = false;
+    private bool handShown = false;
 
     public GameObject hand;
     public CameraScript1_16 director;
@@ -31,7 +31,7 @@ public class MoveHouseVedioScript : MonoBehaviour
     void Update()
     {
         // Fires once, when the actor comes within 1.5 units left of the player or passes them.
-        if (!flag &&
+        if (!handShown &&
             actor.transform.position.x > player.transform.position.x - 1.5f)
         {
             hand.SetActive(true);
@@ -39,7 +39,7 @@ public class MoveHouseVedioScript : MonoBehaviour
             // At a time scale of 0.1 the 0.15 s Invoke delay lasts about 1.5 real seconds, as
             // Invoke runs on scaled time.
             Time.timeScale = 0.1f;
-            flag = true;
+            handShown = true;
 
             Invoke("TimeScale", 0.15f);
         }
@@ -52,20 +52,20 @@ public class MoveHouseVedioScript : MonoBehaviour
 
         GameObject.Find("Player").GetComponent<PlayerPositionScript>().enabled = false;
 
-        Sequence s = DOTween.Sequence();
+        Sequence actorAnim = DOTween.Sequence();
         // Lift 1.7 up, pause 1 s, then slide 30 units right; the house starts the same slide at
         // 1.5 s so the two move in step.
-        s.Append(actor.transform.DOBlendableLocalMoveBy(new Vector2(0, 1.7f), 0.5f).SetEase(Ease.OutBack));
-        s.AppendInterval(1f);
-        s.Append(actor.transform.DOBlendableLocalMoveBy(new Vector2(30, 0), 5f).SetEase(Ease.OutBack));
+        actorAnim.Append(actor.transform.DOBlendableLocalMoveBy(new Vector2(0, 1.7f), 0.5f).SetEase(Ease.OutBack));
+        actorAnim.AppendInterval(1f);
+        actorAnim.Append(actor.transform.DOBlendableLocalMoveBy(new Vector2(30, 0), 5f).SetEase(Ease.OutBack));
 
-        Sequence s1 = DOTween.Sequence();
-        s1.AppendInterval(1.5f);
-        s1.Append(house.transform.DOBlendableLocalMoveBy(new Vector2(30, 0), 5f).SetEase(Ease.OutBack));
+        Sequence houseAnim = DOTween.Sequence();
+        houseAnim.AppendInterval(1.5f);
+        houseAnim.Append(house.transform.DOBlendableLocalMoveBy(new Vector2(30, 0), 5f).SetEase(Ease.OutBack));
 
-        Sequence s2 = DOTween.Sequence();
-        s2.AppendInterval(2.5f);
-        s2.AppendCallback(() =>
+        Sequence waitAnim = DOTween.Sequence();
+        waitAnim.AppendInterval(2.5f);
+        waitAnim.AppendCallback(() =>
         {
         });
 
