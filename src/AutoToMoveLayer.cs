@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class AutoToMoveLayer : MonoBehaviour
 {
-    bool flag = false;
+    bool layerSwitched = false;
     // Start is called before the first frame update
     void Start()
     {
@@ -12,7 +12,7 @@ public class AutoToMoveLayer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (flag)
+        if (layerSwitched)
         {
             return;
         }
@@ -20,7 +20,7 @@ public class AutoToMoveLayer : MonoBehaviour
         if (GetComponent<BoxCollider2D>().bounds.size.x == 1)
         {
             gameObject.layer=LayerMask.NameToLayer("MoveAndRoutateGround");
-            flag=true;
+            layerSwitched=true;
         }
     }
 }

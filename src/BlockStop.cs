@@ -4,7 +4,7 @@ public class BlockStop : MonoBehaviour {
 
     private GameObject player;
     public GameObject[] arrayObjects;
-    private bool flag;
+    private bool objectsStopped;
    
     // Use this for initialization
     void Start () {
@@ -18,7 +18,7 @@ public class BlockStop : MonoBehaviour {
             return;
         }
 
-        if (flag)
+        if (objectsStopped)
         {
             return;
         }
@@ -38,7 +38,7 @@ public class BlockStop : MonoBehaviour {
                     }
                 }
             }
-            flag = true;
+            objectsStopped = true;
         }
 	}
 }

@@ -6,7 +6,7 @@ public class BoundScript : MonoBehaviour
 	// Use this for initialization
 	public GameObject[] blocks;
 
-	private bool flag;
+	private bool hasDropped;
 	public GameObject face;
 
 	private AudioClip clip;
@@ -37,7 +37,7 @@ public class BoundScript : MonoBehaviour
 		// plays, and the Bgm object's music switches.
 		if ( transform.position.y < 3 )
 		{
-			if ( !flag )
+			if ( !hasDropped )
 			{
 				transform.parent.DOMoveY( -1, 0.7f ).SetEase( Ease.OutBounce );
 				Destroy( transform.parent.GetComponent<DragObj>() );
@@ -49,7 +49,7 @@ public class BoundScript : MonoBehaviour
 				bgm.clip = otherBGM;
 				bgm.Play();
 			}
-			flag = true;
+			hasDropped = true;
 		}
 	}
 	void Face()

@@ -16,7 +16,7 @@ public class DragObj : MonoBehaviour
     Vector3 screenPoint;
     Vector3 lastOriginalPos;
     public bool original;
-    bool originalFlag = false;
+    bool originalPosSaved = false;
 
     public Texture2D cursorTexture;
     public bool isOnEnter = false;
@@ -39,10 +39,10 @@ public class DragObj : MonoBehaviour
             Cursor.SetCursor(cursorTexture, new Vector2(pointX, pointY), CursorMode.Auto);
 
             // Captured once per drag, for the snap-back on release.
-            if (!originalFlag)
+            if (!originalPosSaved)
             {
                 lastOriginalPos = gameObject.transform.position;
-                originalFlag = true;
+                originalPosSaved = true;
             }
 
             if (gameObject.tag == Pub.STRING_TAG_PLAYER && GetComponent<Rigidbody2D>()) {
@@ -92,7 +92,7 @@ public class DragObj : MonoBehaviour
                 gameObject.transform.position = lastOriginalPos;
             }
 
-            originalFlag = false;
+            originalPosSaved = false;
 
             Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
         }

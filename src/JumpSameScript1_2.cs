@@ -7,7 +7,7 @@ using UnityEngine;
 public class JumpSameScript1_2 : MonoBehaviour
 {
     public GameObject player;
-    private bool flag;
+    private bool following;
 
     // Start is called before the first frame update
     void Start()
@@ -18,11 +18,11 @@ public class JumpSameScript1_2 : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (flag) {
+        if (following) {
             this.GetComponent<Rigidbody2D>().velocity = new Vector2(-1, player.GetComponent<Rigidbody2D>().velocity.y);
         } else {
             if (player.transform.position.x>25f&&player.transform.position.y < 5f&&player.transform.position.x<31f) {
-                flag = true; 
+                following = true; 
             }
         }
     }

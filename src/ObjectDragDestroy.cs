@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class ObjectDragDestroy : MonoBehaviour {
-	bool flag = false;
+	bool dragRemoved = false;
 	// Start is called before the first frame update
 	void Start () {
 		
@@ -11,9 +11,9 @@ public class ObjectDragDestroy : MonoBehaviour {
 	void Update () {
 		// This reads the quaternion's z component rather than an angle, but any nonzero z still
 		// means the object has turned.
-		if (transform.rotation.z != 0 && !flag) {
+		if (transform.rotation.z != 0 && !dragRemoved) {
 			Destroy (GetComponent<DragObj> ());
-			flag = true;
+			dragRemoved = true;
 		}
 	}
 }

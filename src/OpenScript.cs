@@ -6,7 +6,7 @@ public class OpenScript : MonoBehaviour {
 	public GameObject enemyCollider;
 	public GameObject UIKey;
 	AudioClip clidOpen;
-	bool flag = false;
+	bool opened = false;
 	// Start is called before the first frame update
 	void Start () {
 		// Stays null if the clip is missing from the Resources folder.
@@ -21,9 +21,9 @@ public class OpenScript : MonoBehaviour {
 	void OnTriggerEnter2D (Collider2D collision) {
 
 		// Fires once, and only if the player already holds the key.
-		if (collision.tag == Pub.STRING_TAG_PLAYER && Pub.g_key && !flag) {
+		if (collision.tag == Pub.STRING_TAG_PLAYER && Pub.g_key && !opened) {
 			ActionStart ();
-			flag = true;
+			opened = true;
 		}
 	}
 

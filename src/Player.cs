@@ -63,7 +63,7 @@ public class Player : MonoBehaviour
     private int graceJumpTime = 2;
     private int graceTimer;
 
-    private bool errorFlag = true;
+    private bool errorSoundReady = true;
 
     private bool m_Jump = false;
     
@@ -493,10 +493,10 @@ public class Player : MonoBehaviour
                         {
                             // Limits the "cannot jump" sound to once per 0.5 s while the key is
                             // pressed repeatedly.
-                            if(errorFlag)
+                            if(errorSoundReady)
                             {
                                 AudioManager.Instance.Play(errorJump);
-                                errorFlag = false;
+                                errorSoundReady = false;
                                 Invoke("ResetError", 0.5f);
                             }
                             
@@ -509,7 +509,7 @@ public class Player : MonoBehaviour
 
     void ResetError()
     {
-        errorFlag = true;
+        errorSoundReady = true;
     }
 
     private void OnCollisionExit2D(Collision2D collision)

@@ -4,7 +4,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerPositionScript : MonoBehaviour
 {
-    bool flag;
+    bool hasFailed;
     public GameObject insideCollider;
     public CameraScript1_16 director;
     void Start()
@@ -39,13 +39,13 @@ public class PlayerPositionScript : MonoBehaviour
                 transform.GetComponent<Rigidbody2D>().isKinematic=true;
             }
         }
-        if (!flag)
+        if (!hasFailed)
         {
             Bounds bounds = insideCollider.GetComponent<BoxCollider2D>().bounds;
             // Leaving the inside box or moving over 4 in |z| fails the stage, once only.
             if (!GM.Instance.CountainPoint(bounds, transform.position) || Mathf.Abs(transform.position.z) > 4)
             {
-                flag=true;
+                hasFailed=true;
                 Debug.Log("不在屋子里");
                 director.Faild();
             }

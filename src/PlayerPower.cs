@@ -58,11 +58,11 @@ public class PlayerPower : MonoBehaviour
             Destroy(collision.gameObject.GetComponent<BoxCollider2D>());
 
             // Sign of x: objects on or left of this one fly to -100, others to +100.
-            int flag = 100;
+            int flyX = 100;
             if (collision.transform.position.x <= this.transform.position.x) {
-                flag = -100;
+                flyX = -100;
             } else {
-                flag = 100;
+                flyX = 100;
             }
 
             if (collision.gameObject.GetComponent<SpriteRenderer>())
@@ -71,7 +71,7 @@ public class PlayerPower : MonoBehaviour
             }
 
             //增加角度翻滚
-            collision.transform.DOBlendableLocalMoveBy(new Vector3(flag, 9, 0), 9f);
+            collision.transform.DOBlendableLocalMoveBy(new Vector3(flyX, 9, 0), 9f);
             Sequence sql = DOTween.Sequence();
             sql.Append(collision.transform.DORotate(new Vector3(0, 0, 180f), 0.1f));
             sql.SetLoops(100, LoopType.Yoyo);

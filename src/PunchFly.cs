@@ -13,7 +13,7 @@ public class PunchFly : MonoBehaviour
     /// Set after the first player hit so the player is launched at most once per instance; other
     /// objects are not limited by it.
     /// </summary>
-    bool flag = false;
+    bool playerPunched = false;
     public float time = 1f;
     public bool slow = false;
     public bool playAudio = true;
@@ -47,7 +47,7 @@ public class PunchFly : MonoBehaviour
         {
             return;
         }
-        if (flag == false && collision.transform.tag == Pub.STRING_TAG_PLAYER)
+        if (playerPunched == false && collision.transform.tag == Pub.STRING_TAG_PLAYER)
         {
             if (useDirection)
             {
@@ -91,7 +91,7 @@ public class PunchFly : MonoBehaviour
             Destroy(GameObject.Find("Camera").GetComponent<CameraFollow1_1>());
             Destroy(GameObject.Find("Camera").GetComponent<CameraFollow1_2>());
             Destroy(GameObject.Find("Camera").GetComponent<CameraFollow1_12>());
-            flag = true;
+            playerPunched = true;
             if(playAudio)
             {
                 GM.Instance.PlayAudio(clip, collision.gameObject);
@@ -142,7 +142,7 @@ public class PunchFly : MonoBehaviour
         {
             return;
         }
-        if (flag == false && collision.transform.tag == Pub.STRING_TAG_PLAYER)
+        if (playerPunched == false && collision.transform.tag == Pub.STRING_TAG_PLAYER)
         {
             if (useDirection)
             {
@@ -173,7 +173,7 @@ public class PunchFly : MonoBehaviour
             Destroy(GameObject.Find("Camera").GetComponent<CameraFollow1_1>());
             Destroy(GameObject.Find("Camera").GetComponent<CameraFollow1_2>());
             Destroy(GameObject.Find("Camera").GetComponent<CameraFollow1_12>());
-            flag = true;
+            playerPunched = true;
             if (playAudio)
             {
                 GM.Instance.PlayAudio(clip, collision.gameObject);

@@ -10,7 +10,7 @@ public class PunchFly1_16 : MonoBehaviour
 {
 
     public Vector3 direction;
-    private bool flag;
+    private bool playerPunched;
     public float time = 1f;
 
     public AudioClip clip;
@@ -32,7 +32,7 @@ public class PunchFly1_16 : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D collision) {
 
-        if (!flag && collision.transform.tag == Pub.STRING_TAG_PLAYER) {
+        if (!playerPunched && collision.transform.tag == Pub.STRING_TAG_PLAYER) {
             //添加 y的位置判断
             if (this.transform.position.y<5) {
                 // Below y 5 the stored direction is mirrored in place, so the field itself changes
@@ -52,7 +52,7 @@ public class PunchFly1_16 : MonoBehaviour
             sql.SetLoops(100, LoopType.Yoyo);
 
             // Set after the knock so later trigger entries do nothing.
-            this.flag = true;
+            this.playerPunched = true;
 
             GM.Instance.PlayAudio(clip, collision.gameObject, 1f);
 

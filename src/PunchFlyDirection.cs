@@ -12,7 +12,7 @@ public class PunchFlyDirection : MonoBehaviour
     /// </summary>
     public Vector3 direction;
     public float time = 1f;
-    private bool flag = false;
+    private bool playerPunched = false;
     public AudioClip clip;
     public bool playAudio=true;
     public bool allowPunchOther = false;
@@ -31,8 +31,8 @@ public class PunchFlyDirection : MonoBehaviour
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        // flag makes the player launch happen once; later player contacts are ignored.
-        if (!flag && collision.transform.tag == Pub.STRING_TAG_PLAYER)
+        // playerPunched makes the player launch happen once; later player contacts are ignored.
+        if (!playerPunched && collision.transform.tag == Pub.STRING_TAG_PLAYER)
         {
             Vector3 position = direction;
             Debug.Log("速度"+ GetComponent<Rigidbody2D>().velocity);
@@ -51,7 +51,7 @@ public class PunchFlyDirection : MonoBehaviour
             rotateLoop.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f) );
             // 100 yoyo loops of 0.1 s keep the spin going about 10 s, well past the move.
             rotateLoop.SetLoops(100, LoopType.Yoyo);
-            flag = true;
+            playerPunched = true;
             // Dropping CameraScript stops the camera tracking the flying player.
             Destroy(GameObject.Find("Camera").GetComponent<CameraScript>());
             if (playAudio)

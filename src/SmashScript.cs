@@ -11,7 +11,7 @@ public class SmashScript : MonoBehaviour
     public GameObject condition1;
     public GameObject condition2;
     public GameObject condition3;
-    private bool flag;
+    private bool smashStarted;
 
     public GameObject plant1;
     public GameObject plant2;
@@ -36,12 +36,12 @@ public class SmashScript : MonoBehaviour
         //这里为了兼容开头地图
         if(condition1.GetComponent<SpriteRenderer>().enabled && 
             condition2.GetComponent<SpriteRenderer>().enabled &&
-            condition3.GetComponent<SpriteRenderer>().enabled&&!flag) {
-            flag = true;
+            condition3.GetComponent<SpriteRenderer>().enabled&&!smashStarted) {
+            smashStarted = true;
             Action();
         }
 
-        if (flag) {
+        if (smashStarted) {
             // Set again every frame after triggering, so anything restoring jump force is
             // overridden.
             player.GetComponent<Player>().SetJumpForce(0f);
