@@ -27,7 +27,7 @@ public class BoxReBounce : MonoBehaviour
 
 
     //各个方向的碰撞点（第一个）
-    ContactPoint2D[] contracts = new ContactPoint2D[1];
+    ContactPoint2D[] contacts = new ContactPoint2D[1];
 
     //是否碰撞中
     bool isDoingBounceAnim = false;
@@ -85,15 +85,15 @@ public class BoxReBounce : MonoBehaviour
             return;
         }
         // One reused slot, so only the first contact decides the direction.
-        Array.Clear(contracts, 0, contracts.Length);
+        Array.Clear(contacts, 0, contacts.Length);
         // Sides are tested up, down, left, right; only the first matching side acts.
-        collision.GetContacts(contracts);
+        collision.GetContacts(contacts);
         //players只能碰到一个box，不会碰到第二个，所以检测的时候不能检测tag
         //物体接触方向
         if (collision.collider.tag == STRING_TAG_PLAYER)
         {
             //上
-            if (up.allow && GM.Instance.CollideInDerection(contracts[0], Vector2.up))
+            if (up.allow && GM.Instance.CollideInDerection(contacts[0], Vector2.up))
             {
                 //执行弹动画
                 GM.Instance.DoBouncyAnim(transform, Vector2.up, clip);
@@ -116,7 +116,7 @@ public class BoxReBounce : MonoBehaviour
                 return;
             }
             //下
-            if (down.allow && GM.Instance.CollideInDerection(contracts[0], Vector2.down))
+            if (down.allow && GM.Instance.CollideInDerection(contacts[0], Vector2.down))
             {
                 //执行弹动画
                 GM.Instance.DoBouncyAnim(transform, Vector2.down, clip);
@@ -133,7 +133,7 @@ public class BoxReBounce : MonoBehaviour
                 return;
             }
             //左
-            if (left.allow && GM.Instance.CollideInDerection(contracts[0], Vector2.left))
+            if (left.allow && GM.Instance.CollideInDerection(contacts[0], Vector2.left))
             {
                 //执行弹动画
                 GM.Instance.DoBouncyAnim(transform, Vector2.left, clip);
@@ -150,7 +150,7 @@ public class BoxReBounce : MonoBehaviour
                 return;
             }
             //右
-            if (right.allow && GM.Instance.CollideInDerection(contracts[0], Vector2.right))
+            if (right.allow && GM.Instance.CollideInDerection(contacts[0], Vector2.right))
             {
                 //执行弹动画
                 GM.Instance.DoBouncyAnim(transform, Vector2.right, clip);

@@ -84,24 +84,24 @@ public class ShiftScript : MonoBehaviour
 	/// Holds only the first contact; Clear keeps a stale point from a previous collision from being
 	/// read if GetContacts fills nothing.
 	/// </summary>
-	ContactPoint2D[] contracts = new ContactPoint2D[1];
+	ContactPoint2D[] contacts = new ContactPoint2D[1];
 
 	void OnCollisionEnter2D( Collision2D collision )
 	{
-		// A collision with no contacts would leave contracts[0] empty, so it is ignored.
+		// A collision with no contacts would leave contacts[0] empty, so it is ignored.
 		if ( collision.contacts.Length == 0 )
 		{
 			return;
 		}
-		System.Array.Clear( contracts, 0, contracts.Length );
-		collision.GetContacts( contracts );
+		System.Array.Clear( contacts, 0, contacts.Length );
+		collision.GetContacts( contacts );
 		// && binds tighter than ||, so enemies count whatever their state, and dead players are
 		// excluded.
 		if ( collision.collider.tag == Pub.STRING_TAG_PLAYER &&
 		    !collision.collider.GetComponent<Player>().IsDead ||
 			collision.collider.tag == Pub.STRING_TAG_ENEMY )
 		{
-			if ( GM.Instance.CollideInDerection( contracts[0], Vector2.up ) )
+			if ( GM.Instance.CollideInDerection( contacts[0], Vector2.up ) )
 			{
                 // A hit on the top face pushes the collider down; the early return stops the
                 // bottom-face check from firing a second shift on the same contact.
@@ -116,7 +116,7 @@ public class ShiftScript : MonoBehaviour
 			 !collision.collider.GetComponent<Player>().IsDead ||
 			 collision.collider.tag == Pub.STRING_TAG_ENEMY )
 		{
-			if ( GM.Instance.CollideInDerection( contracts[0], -Vector2.up ) )
+			if ( GM.Instance.CollideInDerection( contacts[0], -Vector2.up ) )
 			{
                 Shift();
                 GM.Instance.DoBouncyAnim(transform, -Vector2.up, clip, 0.31f);

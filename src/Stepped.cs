@@ -15,7 +15,7 @@ public class Stepped : MonoBehaviour
     /// One-slot buffer, so only the first contact point is tested; it is cleared first so an
     /// earlier hit's normal is never reused.
     /// </summary>
-    ContactPoint2D[] contracts = new ContactPoint2D[1];
+    ContactPoint2D[] contacts = new ContactPoint2D[1];
 
 
     AudioClip clip;
@@ -33,16 +33,16 @@ public class Stepped : MonoBehaviour
 
     void OnCollisionEnter2D(Collision2D collision)
     {
-        // Returns early when the collision has no contacts, so contracts[0] is always filled from
+        // Returns early when the collision has no contacts, so contacts[0] is always filled from
         // this collision below.
         if (collision.contacts.Length == 0)    //碰撞的时候获取不到contracts的情况暂时没有查到，所以先做个保护
         {
             return;
         }
 
-        System.Array.Clear(contracts, 0, contracts.Length);
+        System.Array.Clear(contacts, 0, contacts.Length);
 
-        collision.GetContacts(contracts);
+        collision.GetContacts(contacts);
 
         if (collision.collider.tag == Pub.STRING_TAG_PLAYER)
         {
@@ -50,7 +50,7 @@ public class Stepped : MonoBehaviour
             {
                 // Counts as a stomp only when the contact normal is almost vertical: x within ±0.1
                 // and y between -1.1 and 0.9.
-                if (contracts[0].normal.x >= -0.1 && contracts[0].normal.x <= 0.1 && contracts[0].normal.y >= -1.1 && contracts[0].normal.y <= 0.9)
+                if (contacts[0].normal.x >= -0.1 && contacts[0].normal.x <= 0.1 && contacts[0].normal.y >= -1.1 && contacts[0].normal.y <= 0.9)
                 {
                     Debug.Log(gameObject.name + "被踩死");
                     DoStepped(collision.collider.gameObject);

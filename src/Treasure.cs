@@ -81,7 +81,7 @@ public class Treasure : MonoBehaviour
     /// A one-slot buffer so GetContacts can fill it without allocating; only the first contact
     /// decides the direction.
     /// </summary>
-    ContactPoint2D[] contracts = new ContactPoint2D[1];
+    ContactPoint2D[] contacts = new ContactPoint2D[1];
     void OnCollisionEnter2D(Collision2D collision)
     {
         if (collision.contacts.Length == 0)
@@ -89,11 +89,11 @@ public class Treasure : MonoBehaviour
 
         // Cleared first so a stale contact from an earlier collision cannot be read if none is
         // written.
-        System.Array.Clear(contracts, 0, contracts.Length);
-        collision.GetContacts(contracts);
+        System.Array.Clear(contacts, 0, contacts.Length);
+        collision.GetContacts(contacts);
 
 
-        if (collision.collider.tag == Pub.STRING_TAG_PLAYER && GM.Instance.CollideInDerection(contracts[0], Vector2.up))
+        if (collision.collider.tag == Pub.STRING_TAG_PLAYER && GM.Instance.CollideInDerection(contacts[0], Vector2.up))
         {
             // A side with no entries ignores hits completely, so an invisible block stays hidden
             // on that side.
@@ -171,7 +171,7 @@ public class Treasure : MonoBehaviour
                 }
             }
         }
-        else if (collision.collider.tag == Pub.STRING_TAG_PLAYER && GM.Instance.CollideInDerection(contracts[0], Vector2.down))
+        else if (collision.collider.tag == Pub.STRING_TAG_PLAYER && GM.Instance.CollideInDerection(contacts[0], Vector2.down))
         {
             if (arrayPreDown.Length == 0)
                 return;
