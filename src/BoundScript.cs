@@ -22,15 +22,15 @@ public class BoundScript : MonoBehaviour
 	{
 		// A block's collider is on only while this object is at or above it, so it can pass up
 		// from below.
-		foreach ( var v in blocks )
+		foreach ( var block in blocks )
 		{
-			if ( transform.position.y < v.transform.position.y )
+			if ( transform.position.y < block.transform.position.y )
 			{
-				v.GetComponent<BoxCollider2D>().enabled = false;
+				block.GetComponent<BoxCollider2D>().enabled = false;
 			}
 			else
 			{
-				v.GetComponent<BoxCollider2D>().enabled = true;
+				block.GetComponent<BoxCollider2D>().enabled = true;
 			}
 		}
 		// Falling below y 3 fires just once: the parent drops, dragging is removed, the sound

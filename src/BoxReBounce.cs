@@ -64,9 +64,9 @@ public class BoxReBounce : MonoBehaviour
         return isDoingBounceAnim;
     }
 
-    public void setDoingBounceAnim(bool b)
+    public void setDoingBounceAnim(bool doing)
     {
-        isDoingBounceAnim = b;
+        isDoingBounceAnim = doing;
     }
 
 

@@ -5,7 +5,7 @@ public class CaculateMoveSpeed : MonoBehaviour
 {
 
     private Vector3 m_pos;
-    private Vector3 m_posF;
+    private Vector3 m_lastPos;
     public Vector2 m_velocity;
     // Use this for initialization
     void Start()
@@ -21,9 +21,9 @@ public class CaculateMoveSpeed : MonoBehaviour
 
     private void FixedUpdate()
     {
-        m_posF = m_pos;
+        m_lastPos = m_pos;
         m_pos = gameObject.transform.position;
         // Velocity over the last physics step; the first step measures from the spawn position.
-        m_velocity = (m_pos - m_posF) / Time.fixedDeltaTime;
+        m_velocity = (m_pos - m_lastPos) / Time.fixedDeltaTime;
     }
 }

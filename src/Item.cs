@@ -89,18 +89,18 @@ public class Item : MonoBehaviour
         }
         else if(type == ItemType.Off)
         {
-            GameObject obj = GameObject.Find("ConveyBeltOff");
+            GameObject belt = GameObject.Find("ConveyBeltOff");
 
-            if(obj)
+            if(belt)
             {
                 // child is used without a null check, so ConveyBeltOff must have a LocConveyBelt
                 // child.
-                Transform child = obj.transform.Find("LocConveyBelt");
+                Transform child = belt.transform.Find("LocConveyBelt");
 
 
                 // Both the belt prop and its child mover get the same speed so the visuals and the
                 // push stay in step.
-                obj.GetComponent<ConveyBeltProp>().speed = 3.7f;
+                belt.GetComponent<ConveyBeltProp>().speed = 3.7f;
                 child.GetComponent<ConveyBeltMove>().speed = 3.7f;
             }
         }
@@ -108,25 +108,25 @@ public class Item : MonoBehaviour
         {
             // All weapon pickups reuse one PlayerAutoAttack component and overwrite its bullet,
             // recoil, interval and speed, so the last weapon taken wins.
-            GameObject obj = GameObject.Find("Player");
-            if (obj.GetComponent<PlayerAutoAttack>())
+            GameObject player = GameObject.Find("Player");
+            if (player.GetComponent<PlayerAutoAttack>())
             {
-                obj.GetComponent<PlayerAutoAttack>().enabled = true;
-                obj.GetComponent<PlayerAutoAttack>().profebBullet = (GameObject)Resources.Load("Prefabs/PistalBullet");
-                obj.GetComponent<PlayerAutoAttack>().recoil = Vector2.zero;
-                obj.GetComponent<PlayerAutoAttack>().attackInterval = 0.9f;
-                obj.GetComponent<PlayerAutoAttack>().attackSpeed = 10;
+                player.GetComponent<PlayerAutoAttack>().enabled = true;
+                player.GetComponent<PlayerAutoAttack>().profebBullet = (GameObject)Resources.Load("Prefabs/PistalBullet");
+                player.GetComponent<PlayerAutoAttack>().recoil = Vector2.zero;
+                player.GetComponent<PlayerAutoAttack>().attackInterval = 0.9f;
+                player.GetComponent<PlayerAutoAttack>().attackSpeed = 10;
             }
         }
         else if(type == ItemType.Bomb)
         {
-            GameObject obj = GameObject.Find("Player");
-            obj.GetComponent<Player>().Dead();
+            GameObject player = GameObject.Find("Player");
+            player.GetComponent<Player>().Dead();
         }
         else if(type == ItemType.Spike)
         {
-            GameObject obj = GameObject.Find("PlantSpikeDown");
-            obj.transform.DOBlendableLocalMoveBy(new Vector3(0, -17, 0), 1.5f).SetEase(Ease.OutBounce);
+            GameObject spike = GameObject.Find("PlantSpikeDown");
+            spike.transform.DOBlendableLocalMoveBy(new Vector3(0, -17, 0), 1.5f).SetEase(Ease.OutBounce);
         }
         else if(type == ItemType.HouseMove)
         {
@@ -134,27 +134,27 @@ public class Item : MonoBehaviour
         }
         else if(type == ItemType.RocketLaucher)
         {
-            GameObject obj = GameObject.Find("Player");
-            if (obj.GetComponent<PlayerAutoAttack>())
+            GameObject player = GameObject.Find("Player");
+            if (player.GetComponent<PlayerAutoAttack>())
             {
-                obj.GetComponent<PlayerAutoAttack>().enabled = true;
-                obj.GetComponent<PlayerAutoAttack>().profebBullet = (GameObject)Resources.Load("Prefabs/Rocket");
+                player.GetComponent<PlayerAutoAttack>().enabled = true;
+                player.GetComponent<PlayerAutoAttack>().profebBullet = (GameObject)Resources.Load("Prefabs/Rocket");
                 // This is the only weapon with recoil, a large horizontal push per shot.
-                obj.GetComponent<PlayerAutoAttack>().recoil = new Vector2(9000, 0);
-                obj.GetComponent<PlayerAutoAttack>().attackInterval = 0.5f;
-                obj.GetComponent<PlayerAutoAttack>().attackSpeed = 3;
+                player.GetComponent<PlayerAutoAttack>().recoil = new Vector2(9000, 0);
+                player.GetComponent<PlayerAutoAttack>().attackInterval = 0.5f;
+                player.GetComponent<PlayerAutoAttack>().attackSpeed = 3;
             }
         }
         else if(type == ItemType.SubMachineGun)
         {
-            GameObject obj = GameObject.Find("Player");
-            if (obj.GetComponent<PlayerAutoAttack>())
+            GameObject player = GameObject.Find("Player");
+            if (player.GetComponent<PlayerAutoAttack>())
             {
-                obj.GetComponent<PlayerAutoAttack>().enabled = true;
-                obj.GetComponent<PlayerAutoAttack>().profebBullet = (GameObject)Resources.Load("Prefabs/SubMachineGunBullet");
-                obj.GetComponent<PlayerAutoAttack>().recoil = Vector2.zero;
-                obj.GetComponent<PlayerAutoAttack>().attackInterval = 0.5f;
-                obj.GetComponent<PlayerAutoAttack>().attackSpeed = 10;
+                player.GetComponent<PlayerAutoAttack>().enabled = true;
+                player.GetComponent<PlayerAutoAttack>().profebBullet = (GameObject)Resources.Load("Prefabs/SubMachineGunBullet");
+                player.GetComponent<PlayerAutoAttack>().recoil = Vector2.zero;
+                player.GetComponent<PlayerAutoAttack>().attackInterval = 0.5f;
+                player.GetComponent<PlayerAutoAttack>().attackSpeed = 10;
             }
         }
         else if(type == ItemType.Power)
@@ -171,43 +171,42 @@ public class Item : MonoBehaviour
         }
         else if (type == ItemType.MachineGun)
         {
-            GameObject obj = GameObject.Find("Player");
-            if (obj.GetComponent<PlayerAutoAttack>())
+            GameObject player = GameObject.Find("Player");
+            if (player.GetComponent<PlayerAutoAttack>())
             {
-                obj.GetComponent<PlayerAutoAttack>().enabled = true;
-                obj.GetComponent<PlayerAutoAttack>().profebBullet = (GameObject)Resources.Load("Prefabs/MachineGunBullet");
-                obj.GetComponent<PlayerAutoAttack>().recoil = Vector2.zero;
-                obj.GetComponent<PlayerAutoAttack>().attackInterval = 0.15f;
-                obj.GetComponent<PlayerAutoAttack>().attackSpeed = 10;
+                player.GetComponent<PlayerAutoAttack>().enabled = true;
+                player.GetComponent<PlayerAutoAttack>().profebBullet = (GameObject)Resources.Load("Prefabs/MachineGunBullet");
+                player.GetComponent<PlayerAutoAttack>().recoil = Vector2.zero;
+                player.GetComponent<PlayerAutoAttack>().attackInterval = 0.15f;
+                player.GetComponent<PlayerAutoAttack>().attackSpeed = 10;
             }
         }
         else if(type == ItemType.Take)
         {
             GameObject.Find("EnemyTake").GetComponent<MoveObject>().ActionStart();
-            GameObject move_obj = GameObject.Find("Player");
+            GameObject player = GameObject.Find("Player");
 
             // A new DragObj is added on every take, so taking twice leaves two components and
             // GetComponent sets only the first.
-            move_obj.AddComponent<DragObj>();
-            move_obj.GetComponent<DragObj>().boundry = true;
-            move_obj.GetComponent<DragObj>().maxBoundryRight = 273;
-            move_obj.GetComponent<DragObj>().cursorTexture = Resources.Load<Texture2D>("Images/Scene/cursorTake");
+            player.AddComponent<DragObj>();
+            player.GetComponent<DragObj>().boundry = true;
+            player.GetComponent<DragObj>().maxBoundryRight = 273;
+            player.GetComponent<DragObj>().cursorTexture = Resources.Load<Texture2D>("Images/Scene/cursorTake");
 
-            move_obj.GetComponent<DragObj>().isOnEnter = true;
-            move_obj.GetComponent<DragObj>().pointX = 110;
-            move_obj.GetComponent<DragObj>().pointY = 250;
+            player.GetComponent<DragObj>().isOnEnter = true;
+            player.GetComponent<DragObj>().pointX = 110;
+            player.GetComponent<DragObj>().pointY = 250;
         }
         else if (type == ItemType.Special)
         {
-            GameObject move_obj = GameObject.Find("Player");
             // The special counter is updated before the popup text reads it, so the shown count
             // already includes this pickup.
             int index = GetComponent<SpecialScript>().Index;
             GM.Instance.UpdateDataSingleSpecial(index);
-            Vector2 rule = Camera.main.WorldToScreenPoint(gameObject.transform.position);
+            Vector2 screenPos = Camera.main.WorldToScreenPoint(gameObject.transform.position);
             GameObject text_obj = Instantiate(Resources.Load<GameObject>("Prefabs/UI/Special"), GameObject.Find("Canvas").transform);
             // The popup sits 25 pixels right and 150 up from the item's screen position.
-            text_obj.transform.position = new Vector3(rule.x + 25, rule.y + 150);
+            text_obj.transform.position = new Vector3(screenPos.x + 25, screenPos.y + 150);
             text_obj.transform.Find("Text").GetComponent<Text>().text = "x " + GM.Instance.GetSpectialNumberFromData().ToString();
 
             // The popup grows over 0.3 seconds, stays 2 seconds and shrinks over 0.1 seconds

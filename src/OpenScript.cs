@@ -5,12 +5,12 @@ public class OpenScript : MonoBehaviour {
 	public GameObject obj1, obj2,obj3,obj4,obj5,obj6,door;
 	public GameObject enemyCollider;
 	public GameObject UIKey;
-	AudioClip clidOpen;
+	AudioClip clipOpen;
 	bool opened = false;
 	// Start is called before the first frame update
 	void Start () {
 		// Stays null if the clip is missing from the Resources folder.
-		clidOpen = Resources.Load("Audio/key") as AudioClip;
+		clipOpen = Resources.Load("Audio/key") as AudioClip;
 	}
 
 	// Update is called once per frame
@@ -41,7 +41,7 @@ public class OpenScript : MonoBehaviour {
 	void Open()
 	{
 		UIKey.SetActive(false);
-		AudioManager.Instance.Play(clidOpen,1f,false);
+		AudioManager.Instance.Play(clipOpen,1f,false);
 		door.GetComponent<MoveObject>().ActionStart();
 		enemyCollider.GetComponent<MoveObject>().ActionStart();
 		// Turning off the collider lets the player pass even while the door is still moving.

@@ -86,9 +86,9 @@ public class Player : MonoBehaviour
         clipLaugh = (AudioClip)Resources.Load(Pub.STRING_AUDIO_LAUGH_AT);
     }
 
-    public void Stop(bool b)
+    public void Stop(bool stop)
     {
-        isStop = b;
+        isStop = stop;
     }
 
     public bool GetIsStop()
@@ -541,9 +541,9 @@ public class Player : MonoBehaviour
         return m_Portaling;
     }
 
-    public void SetPortaling(bool b)
+    public void SetPortaling(bool portaling)
     {
-        m_Portaling = b;
+        m_Portaling = portaling;
     }
     
     /// <summary>

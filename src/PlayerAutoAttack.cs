@@ -38,10 +38,10 @@ public class PlayerAutoAttack : MonoBehaviour {
             return;
         }
         //生成的子弹
-        GameObject bulletTem = Instantiate(profebBullet, new Vector2(transform.position.x + 0.5f* (GetComponent<Player>().GetIsRight()?1:-1), transform.position.y), transform.rotation);
-        bulletTem.GetComponent<NormalBullet>().isPlayers = true;
-        bulletTem.GetComponent<NormalBullet>().SetFace(GetComponent<Player>().GetIsRight());
-        bulletTem.GetComponent<Rigidbody2D>().velocity = new Vector2((GetComponent<Player>().GetIsRight() ? 1 : -1), 0) * attackSpeed;
+        GameObject bullet = Instantiate(profebBullet, new Vector2(transform.position.x + 0.5f* (GetComponent<Player>().GetIsRight()?1:-1), transform.position.y), transform.rotation);
+        bullet.GetComponent<NormalBullet>().isPlayers = true;
+        bullet.GetComponent<NormalBullet>().SetFace(GetComponent<Player>().GetIsRight());
+        bullet.GetComponent<Rigidbody2D>().velocity = new Vector2((GetComponent<Player>().GetIsRight() ? 1 : -1), 0) * attackSpeed;
         //反冲
         if(recoil!=Vector2.zero)
         {

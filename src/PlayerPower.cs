@@ -72,9 +72,9 @@ public class PlayerPower : MonoBehaviour
 
             //增加角度翻滚
             collision.transform.DOBlendableLocalMoveBy(new Vector3(flyX, 9, 0), 9f);
-            Sequence sql = DOTween.Sequence();
-            sql.Append(collision.transform.DORotate(new Vector3(0, 0, 180f), 0.1f));
-            sql.SetLoops(100, LoopType.Yoyo);
+            Sequence spin = DOTween.Sequence();
+            spin.Append(collision.transform.DORotate(new Vector3(0, 0, 180f), 0.1f));
+            spin.SetLoops(100, LoopType.Yoyo);
             // Quieter than the boss hit, at 0.3 volume.
             GM.Instance.PlayAudio(clip, collision.gameObject, 0.3f);
             GM.Instance.PlayObjectEffectWithCheck(effect, collision.gameObject, 1f);

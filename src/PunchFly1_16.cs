@@ -46,10 +46,10 @@ public class PunchFly1_16 : MonoBehaviour
             collision.GetComponent<BoxCollider2D>().enabled = false;
             collision.transform.DOBlendableLocalMoveBy(direction, this.time);
 
-            Sequence sql = DOTween.Sequence();
-            sql.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f));
+            Sequence spin = DOTween.Sequence();
+            spin.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f));
             // Each loop is a 0.1 s half-turn, so 100 yoyo loops spin for about 10 seconds.
-            sql.SetLoops(100, LoopType.Yoyo);
+            spin.SetLoops(100, LoopType.Yoyo);
 
             // Set after the knock so later trigger entries do nothing.
             this.playerPunched = true;

@@ -34,11 +34,11 @@ public class PunchFlyDirection : MonoBehaviour
         // playerPunched makes the player launch happen once; later player contacts are ignored.
         if (!playerPunched && collision.transform.tag == Pub.STRING_TAG_PLAYER)
         {
-            Vector3 position = direction;
+            Vector3 offset = direction;
             Debug.Log("速度"+ GetComponent<Rigidbody2D>().velocity);
             if (GetComponent<Rigidbody2D>().velocity.x < 0 && GetComponent<Rigidbody2D>().velocity.x < 0)
             {
-                position.x=direction.x*-1;
+                offset.x=direction.x*-1;
             }
             collision.transform.rotation=Quaternion.Euler(0, 0, 0);
             // The player's body and colliders are removed so physics cannot fight the tween or
@@ -46,7 +46,7 @@ public class PunchFlyDirection : MonoBehaviour
             Destroy(collision.gameObject.GetComponent<Rigidbody2D>());
             collision.GetComponent<PolygonCollider2D>().enabled=false;
             collision.GetComponent<BoxCollider2D>().enabled=false;
-            collision.transform.DOBlendableLocalMoveBy(position, time);
+            collision.transform.DOBlendableLocalMoveBy(offset, time);
             Sequence rotateLoop = DOTween.Sequence();
             rotateLoop.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f) );
             // 100 yoyo loops of 0.1 s keep the spin going about 10 s, well past the move.
@@ -65,10 +65,10 @@ public class PunchFlyDirection : MonoBehaviour
         {
             if (collision.transform.tag == Pub.STRING_TAG_OTHER_FLY || collision.GetComponent<Item>())
             {
-                Vector3 position = direction;
+                Vector3 offset = direction;
                 if (GetComponent<Rigidbody2D>().velocity.x < 0 && GetComponent<Rigidbody2D>().velocity.x < 0)
                 {
-                    position.x=direction.x*-1;
+                    offset.x=direction.x*-1;
                 }
                 collision.transform.rotation=Quaternion.Euler(0, 0, 0);
                 // Items may have no body, so the destroy is guarded here but not for the player.
@@ -77,7 +77,7 @@ public class PunchFlyDirection : MonoBehaviour
                     Destroy(collision.gameObject.GetComponent<Rigidbody2D>());
                 }
 
-                collision.transform.DOBlendableLocalMoveBy(position, time);
+                collision.transform.DOBlendableLocalMoveBy(offset, time);
                 Sequence rotateLoop = DOTween.Sequence();
                 rotateLoop.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f) );
                 rotateLoop.SetLoops(100, LoopType.Yoyo);

@@ -1,11 +1,11 @@
 using UnityEngine;
 
 public class ScaleCollider : MonoBehaviour {
-    private BoxCollider2D c;
+    private BoxCollider2D boxCollider;
 
 	// Use this for initialization
 	void Start () {
-        c = GetComponent<BoxCollider2D>();
+        boxCollider = GetComponent<BoxCollider2D>();
     }
 	
 	// Update is called once per frame
@@ -13,9 +13,9 @@ public class ScaleCollider : MonoBehaviour {
         // The collider works only at full x scale or more.
         if(transform.localScale.x < 1)
         {
-            c.enabled = false;
+            boxCollider.enabled = false;
             return;
         }
-        c.enabled = true;
+        boxCollider.enabled = true;
     }
 }

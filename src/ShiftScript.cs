@@ -65,10 +65,10 @@ public class ShiftScript : MonoBehaviour
 		// flip's reset brings it back, so Default is never saved as its layer.
 		if (specGameObjectString != "")
 		{
-			var obj = GameObject.Find(specGameObjectString);
-			if (obj && obj.layer != LayerMask.NameToLayer("Default"))
+			var specObject = GameObject.Find(specGameObjectString);
+			if (specObject && specObject.layer != LayerMask.NameToLayer("Default"))
 			{
-				originalLayer = obj.layer;
+				originalLayer = specObject.layer;
 				GameObject.Find(specGameObjectString).layer = LayerMask.NameToLayer("Default");
 				Invoke("ResetLayer", 0.05f);
 			}

@@ -85,44 +85,44 @@ public class Stepped : MonoBehaviour
             currentCount++;
         }
 
-        Sequence sequence = DOTween.Sequence();
+        Sequence squashY = DOTween.Sequence();
         Tweener t1 = transform.DOScaleY(0.23f, 0.1f);
-        sequence.Append(t1);
+        squashY.Append(t1);
 
         // Enemies that can die stay flat once hit stepCount times; with stepCount 2 the second
         // stomp leaves it squashed.
         if (!canDead || (canDead && currentCount < stepCount))
         {
             Tweener t2 = transform.DOScaleY(1, 0.1f);
-            sequence.Append(t2);
+            squashY.Append(t2);
         }
-        sequence.SetLoops(1);
+        squashY.SetLoops(1);
 
-        Sequence sequence2 = DOTween.Sequence();
+        Sequence sink = DOTween.Sequence();
         Tweener t21 = transform.DOBlendableLocalMoveBy(new Vector3(0, -0.415f, 0), 0.1f);
-        sequence2.Append(t21);
+        sink.Append(t21);
 
 
         if (!canDead || (canDead && currentCount < stepCount))
         {
             Tweener t22 = transform.DOBlendableLocalMoveBy(new Vector3(0, 0.415f, 0), 0.1f);
-            sequence2.Append(t22);
+            sink.Append(t22);
         }
-        sequence2.SetLoops(1);
+        sink.SetLoops(1);
 
-        Sequence sequence3 = DOTween.Sequence();
+        Sequence widenX = DOTween.Sequence();
         Tweener t31 = transform.DOScaleX(1.5f, 0.1f);
-        sequence3.Append(t31);
+        widenX.Append(t31);
         if (!canDead || (canDead && currentCount < stepCount))
         {
 
             Tweener t32 = transform.DOScaleX(1, 0.1f);
-            sequence3.Append(t32);
+            widenX.Append(t32);
         }
 
         // Bounces the stomping player upward with a fixed 500 force.
         attaker.GetComponent<Rigidbody2D>().AddForce(new Vector2(0, 500));
-        sequence3.SetLoops(1);
+        widenX.SetLoops(1);
 
 
 
