@@ -36,10 +36,9 @@ public class BoxAndJump : MonoBehaviour
         {
             return;
         }
-        Vector3 vector = player.transform.position;
         Bounds bounds = GetComponent<BoxCollider2D>().bounds;
         // The test uses the player's pivot point, not its collider.
-        if (GM.Instance.CountainPoint(bounds,vector))
+        if (GM.Instance.CountainPoint(bounds,player.transform.position))
         {
             //玩家进入这个位置
             player.GetComponent<Player>().CanJump = jump;

@@ -15,9 +15,7 @@ public class FireNoScript : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		Vector3 v = this.transform.position;
-
-		if (GM.Instance.CountainPoint(bounds, v))
+		if (GM.Instance.CountainPoint(bounds, transform.position))
 		{
 			// Attack is toggled only past x 241; before that it is left as it is.
 			if(player.transform.position.x > 241)

@@ -18,9 +18,8 @@ public class JumpNoScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        Vector3 locplayer = transform.position;
         // The test uses this object's position, not the player's.
-        if (GM.Instance.CountainPoint(bounds, locplayer))
+        if (GM.Instance.CountainPoint(bounds, transform.position))
         {
             // Jumping is only changed while the player is below y 10; higher up, CanJump keeps its
             // last value.

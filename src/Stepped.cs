@@ -86,38 +86,32 @@ public class Stepped : MonoBehaviour
         }
 
         Sequence squashY = DOTween.Sequence();
-        Tweener t1 = transform.DOScaleY(0.23f, 0.1f);
-        squashY.Append(t1);
+        squashY.Append(transform.DOScaleY(0.23f, 0.1f));
 
         // Enemies that can die stay flat once hit stepCount times; with stepCount 2 the second
         // stomp leaves it squashed.
         if (!canDead || (canDead && currentCount < stepCount))
         {
-            Tweener t2 = transform.DOScaleY(1, 0.1f);
-            squashY.Append(t2);
+            squashY.Append(transform.DOScaleY(1, 0.1f));
         }
         squashY.SetLoops(1);
 
         Sequence sink = DOTween.Sequence();
-        Tweener t21 = transform.DOBlendableLocalMoveBy(new Vector3(0, -0.415f, 0), 0.1f);
-        sink.Append(t21);
+        sink.Append(transform.DOBlendableLocalMoveBy(new Vector3(0, -0.415f, 0), 0.1f));
 
 
         if (!canDead || (canDead && currentCount < stepCount))
         {
-            Tweener t22 = transform.DOBlendableLocalMoveBy(new Vector3(0, 0.415f, 0), 0.1f);
-            sink.Append(t22);
+            sink.Append(transform.DOBlendableLocalMoveBy(new Vector3(0, 0.415f, 0), 0.1f));
         }
         sink.SetLoops(1);
 
         Sequence widenX = DOTween.Sequence();
-        Tweener t31 = transform.DOScaleX(1.5f, 0.1f);
-        widenX.Append(t31);
+        widenX.Append(transform.DOScaleX(1.5f, 0.1f));
         if (!canDead || (canDead && currentCount < stepCount))
         {
 
-            Tweener t32 = transform.DOScaleX(1, 0.1f);
-            widenX.Append(t32);
+            widenX.Append(transform.DOScaleX(1, 0.1f));
         }
 
         // Bounces the stomping player upward with a fixed 500 force.
