@@ -32,7 +32,7 @@ public class MoveObject : MonoBehaviour
             return;
 
         foreach (var item in arrayAction)
-            if (item.type == 0)
+            if (item.type == ActionType.Move)
             {
                 Tweener tweenItem;
                 // A negative time means the duration comes from speed. For example, (3,4,0) at
