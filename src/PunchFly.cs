@@ -73,11 +73,11 @@ public class PunchFly : MonoBehaviour
             // Blendable move adds direction over time seconds on top of any other tweens on the
             // same transform.
             collision.transform.DOBlendableLocalMoveBy(direction, time);
-            Sequence mysequence = DOTween.Sequence();
-            mysequence.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f));
+            Sequence spin = DOTween.Sequence();
+            spin.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f));
             // Incremental loops add 180 degrees per 0.1 s step, so 100 loops spin for about 10 s,
             // 50 full turns.
-            mysequence.SetLoops(100, LoopType.Incremental);
+            spin.SetLoops(100, LoopType.Incremental);
             if (slow)
             {
                 // At 0.02 scale the 0.039 s Invoke, which runs in scaled time, lasts roughly 2
@@ -126,9 +126,9 @@ public class PunchFly : MonoBehaviour
                 Destroy(collision.gameObject.GetComponent<BoxCollider2D>());
             }
             collision.transform.DOBlendableLocalMoveBy(direction, time);
-            Sequence mysequence = DOTween.Sequence();
-            mysequence.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f));
-            mysequence.SetLoops(100, LoopType.Incremental);
+            Sequence spin = DOTween.Sequence();
+            spin.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f));
+            spin.SetLoops(100, LoopType.Incremental);
             Destroy(collision.gameObject,time);
             if (playAudio)
             {
@@ -161,9 +161,9 @@ public class PunchFly : MonoBehaviour
             collision.gameObject.GetComponent<PolygonCollider2D>().enabled = false;
             collision.gameObject.GetComponent<BoxCollider2D>().enabled = false;
             collision.transform.DOBlendableLocalMoveBy(direction, time);
-            Sequence mysequence = DOTween.Sequence();
-            mysequence.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f));
-            mysequence.SetLoops(100, LoopType.Incremental);
+            Sequence spin = DOTween.Sequence();
+            spin.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f));
+            spin.SetLoops(100, LoopType.Incremental);
             if (slow)
             {
                 Time.timeScale = 0.02f;
@@ -200,9 +200,9 @@ public class PunchFly : MonoBehaviour
                 Destroy(collision.gameObject.GetComponent<Rigidbody2D>());
             }
             collision.transform.DOBlendableLocalMoveBy(direction, time);
-            Sequence mysequence = DOTween.Sequence();
-            mysequence.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f));
-            mysequence.SetLoops(100, LoopType.Incremental);
+            Sequence spin = DOTween.Sequence();
+            spin.Append(collision.transform.DORotate(new Vector3(0, 0, 180), 0.1f));
+            spin.SetLoops(100, LoopType.Incremental);
             if (playAudio)
             {
                 GM.Instance.PlayAudio(clip, collision.gameObject);
