@@ -6,7 +6,7 @@ public class BoundScript : MonoBehaviour
 	// Use this for initialization
 	public GameObject[] blocks;
 
-	private bool flag;
+	private bool hasDropped;
 	public GameObject face;
 
 	private AudioClip clip;
@@ -22,22 +22,22 @@ public class BoundScript : MonoBehaviour
 	{
 		// A block's collider is on only while this object is at or above it, so it can pass up
 		// from below.
-		foreach ( var v in blocks )
+		foreach ( var block in blocks )
 		{
-			if ( transform.position.y < v.transform.position.y )
+			if ( transform.position.y < block.transform.position.y )
 			{
-				v.GetComponent<BoxCollider2D>().enabled = false;
+				block.GetComponent<BoxCollider2D>().enabled = false;
 			}
 			else
 			{
-				v.GetComponent<BoxCollider2D>().enabled = true;
+				block.GetComponent<BoxCollider2D>().enabled = true;
 			}
 		}
 		// Falling below y 3 fires just once: the parent drops, dragging is removed, the sound
 		// plays, and the Bgm object's music switches.
 		if ( transform.position.y < 3 )
 		{
-			if ( !flag )
+			if ( !hasDropped )
 			{
 				transform.parent.DOMoveY( -1, 0.7f ).SetEase( Ease.OutBounce );
 				Destroy( transform.parent.GetComponent<DragObj>() );
@@ -49,7 +49,7 @@ public class BoundScript : MonoBehaviour
 				bgm.clip = otherBGM;
 				bgm.Play();
 			}
-			flag = true;
+			hasDropped = true;
 		}
 	}
 	void Face()
