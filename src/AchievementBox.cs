@@ -10,7 +10,7 @@ public class AchievementBox : MonoBehaviour
     private bool isDoingBounceAnim = false;
     public GameAchievement achivement;
     protected Steamworks.Callback<Steamworks.UserAchievementStored_t> m_UserAchievementStored_t;
-    private ContactPoint2D[] contracts = new ContactPoint2D[1];
+    private ContactPoint2D[] contacts = new ContactPoint2D[1];
     public AudioClip clip;
     private AudioClip clipAchievement;
     private bool actived = false;
@@ -173,17 +173,17 @@ public class AchievementBox : MonoBehaviour
             return;
         }
        
-        // Hits with no contact points are ignored, because contracts[0] is read below.
+        // Hits with no contact points are ignored, because contacts[0] is read below.
         if (collision.contacts.Length == 0)
         {
             return;
         }
 
-        System.Array.Clear(contracts, 0, contracts.Length);
-        collision.GetContacts(contracts);
+        System.Array.Clear(contacts, 0, contacts.Length);
+        collision.GetContacts(contacts);
         // Only a player hitting the box from below in the given direction bounces it and unlocks
         // the achievement.
-        if (collision.collider.tag == Pub.STRING_TAG_PLAYER && GM.Instance.CollideInDerection(contracts[0], Vector2.up))
+        if (collision.collider.tag == Pub.STRING_TAG_PLAYER && GM.Instance.CollideInDerection(contacts[0], Vector2.up))
         {
             GM.Instance.DoBouncyAnim(transform, Vector2.up, clip);
             // IsLock stays set until the player leaves the box, so one touch gives one push and

@@ -35,7 +35,7 @@ public class Stepped : MonoBehaviour
     {
         // Returns early when the collision has no contacts, so contacts[0] is always filled from
         // this collision below.
-        if (collision.contacts.Length == 0)    //碰撞的时候获取不到contracts的情况暂时没有查到，所以先做个保护
+        if (collision.contacts.Length == 0)    //碰撞的时候获取不到contacts的情况暂时没有查到，所以先做个保护
         {
             return;
         }
